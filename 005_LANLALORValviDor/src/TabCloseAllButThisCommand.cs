@@ -1,0 +1,29 @@
+using System.Windows.Forms;
+
+namespace LANLALOR.ValviDor
+{
+	/// <summary>
+	/// TabCloseAllButThisCommand の概要の説明です。
+	/// </summary>
+	[LanlalorCommand(CommandCategoryType.MainTabMouseAction)]
+	public class TabCloseAllButThisCommand : ILanlalorCommandBase
+	{
+		public TabCloseAllButThisCommand()
+		{
+			_displayName = "このタブ以外を全て閉じる";
+		}
+		#region ILanlalorCommand メンバ
+
+		public override void Execute(object args)
+		{
+			MouseEventArgs e = (MouseEventArgs)args;
+			// Finds the tab under the mouse point; a click outside any tab gives null and nothing
+			// is closed.
+			TabPage t = _mainForm.tabCtrlWindows.GetTabPageByTab( new System.Drawing.Point(e.X, e.Y));
+			if(t == null) return;
+			ListViewCloser.CloseAllButThis(t);
+		}
+
+		#endregion
+	}
+}

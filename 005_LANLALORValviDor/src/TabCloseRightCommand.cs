@@ -1,0 +1,30 @@
+using System.Windows.Forms;
+
+namespace LANLALOR.ValviDor
+{
+	/// <summary>
+	/// TabCloseRightCommand の概要の説明です。
+	/// </summary>
+	[LanlalorCommand(CommandCategoryType.MainTabMouseAction)]
+	public class TabCloseRightCommand : ILanlalorCommandBase
+	{
+		public TabCloseRightCommand()
+		{
+			_displayName = "右側を全て閉じる";
+		}
+
+		#region ILanlalorCommand メンバ
+
+		public override void Execute(object args)
+		{
+			MouseEventArgs e = (MouseEventArgs)args;
+			// Finds the tab under the mouse point; a click outside any tab gives null and nothing
+			// is closed.
+			TabPage t = _mainForm.tabCtrlWindows.GetTabPageByTab( new System.Drawing.Point(e.X, e.Y));
+			if(t == null) return;
+			ListViewCloser.CloseRight(t);
+		}
+
+		#endregion
+	}
+}
