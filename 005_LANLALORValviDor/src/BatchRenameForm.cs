@@ -6,7 +6,6 @@ using System.ComponentModel;
 
 using LANLALOR.Utility;
 using LANLALOR.WCL;
-using LANLALOR.WCL.Controller;
 
 namespace LANLALOR.ValviDor {
 	/// <summary>

@@ -43,7 +43,7 @@ namespace LANLALOR.ValviDor
 			if (ret == DialogResult.Yes)
 			{
 				//タスクを作成し、実行キューへ追加
-				FileTask task = new FileTask(multiPath, string.Empty, LanlalorFileCommandTypeEnum.Remove);
+				FileTask task = new FileTask(multiPath, string.Empty, LanlalorFileCommandTypeEnum.Kill);
 				task.Filter = _favorite.Option;
 				_controller.AddFileTask(task);
 			}

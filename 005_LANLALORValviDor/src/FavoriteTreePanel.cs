@@ -494,9 +494,9 @@ namespace LANLALOR.ValviDor
 			if (b)
 			{
 				FavoriteTreeNode tn = (FavoriteTreeNode)favTreeView.SelectedNode;
-				// Choosing a view style applies only to File and FolderCombine commands; folders
+				// Choosing a view style applies only to FavoriteFolder and FolderCombine commands; folders
 				// never get it, whatever their command type.
-				if (tn.Favorite.CommandType != FavoriteCommandTypeEnum.File 
+				if (tn.Favorite.CommandType != FavoriteCommandTypeEnum.FavoriteFolder 
 					&& tn.Favorite.CommandType != FavoriteCommandTypeEnum.FolderCombine
 					|| tn.IsFolder==true)
 				{

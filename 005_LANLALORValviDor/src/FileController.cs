@@ -7,7 +7,7 @@ using System.Drawing;
 using LANLALOR.Utility;
 using LANLALOR.FileMasterService;
 using LANLALOR.ExplorerControls;
-using LANLALOR.ExplorerControls.ShellDll;
+using static LANLALOR.ExplorerControls.ShellDll;
 
 namespace LANLALOR.ValviDor
 {
@@ -284,7 +284,7 @@ namespace LANLALOR.ValviDor
 			{
 				form = (ListViewForm)page.Tag;
 				// １項目目はディレクトリリストビューのときだけ指定可能
-				if (form.listView.ContentsType == ExplorerContentsTypeEnum.DirectoryListView)
+				if (form.listView.ContentsType == ListViewContentsTypeEnum.Directory)
 				{
 					StringBuilder sb = new StringBuilder();
 					// 内容を履歴再構築用のデータに変換

@@ -662,7 +662,7 @@ namespace LANLALOR.ValviDor
 						////２、ファイルはサムネイル化
 						////３、ディレクトリは位置を保存してあとでJOBに投げる
 						DateTimeUtility.WaitTime(20);
-						if(item.ShellItemType == ShellItemType.Folder && !item.IsParent){
+						if(item.ShellItemType == ShellItemType.FileSystemFolder && !item.IsParent){
 							slowList.Add(item);
 						}else if(item.IsParent){
 							this.AddThumbnailItemFolder(item);
@@ -768,7 +768,7 @@ namespace LANLALOR.ValviDor
 				this.Invoke(invoker,new object[]{item,overlayIndex});
 				return;
 			}
-			if((item.Attributes & FileAttributes.Hidden) != 0){
+			if(((FileAttributes)item.Attributes & FileAttributes.Hidden) != 0){
 				this.SetHiddenImage(item);
 			}
 			// The overlay is written when there is a new one, or when an earlier one must be
@@ -794,13 +794,13 @@ namespace LANLALOR.ValviDor
 			lvItem.iItem = item.Index;
 			lvItem.iSubItem = 0;
 			lvItem.pszText = item.Text;
-			lvItem.mask = LV_ITEMF.LVIF_IMAGE | LV_ITEMF.LVIF_TEXT | LV_ITEMF.LVIF_STATE;
+			lvItem.mask = (uint)(LVIF.LVIF_IMAGE | LVIF.LVIF_TEXT | LVIF.LVIF_STATE);
 			lvItem.iImage = item.ImageIndex;
 			#region Win32
 			// The cut state draws the icon dimmed, which is how hidden files are marked. Only the
 			// cut bit is in the state mask, so other state bits are left as they are.
-			lvItem.state |= LVIS_STATE.LVIS_CUT;
-			lvItem.stateMask |= LVIS_STATE.LVIS_CUT;
+			lvItem.state |= (uint)LVIS.LVIS_CUT;
+			lvItem.stateMask |= (uint)LVIS.LVIS_CUT;
 			SendMessage(this.Handle,LVM_SETITEM,0,ref lvItem);
 			#endregion
 		}
@@ -818,14 +818,14 @@ namespace LANLALOR.ValviDor
 			lvItem.iItem = item.Index;
 			lvItem.iSubItem = 0;
 			lvItem.pszText = item.Text;
-			lvItem.mask = LV_ITEMF.LVIF_IMAGE | LV_ITEMF.LVIF_TEXT | LV_ITEMF.LVIF_STATE;
+			lvItem.mask = (uint)(LVIF.LVIF_IMAGE | LVIF.LVIF_TEXT | LVIF.LVIF_STATE);
 			lvItem.iImage = item.ImageIndex;
 			#region Win32
 			// The overlay image number goes in state bits 8 to 11, and the 0x0F00 mask below
 			// limits the change to those bits. For example, overlay 2 becomes 0x0200. Only values
 			// 0 to 15 fit, and 0 clears the overlay.
-			lvItem.state |= (LVIS_STATE)(((uint)overlayIndex) << 8);
-			lvItem.stateMask |= (LVIS_STATE)0x0F00;
+			lvItem.state |= ((uint)overlayIndex) << 8;
+			lvItem.stateMask |= (uint)LVIS.LVIS_OVERLAYMASK;
 			// This records whether an overlay is now shown, so a later call with overlay 0 still
 			// runs and clears it.
 			item.HasOverlayImage = !(overlayIndex == 0);
@@ -856,7 +856,7 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		public void UpdateListViewItemImage(ExplorerListViewItem item){
 			if(this.IsThumbnailView){
-				if(item.ShellItemType == ShellItemType.Folder && !item.IsParent){
+				if(item.ShellItemType == ShellItemType.FileSystemFolder && !item.IsParent){
 					this.AddThumbnailItemFolder(item);
 				}else{
 					this.AddThumbnailItemFile(item);
@@ -1060,7 +1060,7 @@ namespace LANLALOR.ValviDor
 			}catch{
 				this.BindSystemLargeIcon(item);
 			}
-			if((item.Attributes & FileAttributes.Hidden) != 0){
+			if(((FileAttributes)item.Attributes & FileAttributes.Hidden) != 0){
 				this.SetHiddenImage(item);
 			}
 
@@ -1120,7 +1120,7 @@ namespace LANLALOR.ValviDor
 			}
 			//隠し属性
 		
-			if((item.Attributes & FileAttributes.Hidden) != 0){
+			if(((FileAttributes)item.Attributes & FileAttributes.Hidden) != 0){
 				this.SetHiddenImage(item);
 			}
 		}

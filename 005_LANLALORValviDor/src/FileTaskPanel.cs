@@ -403,8 +403,8 @@ namespace LANLALOR.ValviDor {
 
 		private void fileTaskListView_TaskComplete(object sender, EventArgs e) {
 			FileTask fileTask = (FileTask)sender;
-			if(fileTask.CmdType == LanlalorFileCommandTypeEnum.copy ||
-				fileTask.CmdType == LanlalorFileCommandTypeEnum.move) {
+			if(fileTask.CmdType == LanlalorFileCommandTypeEnum.Copy ||
+				fileTask.CmdType == LanlalorFileCommandTypeEnum.Move) {
 				// Completion counts are appended after the last status string instead of replacing
 				// it.
 				txtFileTaskStatus.Text += "処理ファイル数：" + fileTask.ProcessedFileCount + "/" + fileTask.AllFileCount
@@ -438,7 +438,7 @@ namespace LANLALOR.ValviDor {
 					}
 				}
 			}
-			else if(fileTask.CmdType == LanlalorFileCommandTypeEnum.delete) {
+			else if(fileTask.CmdType == LanlalorFileCommandTypeEnum.Delete) {
 				txtFileTaskStatus.Text += "削除ファイル数：" + fileTask.AllFileCount;
 			}
 

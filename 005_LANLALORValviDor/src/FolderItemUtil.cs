@@ -137,7 +137,7 @@ namespace LANLALOR.ValviDor
 		{
 			Shell sh = new Shell();
 			Shell32.Folder folder;
-			folder = sh.NameSpace(Win32API.ShellFolder.DesktopDirectory);
+			folder = sh.NameSpace(ShellSpecialFolderConstants.ssfDESKTOPDIRECTORY);
 			// The desktop item is found in its parent namespace as the first item whose name
 			// equals the folder title.
 			FolderItems items = folder.ParentFolder.Items();
@@ -157,7 +157,7 @@ namespace LANLALOR.ValviDor
 		{
 			Shell sh = new Shell();
 			Shell32.Folder folder;
-			folder = sh.NameSpace(Win32API.ShellFolder.MyComputer);
+			folder = sh.NameSpace(ShellSpecialFolderConstants.ssfDRIVES);
 			// Same lookup as the desktop: the first item in the parent whose name equals the
 			// title.
 			FolderItems items = folder.ParentFolder.Items();
@@ -177,7 +177,7 @@ namespace LANLALOR.ValviDor
 		{
 			Shell sh = new Shell();
 			Shell32.Folder folder;
-			folder = sh.NameSpace(Win32API.ShellFolder.Desktop);
+			folder = sh.NameSpace(ShellSpecialFolderConstants.ssfDESKTOP);
 			FolderItems items = folder.Items();
 			foreach (FolderItem item in items)
 			{

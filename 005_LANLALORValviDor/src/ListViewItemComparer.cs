@@ -137,11 +137,11 @@ namespace LANLALOR.ValviDor
 				    {
 					    retVal = string.Compare(lvItemX.Path, lvItemY.Path);
 				    }
-				    else if (lvItemX.ShellItemType == ShellItemType.File && lvItemY.ShellItemType == ShellItemType.Folder)
+				    else if (lvItemX.ShellItemType == ShellItemType.File && lvItemY.ShellItemType == ShellItemType.FileSystemFolder)
 				    {
 					    retVal = 1;
 				    }
-				    else if (lvItemX.ShellItemType == ShellItemType.Folder && lvItemY.ShellItemType == ShellItemType.File)
+				    else if (lvItemX.ShellItemType == ShellItemType.FileSystemFolder && lvItemY.ShellItemType == ShellItemType.File)
 				    {
 					    retVal = -1;
 				    }
@@ -179,11 +179,11 @@ namespace LANLALOR.ValviDor
 				    break;
 
                 case ComparerMode.DateTime:
-				    if (lvItemX.ShellItemType == ShellItemType.File && lvItemY.ShellItemType == ShellItemType.Folder)
+				    if (lvItemX.ShellItemType == ShellItemType.File && lvItemY.ShellItemType == ShellItemType.FileSystemFolder)
 				    {
 					    retVal = 1;
 				    }
-				    else if (lvItemX.ShellItemType == ShellItemType.Folder && lvItemY.ShellItemType == ShellItemType.File)
+				    else if (lvItemX.ShellItemType == ShellItemType.FileSystemFolder && lvItemY.ShellItemType == ShellItemType.File)
 				    {
 					    retVal = -1;
 				    }

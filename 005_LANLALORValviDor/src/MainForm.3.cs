@@ -12,7 +12,6 @@ using LANLALOR.FileMasterService;
 using LANLALOR.Utility;
 using LANLALOR.WCL;
 using LANLALOR.ExplorerControls;
-using LANLALOR.ExplorerControls.ComboBoxEx;
 
 namespace LANLALOR.ValviDor
 {
@@ -633,7 +632,7 @@ namespace LANLALOR.ValviDor
 					{
 						FileTaskValidResult result = _controller.AddFileTask(string.Join("|" , items) , path , cmdType);
 
-						if(cmdType == LanlalorFileCommandTypeEnum.MoveFile && !result.IsError && _controller.DragDropData.SourceTn != null)
+						if(cmdType == LanlalorFileCommandTypeEnum.Move && !result.IsError && _controller.DragDropData.SourceTn != null)
 						{
 							_controller.DragDropData.SourceTn.Remove();
 						}
@@ -653,7 +652,7 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void mnDragDropCopyHere_Click(object sender, EventArgs e)
 		{
-			this.PasteDragDropTreeView(LanlalorFileCommandTypeEnum.CopyFile);
+			this.PasteDragDropTreeView(LanlalorFileCommandTypeEnum.Copy);
 		}
 
 		/// <summary>
@@ -661,7 +660,7 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void mnDragDropMoveHere_Click(object sender, EventArgs e)
 		{
-			this.PasteDragDropTreeView(LanlalorFileCommandTypeEnum.MoveFile);
+			this.PasteDragDropTreeView(LanlalorFileCommandTypeEnum.Move);
 		}
 
 		/// <summary>
@@ -669,7 +668,7 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void mnDragDropCopyTreeHere_Click(object sender, System.EventArgs e)
 		{
-			this.PasteDragDropTreeView(LanlalorFileCommandTypeEnum.CopyDirectoryTree);
+			this.PasteDragDropTreeView(LanlalorFileCommandTypeEnum.CopyFolderTree);
 		}
 		
 		/// <summary>
@@ -968,6 +967,15 @@ namespace LANLALOR.ValviDor
 			{
 				com.Execute(e);
 			}
+		}
+
+		/// <summary>
+		/// TabWindowのMouseDownイベント
+		/// </summary>
+		private void tabCtrlWindows_MouseDown(object sender, MouseEventArgs e)
+		{
+			// タブのメニューやコマンドは、この位置にあるタブを対象にする
+			_tabMouseDownPoint = new Point(e.X, e.Y);
 		}
 		
 		/// <summary>

@@ -267,7 +267,7 @@ namespace LANLALOR.ValviDor {
 			}else{
 				// The list must show a real file system folder that still exists. Virtual views
 				// are excluded.
-				canActive = look != null && bClipboard && (byte)look.listView.ContentsType == (byte)ContentsType.FileSystem
+				canActive = look != null && bClipboard && (byte)look.listView.ContentsType == (byte)ListViewContentsTypeEnum.Directory
 					&& LanlalorDirectory.ExistsDir(look.listView.SelectDirPath);
 				// This shell folder is the one exception: it allows a paste even though it is not
 				// a file system directory.

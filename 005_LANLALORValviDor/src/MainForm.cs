@@ -339,7 +339,7 @@ namespace LANLALOR.ValviDor
 				// The MdiClient is looked up before its Paint and Resize events are hooked, and
 				// before the MdiClient property is read; that property returns null until this
 				// assignment.
-				this._mc = this.GetMdiClient(this);
+				this._mc = GetMdiClient(this);
 				this.MdiClient.Paint += new PaintEventHandler(MdiClient_Paint);
 				this.MdiClient.Resize += new EventHandler(MdiClient_Resize);
 

@@ -1087,7 +1087,7 @@ namespace LANLALOR.ValviDor
 				{
 					confMsg += "の移動を実行します。\n\n";
 				}
-				else if(cmdType == LanlalorFileCommandTypeEnum.EraceCompleate)
+				else if(cmdType == LanlalorFileCommandTypeEnum.Kill)
 				{
 					confMsg += "を完全削除します。\n\n";
 					if(filter != string.Empty)
@@ -1097,7 +1097,7 @@ namespace LANLALOR.ValviDor
 				}
 				else
 				{
-					// Any undo type other than Move or EraceCompleate is rejected. The catch below
+					// Any undo type other than Move or Kill is rejected. The catch below
 					// shows this message as a warning, and nothing is queued.
 					throw new ApplicationException("このファイルタスクを元に戻すことはできません。");
 				}
@@ -1804,7 +1804,7 @@ namespace LANLALOR.ValviDor
 				}
 
 				// The listed paths are queued as a single complete-erase task with no destination.
-				FileTask ft = new FileTask(paths, string.Empty, LanlalorFileCommandTypeEnum.EraceCompleate);
+				FileTask ft = new FileTask(paths, string.Empty, LanlalorFileCommandTypeEnum.Kill);
 				FileController.GetInstance().AddFileTask(ft);
 			}
 		}

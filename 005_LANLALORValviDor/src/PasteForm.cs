@@ -88,9 +88,9 @@ namespace LANLALOR.ValviDor {
 		/// </summary>
 		private OverWriteTypeEnum OverWriteType {
 			get {
-				if(rbOverwriteDateSize.Checked) return OverWriteTypeEnum.DateSize;
+				if(rbOverwriteDateSize.Checked) return OverWriteTypeEnum.Diff;
 				if(rbOverwriteForce.Checked) return OverWriteTypeEnum.Force;
-				if(rbOverwriteNo.Checked) return OverWriteTypeEnum.No;
+				if(rbOverwriteNo.Checked) return OverWriteTypeEnum.NoOverwrite;
 				if(rbOverwriteRename.Checked) return OverWriteTypeEnum.Rename;
 				// The radio buttons are expected to keep exactly one option checked. If none is
 				// checked, this throws.

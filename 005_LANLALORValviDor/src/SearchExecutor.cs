@@ -159,7 +159,7 @@ namespace LANLALOR.ValviDor
 					if (_info.EnabledDateTime)
 					{
 						DateTime targetDateTime;
-						if (_info.FileDateTimeType == FileDateTimeType.CreateTime)
+						if (_info.FileDateTimeType == FileDateTimeType.CreationTime)
 						{
 							targetDateTime = fsInfo.CreateTime;
 						}
@@ -186,7 +186,7 @@ namespace LANLALOR.ValviDor
 						// at least Size bytes, otherwise at most Size.
 						if (!fsInfo.IsDirectory)
 						{
-							if (_info.SearchSizeType == SearchSizeType.Small)
+							if (_info.SearchSizeType == SearchSizeType.Smaller)
 							{
 								if (fsInfo.FileSize < _info.Size) return false;
 							}

@@ -954,6 +954,59 @@ namespace LANLALOR.ValviDor
             }
         }
 
+        /// <summary>
+        /// 画面で選んだフォルダからプラグインを再読込
+        /// </summary>
+        private void btnReloadSusiePlugin_Click(object sender, EventArgs e)
+        {
+            // The folder is chosen as ViewerHelper.InitializeSusiePlugin does, but from the values
+            // on this form, so a folder can be tried before the settings are saved.
+            string dirToLoad = string.Empty;
+            SusieRecognizeType susieRecType = (SusieRecognizeType)this.cbSusiePluginDir.SelectedIndex;
+            if (susieRecType == SusieRecognizeType.SameApplication)
+            {
+                dirToLoad = Application.StartupPath;
+            }
+            else if (susieRecType == SusieRecognizeType.Custom)
+            {
+                dirToLoad = this.txtSusiePluginDir.Text;
+            }
+
+            try
+            {
+                SusiePluginManager.GetInstance().LoadPlugins(dirToLoad);
+            }
+            catch (Exception ex)
+            {
+                MsgBoxManager.ShowError(Application.ProductName, ex.Message);
+            }
+
+            this.lvSusiePlugin.Items.Clear();
+            this.LoadSusiePlugins();
+        }
+
+        /// <summary>
+        /// プラグインの設定ダイアログを表示
+        /// </summary>
+        private void lvSusiePlugin_DoubleClick(object sender, EventArgs e)
+        {
+            if (this.lvSusiePlugin.SelectedItems.Count == 0)
+            {
+                return;
+            }
+
+            // The list is sorted, so the plug-in is found by its name rather than by position.
+            string pluginName = this.lvSusiePlugin.SelectedItems[0].Text;
+            foreach (SusiePluginOperator plugin in SusiePluginManager.GetInstance().PluginList)
+            {
+                if (plugin.PluginName == pluginName)
+                {
+                    plugin.ShowConfigDialog(this.Handle);
+                    return;
+                }
+            }
+        }
+
     }
 
 }

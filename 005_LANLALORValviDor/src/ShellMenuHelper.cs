@@ -66,11 +66,11 @@ namespace LANLALOR.ValviDor
 
 				// コピー
 				cm.MenuItems.Add(new ShellMenuItem("フォルダを指定してコピー(&C)...",
-					folderItems,ShellMenuType.Copy));
+					folderItems,ShellMenuType.FastCopy));
 
 				// 移動
 				cm.MenuItems.Add(new ShellMenuItem("フォルダを指定して移動(&M)...",
-					folderItems,ShellMenuType.Move));
+					folderItems,ShellMenuType.FastMove));
 
 				// ごみ箱へ
 				cm.MenuItems.Add(new ShellMenuItem("ごみ箱へ捨てる(&R)",
@@ -169,7 +169,7 @@ namespace LANLALOR.ValviDor
 				ShellMenuItem smenu;
 				foreach(CustomContext ccontext in customContext)
 				{
-					smenu = new ShellMenuItem(ccontext.Name,folderItems,ShellMenuType.CustomContext);
+					smenu = new ShellMenuItem(ccontext.Name,folderItems,ShellMenuType.Custom);
 					// ExecuteVerb reads this property in its final else branch, so every
 					// CustomContext item must have it set.
 					smenu.CustomContext = ccontext;
@@ -213,7 +213,7 @@ namespace LANLALOR.ValviDor
 				#endregion
 			}
 				// コピーダイアログ
-			else if (menuItem.ShellMenuType == ShellMenuType.Copy)
+			else if (menuItem.ShellMenuType == ShellMenuType.FastCopy)
 			{
 				#region コピーダイアログ
 

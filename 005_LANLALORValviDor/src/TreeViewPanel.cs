@@ -603,7 +603,7 @@ namespace LANLALOR.ValviDor {
 		private void treeView_MouseWheel(object sender, MouseEventArgs e) {
 			var mousePos = Control.MousePosition;
 			if (this.MainForm.MdiChildren.Length > 0) {
-				if (WindowDivider.GetInstance().DivideState != ViewDirection.None) {
+				if (WindowDivider.GetInstance().DivideState != WindowDivideStateEnum.Tab) {
 					foreach (Form mdiChild in this.MainForm.MdiChildren) {
 						var form = (ListViewForm)mdiChild;
 						Win32.POINTAPI p = new Win32.POINTAPI();
