@@ -26,27 +26,27 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// 前回のメインウインドウのサイズ
 		/// </summary>
-		private Size _lastMainWindowSize;
+		private Size _lastMainWindowSize = new Size(800, 600);
 		/// <summary>
 		/// 前回のメイン左側パネルの幅
 		/// </summary>
-		private int _lastMainLeftWidth;
+		private int _lastMainLeftWidth = 280;
 		/// <summary>
 		/// 前回のメイン左側ボトムパネルの高さ
 		/// </summary>
-		private int _lastMainLeftBottomHeight;
+		private int _lastMainLeftBottomHeight = 272;
 		/// <summary>
 		/// 前回のメインボトムパネルの高さ
 		/// </summary>
-		private int _lastMainBottomHeight;
+		private int _lastMainBottomHeight = 120;
 		/// <summary>
 		/// 前回のアドレス右側パネルの幅
 		/// </summary>
-		private int _lastAddressRightWidth;
+		private int _lastAddressRightWidth = 240;
 		/// <summary>
 		/// 前回のクリップボードプレビューパネルの幅
 		/// </summary>
-		private int _lastClipBoardPreviewWidth;
+		private int _lastClipBoardPreviewWidth = 248;
 		/// <summary>
 		/// 前回のメインフォームの状態
 		/// </summary>
@@ -54,71 +54,71 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// デフォルトのリストビューの形式
 		/// </summary>
-		private ListViewType _defaultListViewType;
+		private ListViewType _defaultListViewType = ListViewType.Details;
 		/// <summary>
 		/// 前回起動時の状態を使用する
 		/// </summary>
-		private bool _enabledLastOpenAddess;
+		private bool _enabledLastOpenAddess = true;
 		/// <summary>
 		/// 前回開いていたアドレス
 		/// </summary>
-		private ArrayList _lastOpenAddressList;
+		private ArrayList _lastOpenAddressList = new ArrayList();
 		/// <summary>
 		/// フィルッタリストリスト
 		/// </summary>
-		private ArrayList _filterList;
+		private ArrayList _filterList = new ArrayList();
 		/// <summary>
 		/// リネーム変更検索リスト
 		/// </summary>
-		private ArrayList _renameSearchList;
+		private ArrayList _renameSearchList = new ArrayList();
 		/// <summary>
 		/// リネーム置換リスト
 		/// </summary>
-		private ArrayList _renameReplaceList;
+		private ArrayList _renameReplaceList = new ArrayList();
 		/// <summary>
 		/// 最近閉じたタブリスト
 		/// </summary>
-		private ArrayList _recentCloseTabList;
+		private ArrayList _recentCloseTabList = new ArrayList();
 		/// <summary>
 		/// 削除リネームリスト
 		/// </summary>
-		private ArrayList _renameTrimList;
+		private ArrayList _renameTrimList = new ArrayList();
 		/// <summary>
 		/// ツールバーの表示
 		/// </summary>
-		private bool _visibledToolBar;
+		private bool _visibledToolBar = true;
 		/// <summary>
 		/// アドレスバーの表示
 		/// </summary>
-		private bool _visibledAddressBar;
+		private bool _visibledAddressBar = true;
 		/// <summary>
 		/// ステータスバーの表示
 		/// </summary>
-		private bool _visibledStatusBar;
+		private bool _visibledStatusBar = true;
         /// <summary>
         /// 検索パネルの表示
         /// </summary>
-        private bool _visibledSearchBar;
+        private bool _visibledSearchBar = true;
         /// <summary>
         /// コマンドパネルの表示
         /// </summary>
-        private bool _visibledCommandBar;
+        private bool _visibledCommandBar = true;
         /// <summary>
 		/// フォルダパネルの表示
 		/// </summary>
-		private bool _visibledFolder;
+		private bool _visibledFolder = true;
 		/// <summary>
 		/// プロパティパネルの表示
 		/// </summary>
-		private bool _visibledProperty;
+		private bool _visibledProperty = true;
 		/// <summary>
 		/// コンテンツプレビューの表示
 		/// </summary>
-		private bool _visibledContentsPreview;
+		private bool _visibledContentsPreview = true;
 		/// <summary>
 		/// クリップボードプレビューの表示
 		/// </summary>
-		private bool _visibledClipboardPreview;
+		private bool _visibledClipboardPreview = true;
 		/// <summary>
 		/// フォルダのサムネイルを作成しないかどうか
 		/// </summary>
@@ -130,7 +130,7 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// サムネイルサイズ
 		/// </summary>
-		private Size _thumbnailSize;
+		private Size _thumbnailSize = ViewConst.THUMBNAIL_SIZE[2];
 		/// <summary>
 		/// ファイルタスクのタブがアクティブになるかどうか
 		/// </summary>
@@ -138,7 +138,7 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// マウスジェスチャを利用するかどうか。
 		/// </summary>
-		private bool _enabledGesture;
+		private bool _enabledGesture = true;
 		/// <summary>
 		/// デフォルト上書きタイプ
 		/// </summary>
@@ -146,11 +146,11 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// TreeViewの前景色
 		/// </summary>
-		private string _treeViewForeColor;
+		private string _treeViewForeColor = "Black";
 		/// <summary>
 		/// TreeViewの背景色
 		/// </summary>
-		private string _treeViewBackColor;
+		private string _treeViewBackColor = "White";
 		/// <summary>
 		/// ListViewBgImagePath
 		/// </summary>
@@ -158,31 +158,31 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// ListViewの背景色
 		/// </summary>
-		private string _listViewBackColor;
+		private string _listViewBackColor = "White";
 		/// <summary>
 		/// ListViewの普通のファイルの前景色
 		/// </summary>
-		private string _listViewNormalForeColor;
+		private string _listViewNormalForeColor = "Black";
 		/// <summary>
 		/// ListViewの圧縮ファイルの前景色
 		/// </summary>
-		private string _listViewCompressForeColor;
+		private string _listViewCompressForeColor = "Blue";
 		/// <summary>
 		/// ListViewの暗号化ファイルの前景色
 		/// </summary>
-		private string _listViewEncryptForeColor;
+		private string _listViewEncryptForeColor = "Green";
 		/// <summary>
 		/// HolePageのフォアカラー
 		/// </summary>
-		private string _holeForeColor;
+		private string _holeForeColor = "Blue";
 		/// <summary>
 		/// HolePageのバックカラー
 		/// </summary>
-		private string _holeBackColor;
+		private string _holeBackColor = "Pink";
 		/// <summary>
 		/// 通常時の不透過度
 		/// </summary>
-		private int _charaOpacity;
+		private int _charaOpacity = 100;
         /// <summary>
         /// 同ドライブ移動時に確認メッセージを出すか
         /// </summary>
@@ -296,7 +296,7 @@ namespace LANLALOR.ValviDor
         /// </summary>
         private LANLALOR.WCL.TabAddType _tabAddType;
 
-        private bool _isTabAlignmentTop;
+        private bool _isTabAlignmentTop = true;
         private bool _enabledShellXpSorting;
         private bool _enabledImageViewerSingleton;
         private bool _enabledIncrementalSearchMark;
