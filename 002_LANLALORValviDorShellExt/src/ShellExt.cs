@@ -131,7 +131,7 @@ namespace LANLALOR.ValviDor.ShellExt
 
 					//レジストリエントリからアプリケーションのパスを取得
 					RegistryKey r = Registry.ClassesRoot.OpenSubKey(@"Folder\shellex\ContextMenuHandlers\ValviDor");
-					// RegisterServer stores DirectoryPath with a trailing backslash, so the exe
+					// RegisterServer stores DirectoryPath with a trailing separator, so the exe
 					// name is appended directly. A missing key or value throws here, the catch
 					// swallows it, and the method returns E_INVALIDARG.
 					string path = r.GetValue("DirectoryPath").ToString();
@@ -279,14 +279,14 @@ namespace LANLALOR.ValviDor.ShellExt
 				// Add the entry for our shell extension
 
 				string dirPath = Assembly.GetExecutingAssembly().CodeBase;
-				dirPath =  dirPath.Replace(@"file:///", string.Empty).Replace(@"LANLALOR.ValviDor.ShellExt.dll", string.Empty).Replace(@"/", @"\");
+				dirPath =  new Uri(dirPath).LocalPath.Replace(@"LANLALOR.ValviDor.ShellExt.dll", string.Empty);
 
 
 				// The Folder key covers directories and the * key below covers every file type.
 				// Both point at the same CLSID.
 				rk = Registry.ClassesRoot.OpenSubKey(@"Folder\shellex\ContextMenuHandlers", true);
 
-				RegistryKey rk2 = rk.OpenSubKey(keyName);
+				RegistryKey rk2 = rk.OpenSubKey(keyName, true);
 				if (rk2 == null)
 				{
 					rk2 = rk.CreateSubKey(keyName);
@@ -302,7 +302,7 @@ namespace LANLALOR.ValviDor.ShellExt
 				// Add the entry for our shell extension
 
 				rk = Registry.ClassesRoot.OpenSubKey(@"*\shellex\ContextMenuHandlers", true);
-				rk2 = rk.OpenSubKey(keyName);
+				rk2 = rk.OpenSubKey(keyName, true);
 				if (rk2 == null)
 				{
 					rk2 = rk.CreateSubKey(keyName);
@@ -405,9 +405,9 @@ namespace LANLALOR.ValviDor.ShellExt
 			RegistryKey r = Registry.ClassesRoot.OpenSubKey(@"Folder\shellex\ContextMenuHandlers\ValviDor");
 			// This throws when the key is absent, so it needs IsRegistation to be true first.
 			string path = r.GetValue("DirectoryPath").ToString();
-			// The stored path ends in a backslash. Trimming it and comparing case-insensitively
+			// The stored path ends in a separator. Trimming it and comparing case-insensitively
 			// lets appPath be given without one.
-			path = path.TrimEnd('\\');
+			path = path.TrimEnd(Path.DirectorySeparatorChar);
 
 			return (path.ToUpper() == appPath.ToUpper());
 		}
