@@ -209,6 +209,36 @@ namespace LANLALOR.UnmanageUtil
 			return !( retVal == 0 );
 		}
 
+		/// <summary>
+		/// 指定したズーム倍率で画像を展開して取得する
+		/// </summary>
+		/// <param name="filePath">画像ファイルのパス</param>
+		/// <param name="zoom">ズーム倍率(%)</param>
+		/// <param name="srcSize">元画像のサイズ</param>
+		public System.Drawing.Image GetPicture( string filePath, int zoom, out System.Drawing.Size srcSize )
+		{
+			PictureInfo lpInfo;
+			nint pHBm, pHBInfo;
+			PreparedGetPicture( filePath, out lpInfo, out pHBm, out pHBInfo );
+			srcSize = new System.Drawing.Size( (int)lpInfo.width, (int)lpInfo.height );
+			return CreateManagedImage( lpInfo, pHBm, pHBInfo, GetZoomSize( srcSize, zoom ) );
+		}
+
+		/// <summary>
+		/// 指定したサイズに縦横比を保って収まるように画像を展開して取得する
+		/// </summary>
+		/// <param name="filePath">画像ファイルのパス</param>
+		/// <param name="containerSize">収めるサイズ</param>
+		/// <param name="srcSize">元画像のサイズ</param>
+		public System.Drawing.Image GetPicture( string filePath, System.Drawing.Size containerSize, out System.Drawing.Size srcSize )
+		{
+			PictureInfo lpInfo;
+			nint pHBm, pHBInfo;
+			PreparedGetPicture( filePath, out lpInfo, out pHBm, out pHBInfo );
+			srcSize = new System.Drawing.Size( (int)lpInfo.width, (int)lpInfo.height );
+			return CreateManagedImage( lpInfo, pHBm, pHBInfo, GetAdjustSize( containerSize, srcSize ) );
+		}
+
 		private void PreparedGetPicture( string filePath, out PictureInfo lpInfo, out nint pHBm, out nint pHBInfo )
 		{
 			int pFunc;
