@@ -1,0 +1,57 @@
+using System;
+using System.Drawing;
+using System.Windows.Forms;
+
+namespace LANLALOR.ExplorerControls
+{
+	/// <summary>
+	/// ExplorerTree の中のツリービューです。選択中のノードを指定の色で描きます。
+	/// </summary>
+	public class ExplorerTreeView : TreeView
+	{
+		private Color _selectNodeForeColor = SystemColors.HighlightText;
+		private Color _selectNodeBackColor = SystemColors.Highlight;
+
+		/// <summary>選択中のノードの文字色</summary>
+		public Color SelectNodeForeColor
+		{
+			get { return _selectNodeForeColor; }
+			set
+			{
+				_selectNodeForeColor = value;
+				this.DrawMode = TreeViewDrawMode.OwnerDrawText;
+				this.Invalidate();
+			}
+		}
+
+		/// <summary>選択中のノードの背景色</summary>
+		public Color SelectNodeBackColor
+		{
+			get { return _selectNodeBackColor; }
+			set
+			{
+				_selectNodeBackColor = value;
+				this.DrawMode = TreeViewDrawMode.OwnerDrawText;
+				this.Invalidate();
+			}
+		}
+
+		protected override void OnDrawNode(DrawTreeNodeEventArgs e)
+		{
+			if ((e.State & TreeNodeStates.Selected) == 0 || e.Bounds.IsEmpty)
+			{
+				e.DrawDefault = true;
+			}
+			else
+			{
+				using (SolidBrush brush = new SolidBrush(_selectNodeBackColor))
+				{
+					e.Graphics.FillRectangle(brush, e.Bounds);
+				}
+				TextRenderer.DrawText(e.Graphics, e.Node.Text, e.Node.NodeFont ?? this.Font, e.Bounds, _selectNodeForeColor,
+					TextFormatFlags.VerticalCenter | TextFormatFlags.NoPrefix);
+			}
+			base.OnDrawNode(e);
+		}
+	}
+}

@@ -1,0 +1,17 @@
+// Stands in for the interop assembly of the shell's automation library (Microsoft Shell Controls and Automation,
+// shell32.dll), with only the types and members that ValviDor uses, working on the file system.
+using System;
+
+namespace Shell32
+{
+	/// <summary>
+	/// フォルダの中のアイテムです。
+	/// </summary>
+	public interface FolderItem
+	{
+		string Name { get; }
+		string Path { get; }
+		/// <summary>ショートカットのとき、その IShellLinkDual</summary>
+		object GetLink { get; }
+	}
+}
