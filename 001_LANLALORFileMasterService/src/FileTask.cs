@@ -14,8 +14,7 @@ namespace LANLALOR.FileMasterService
 	{
 		/// <summary>
 		/// When true, ValidateOverwrite asks about each source whose target already exists; when
-		/// false, no prompt is shown and the per-source overwrite array stays at its default
-		/// values.
+		/// false, no prompt is shown and every source takes the task's overwrite type.
 		/// </summary>
 		public static bool IsOverWriteConfirm = true;
 
@@ -623,6 +622,10 @@ namespace LANLALOR.FileMasterService
 
 			// Rebuilt on every validation and indexed in step with _sourceArray.
 			_overWriteTypeArray = new OverWriteTypeEnum[_sourceArray.Length];
+			for (int i=0; i<_overWriteTypeArray.Length; i++)
+			{
+				_overWriteTypeArray[i] = _overWriteType;
+			}
 
 			// 上書き確認
 			if (IsOverWriteConfirm)

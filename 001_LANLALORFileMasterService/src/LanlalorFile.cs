@@ -515,7 +515,8 @@ namespace LANLALOR.FileMasterService
 				srcEntryPath = srcInfo.Path;
 				// Rebuilds the destination folder by removing the source root from the file's
 				// parent path, e.g. source C:\a, file C:\a\b\c.txt, root D:\x gives D:\x\b.
-				destEntryDir = Path.Combine(destRootPath, FileUtility.GetParentDir(srcEntryPath).Replace(_sourcePath, string.Empty).TrimStart('\\'));
+				// Both separators are trimmed, so that Combine does not take "/b" as a root.
+				destEntryDir = Path.Combine(destRootPath, FileUtility.GetParentDir(srcEntryPath).Replace(_sourcePath, string.Empty).TrimStart('\\', '/'));
 				destEntryPath = loadOnly ? string.Empty : Path.Combine(destEntryDir, Path.GetFileName(srcEntryPath));
 				//フォルダの作成ができていないときは、フォルダの作成もメタ情報のコピーもできていない
 				if((bool)_createDestDirMap[destEntryDir] && _currentFilter == string.Empty){
@@ -664,6 +665,7 @@ namespace LANLALOR.FileMasterService
 						throw new ApplicationException("削除対象が存在しません。");
 					}
 				}
+				_completed = true;
 			}catch(Exception ex){
 				throw ex;
 			}
