@@ -3,6 +3,7 @@ using System.Text;
 using System.IO;
 using System.Windows.Forms;
 using System.Drawing;
+using System.Runtime.InteropServices;
 
 using LANLALOR.Utility;
 using LANLALOR.FileMasterService;
@@ -438,6 +439,97 @@ namespace LANLALOR.ValviDor
 			CShItem[] items = new CShItem[]{ folderItem };
 			return this.GetExplorerContextMenu(items, parentItem, hWnd, x, y);
 		}
+
+		/// <summary>
+		/// エクスプローラのコンテキストメニューを表示し、選ばれたコマンドを実行します。
+		/// </summary>
+		/// <param name="items">対象のアイテム（同じフォルダのもの）</param>
+		/// <param name="parentItem">アイテムのあるフォルダ。nullなら先頭アイテムの親</param>
+		/// <param name="hWnd">メニューのメッセージを受けるウィンドウ</param>
+		/// <param name="x">スクリーン座標</param>
+		/// <param name="y">スクリーン座標</param>
+		/// <returns>シェルがメニューを返さなければfalse</returns>
+		public bool GetExplorerContextMenu(CShItem[] items, CShItem parentItem, IntPtr hWnd, int x, int y)
+		{
+			// The folder that holds the items gives the menu for their last item IDs.
+			CShItem parent = (parentItem != null) ? parentItem : items[0].Parent;
+			IShellFolder folder = parent.IShellFolder;
+			if (folder == null)
+			{
+				return false;
+			}
+			IntPtr[] pidls = new IntPtr[items.Length];
+			for (int i = 0; i < items.Length; i++)
+			{
+				pidls[i] = items[i].GetLastItemId();
+			}
+			Guid iid = typeof(IContextMenu2).GUID;
+			int reserved;
+			IUnknown menuObject = null;
+			int result = folder.GetUIObjectOf(hWnd, pidls.Length, pidls, ref iid, out reserved, ref menuObject);
+			Marshal.ReleaseComObject(folder);
+			if (result != 0 || menuObject == null)
+			{
+				return false;
+			}
+
+			// While the menu is open, the tree and the list hand the messages of its sub-menus to
+			// ContextMenu2.
+			this._contextMenu2 = (IContextMenu2)menuObject;
+			IntPtr hMenu = CreatePopupMenu();
+			try
+			{
+				this._contextMenu2.QueryContextMenu(hMenu, 0, 1, 0x7FFF, CMF_EXPLORE);
+				int command = TrackPopupMenuEx(hMenu, TPM_RETURNCMD, x, y, hWnd, IntPtr.Zero);
+				if (command > 0)
+				{
+					// The verb is the command's offset from the first ID given to QueryContextMenu.
+					CMINVOKECOMMANDINFO info = new CMINVOKECOMMANDINFO();
+					info.cbSize = Marshal.SizeOf(typeof(CMINVOKECOMMANDINFO));
+					info.hwnd = hWnd;
+					info.lpVerb = new IntPtr(command - 1);
+					info.nShow = SW_SHOWNORMAL;
+					IntPtr pInfo = Marshal.AllocHGlobal(info.cbSize);
+					Marshal.StructureToPtr(info, pInfo, false);
+					this._contextMenu2.InvokeCommand(pInfo);
+					Marshal.FreeHGlobal(pInfo);
+				}
+			}
+			finally
+			{
+				DestroyMenu(hMenu);
+				Marshal.ReleaseComObject(this._contextMenu2);
+				this._contextMenu2 = null;
+			}
+			return true;
+		}
+
+		private const uint CMF_EXPLORE = 0x4;
+		private const uint TPM_RETURNCMD = 0x100;
+		private const int SW_SHOWNORMAL = 1;
+
+		[StructLayout(LayoutKind.Sequential)]
+		private struct CMINVOKECOMMANDINFO
+		{
+			public int cbSize;
+			public int fMask;
+			public IntPtr hwnd;
+			public IntPtr lpVerb;
+			public IntPtr lpParameters;
+			public IntPtr lpDirectory;
+			public int nShow;
+			public int dwHotKey;
+			public IntPtr hIcon;
+		}
+
+		[DllImport("user32.dll")]
+		private static extern IntPtr CreatePopupMenu();
+
+		[DllImport("user32.dll")]
+		private static extern int TrackPopupMenuEx(IntPtr hMenu, uint uFlags, int x, int y, IntPtr hWnd, IntPtr lptpm);
+
+		[DllImport("user32.dll")]
+		private static extern bool DestroyMenu(IntPtr hMenu);
 		#endregion
 
 		//========================================================================

@@ -46,6 +46,17 @@ namespace LANLALOR.ValviDor {
 				}
 			}
 		}
+
+		/// <summary>
+		/// LanlalorImageMenuManagerで変更したメニュー色をメニューバーに反映します。
+		/// </summary>
+		public void BindLanlalorImageMenuColors()
+		{
+			// The owner-drawn items of the menu bar are drawn again only when the bar is set
+			// anew; the drop-down items take the colours when they are next opened.
+			this.Menu = null;
+			this.Menu = this.mainMenu;
+		}
 		#endregion
 
 		#region Edit Menu
