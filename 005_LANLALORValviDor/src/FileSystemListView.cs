@@ -88,6 +88,19 @@ namespace LANLALOR.ValviDor
 		private ImageList _thumbList;
 
 		public FileSystemListView() {
+			// The locks, the item list and map and the loading worker exist before any folder is
+			// set; the worker loads what SetListViewItems hands it and reports the end through
+			// OnLoadFinish.
+			InitializeComponent();
+			this._controller = FileController.GetInstance();
+			this._itemList = new ArrayList();
+			this._itemMap = new System.Collections.Hashtable();
+			this._searchLock = new object();
+			this._refrectLock = new object();
+			this._rwLock = new System.Threading.ReaderWriterLock();
+			this._filter = string.Empty;
+			this._worker = new SetListViewWorker(this);
+			this._worker.OnLoadFinish += new EventHandler(this.OnSetListViewFinish);
 		}
 
 		[DllImport("user32.dll", EntryPoint = "SendMessageA", SetLastError = true)]
