@@ -18,6 +18,18 @@ namespace LANLALOR.Tests
 				OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
 				OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, pt.X, pt.Y, 0));
 			}
+
+			public void Drag(Point from, Point to)
+			{
+				OnMouseDown(new MouseEventArgs(MouseButtons.Left, 1, from.X, from.Y, 0));
+				OnMouseMove(new MouseEventArgs(MouseButtons.Left, 0, to.X, to.Y, 0));
+				OnMouseUp(new MouseEventArgs(MouseButtons.Left, 1, to.X, to.Y, 0));
+			}
+		}
+
+		private static Point Middle(Rectangle rect)
+		{
+			return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
 		}
 
 		private static Form Show(params Control[] controls)
@@ -63,7 +75,7 @@ namespace LANLALOR.Tests
 			using(Form form = Show(tabs))
 			{
 				Rectangle rect = tabs.GetTabRect(1);
-				Assert.Same(tabs.TabPages[1], tabs.GetTabPageByTab(new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2)));
+				Assert.Same(tabs.TabPages[1], tabs.GetTabPageByTab(Middle(rect)));
 				Assert.Null(tabs.GetTabPageByTab(new Point(240, 150)));
 			}
 		}
@@ -86,6 +98,22 @@ namespace LANLALOR.Tests
 				Assert.Same(tabs.TabPages[1], closed);
 				// The press on the close button does not select the tab.
 				Assert.Equal(0, tabs.SelectedIndex);
+			}
+		}
+
+		[Fact]
+		public void DraggingATabMovesItOnlyWhenTabExchangeIsOn()
+		{
+			ClickableTabControl tabs = (ClickableTabControl)NewTabs(new ClickableTabControl(), "A", "B", "C");
+			using(Form form = Show(tabs))
+			{
+				tabs.Drag(Middle(tabs.GetTabRect(0)), Middle(tabs.GetTabRect(2)));
+				Assert.Equal("A B C", String.Join(" ", tabs.TabPages.Cast<TabPage>().Select(p => p.Text)));
+
+				tabs.CanTabExchange = true;
+				tabs.Drag(Middle(tabs.GetTabRect(0)), Middle(tabs.GetTabRect(2)));
+				Assert.Equal("B C A", String.Join(" ", tabs.TabPages.Cast<TabPage>().Select(p => p.Text)));
+				Assert.Equal("A", tabs.SelectedTab.Text);
 			}
 		}
 
