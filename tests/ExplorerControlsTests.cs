@@ -12,14 +12,6 @@ namespace LANLALOR.Tests
 	/// </summary>
 	public class ExplorerControlsTests
 	{
-		static ExplorerControlsTests()
-		{
-			// The runner shadow-copies the assemblies, and Mono looks for libwinstub.so beside the copy.
-			string shadowDir = Path.GetDirectoryName(typeof(CShItem).Assembly.Location);
-			if (!File.Exists(Path.Combine(shadowDir, "libwinstub.so")))
-				File.Copy(Path.Combine(TestUtil.OutDir, "libwinstub.so"), Path.Combine(shadowDir, "libwinstub.so"));
-		}
-
 		[Fact]
 		public void ItemListsSubfoldersAndFilesWithSizesTimesAttributesAndParent()
 		{

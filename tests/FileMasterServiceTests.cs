@@ -20,15 +20,6 @@ namespace LANLALOR.Tests
 
 		public FileMasterServiceTests()
 		{
-			// The runner shadow-copies each assembly, and Mono looks for libwinstub.so beside the copy.
-			foreach (Type type in new Type[] { typeof(FileTask), typeof(LANLALOR.Utility.Win32) })
-			{
-				string shadowDir = Path.GetDirectoryName(type.Assembly.Location);
-				if (!File.Exists(Path.Combine(shadowDir, "libwinstub.so")))
-				{
-					File.Copy(Path.Combine(TestUtil.OutDir, "libwinstub.so"), Path.Combine(shadowDir, "libwinstub.so"));
-				}
-			}
 			ServiceManager.GetInstance().ApplicationName = APP;
 			FileTask.IsOverWriteConfirm = false;
 		}

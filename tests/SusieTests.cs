@@ -17,10 +17,6 @@ namespace LANLALOR.Tests
 			string dir = TestUtil.NewDir();
 			File.Copy(Path.Combine(TestUtil.OutDir, "plugins", "ppm.spi"), Path.Combine(dir, "ppm.spi"));
 			File.WriteAllText(Path.Combine(dir, "broken.spi"), "not a library");
-			// The runner shadow-copies the assemblies, and Mono looks for libwinstub.so beside the copy.
-			string shadowDir = Path.GetDirectoryName(typeof(SusiePluginManager).Assembly.Location);
-			if (!File.Exists(Path.Combine(shadowDir, "libwinstub.so")))
-				File.Copy(Path.Combine(TestUtil.OutDir, "libwinstub.so"), Path.Combine(shadowDir, "libwinstub.so"));
 			SusiePluginManager manager = SusiePluginManager.GetInstance();
 			int rows = 0;
 			ProgressCallback progress = (num, denom, data) => { rows++; return 0; };

@@ -124,11 +124,19 @@ namespace LANLALOR.Tests
 				Cursor.Position = new System.Drawing.Point(300, 300);
 				gesture.StartGesture();
 				Cursor.Position = new System.Drawing.Point(400, 305);
-				Thread.Sleep(200);
+				WaitForChanges(changes, 1);
 				Cursor.Position = new System.Drawing.Point(402, 400);
-				Thread.Sleep(200);
+				WaitForChanges(changes, 2);
 				Assert.Equal("→↓", MouseGestureUtility.ConvertGestureString(gesture.FinishGesture()));
 				lock (changes) Assert.Equal(new object[] { "→", "→↓" }, changes.ToArray());
+			}
+		}
+
+		private static void WaitForChanges(ArrayList changes, int count)
+		{
+			for (int i = 0; i < 100 && changes.Count < count; i++)
+			{
+				Thread.Sleep(50);
 			}
 		}
 	}
