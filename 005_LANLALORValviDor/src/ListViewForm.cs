@@ -373,8 +373,9 @@ namespace LANLALOR.ValviDor
 			this.ShowInTaskbar = false;
 			this.Text = "";
 			this.Activated += new System.EventHandler(this.ListViewForm_Activated);
+			this.GotFocus += new System.EventHandler(this.ListViewForm_Activated);
 			this.Resize += new System.EventHandler(this.ListViewForm_Resize);
-			this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.ListViewForm_FormClosed);
+			this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.ListViewForm_FormClosing);
 			((System.ComponentModel.ISupportInitialize)(this.fileSystemWatcher)).EndInit();
 			this.ResumeLayout(false);
 
@@ -659,6 +660,7 @@ namespace LANLALOR.ValviDor
 			{
 				this.RestoreListView();
 			}
+			this.ListViewForm_Activated(this, EventArgs.Empty);
 			this.listView.Focus();
 		}
 
@@ -843,7 +845,8 @@ namespace LANLALOR.ValviDor
 		/// <returns>反映した場合はtrue</returns>
 		public bool SelectItemsChange(bool force)
 		{
-			if(!force && !this._requiredSelectChange)
+			// A tab that has not read a folder yet has nothing to show.
+			if((!force && !this._requiredSelectChange) || this.IsRestore || this.listView.SelectDirPath == null)
 			{
 				return false;
 			}
@@ -1245,22 +1248,8 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private bool IsListedFolder(string dir)
 		{
-			if(this.listView.ContentsType == ListViewContentsTypeEnum.Directory)
-			{
-				return this.listView.SelectDirPath != null &&
-					FormatUtility.IsSameString(dir, this._controller.GetCreateFolderPath(this.listView.SelectDirPath));
-			}
-			if(this.listView.ContentsType == ListViewContentsTypeEnum.DirectoryCombine && this.listView.CombineFolders != null)
-			{
-				foreach(CShItem folder in this.listView.CombineFolders)
-				{
-					if(FormatUtility.IsSameString(dir, folder.Path))
-					{
-						return true;
-					}
-				}
-			}
-			return false;
+			return this.listView.ContentsType == ListViewContentsTypeEnum.Directory && this.listView.SelectDirPath != null &&
+				FormatUtility.IsSameString(dir, this._controller.GetCreateFolderPath(this.listView.SelectDirPath));
 		}
 
 		/// <summary>
@@ -1833,6 +1822,10 @@ namespace LANLALOR.ValviDor
 
 		#region フォームのイベント
 
+		/// <summary>
+		/// アクティブになった時の処理。Monoでは最初の表示の後はActivatedが発生しないため、
+		/// タブの切り替えで受け取るGotFocusでも呼ばれます。
+		/// </summary>
 		private void ListViewForm_Activated(object sender, EventArgs e)
 		{
 			if(this._isClosed)
@@ -1863,8 +1856,15 @@ namespace LANLALOR.ValviDor
 			}
 		}
 
-		private void ListViewForm_FormClosed(object sender, FormClosedEventArgs e)
+		private void ListViewForm_FormClosing(object sender, FormClosingEventArgs e)
 		{
+			// Closing the main form closes every tab; then nothing is recorded or rearranged. The
+			// work is done here rather than when closed, because Mono disposes an MDI child
+			// before it raises FormClosed.
+			if(e.Cancel || e.CloseReason == CloseReason.MdiFormClosing || this._isClosed)
+			{
+				return;
+			}
 			this._isClosed = true;
 			this.fileSystemWatcher.EnableRaisingEvents = false;
 			this.listView.SearchAbort();
@@ -1877,11 +1877,12 @@ namespace LANLALOR.ValviDor
 			this.MarkNode(null, string.Empty);
 			this._controller.MoveHistoryHolder.Remove(this);
 
-			// Closing several tabs at once, or the whole program, takes the tabs out itself.
+			// Closing several tabs at once takes the tabs out itself. Otherwise the tab goes,
+			// another tab becomes active, and then the panes are laid out again.
 			if(!this.IsClosing)
 			{
-				WindowDivider.GetInstance().NotifyCloseEvent(this);
 				this.MainForm.RemoveTabPage(this);
+				WindowDivider.GetInstance().NotifyCloseEvent(this);
 			}
 		}
 
