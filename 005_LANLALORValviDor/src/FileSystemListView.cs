@@ -99,6 +99,10 @@ namespace LANLALOR.ValviDor
 			this._refrectLock = new object();
 			this._rwLock = new System.Threading.ReaderWriterLock();
 			this._filter = string.Empty;
+			// Reading Handle creates the window here, on the UI thread, so the worker can Invoke
+			// on the list from the start; the extended style it has now is the normal style that
+			// SetNormalStyle goes back to.
+			this._normalStyle = (LVS_EX)Win32.SendMessage(this.Handle, LVM_GETEXTENDEDLISTVIEWSTYLE, 0, 0);
 			this._worker = new SetListViewWorker(this);
 			this._worker.OnLoadFinish += new EventHandler(this.OnSetListViewFinish);
 		}

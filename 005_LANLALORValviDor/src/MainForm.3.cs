@@ -199,6 +199,19 @@ namespace LANLALOR.ValviDor
         private void LoadCharactor()
         {
             MethodInvoker m = new MethodInvoker(this.LoadCharactorCore);
+            // Called from the constructor the window has no handle yet, and BeginInvoke needs
+            // one; the call is then posted as soon as the handle is made.
+            if (!this.IsHandleCreated)
+            {
+                EventHandler onHandleCreated = null;
+                onHandleCreated = delegate
+                {
+                    this.HandleCreated -= onHandleCreated;
+                    this.BeginInvoke(m);
+                };
+                this.HandleCreated += onHandleCreated;
+                return;
+            }
             this.BeginInvoke(m);
         }
 
