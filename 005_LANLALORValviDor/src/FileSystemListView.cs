@@ -1228,6 +1228,8 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void InitializeComponent(){
 			components = new System.ComponentModel.Container();
+			this.DoubleClick += new System.EventHandler(this.FileSystemListView_DoubleClick);
+			this.KeyDown += new System.Windows.Forms.KeyEventHandler(this.FileSystemListView_KeyDown);
 		}
 
 		public ExplorerListViewItem ParentItem{

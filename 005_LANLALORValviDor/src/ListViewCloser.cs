@@ -47,7 +47,8 @@ namespace LANLALOR.ValviDor
 		public static void CloseAllButThis(TabPage targetTabPage)
 		{
 			MainForm.IsTreeViewRefresh = true;
-			foreach (TabPage tp in MainForm.tabCtrlWindows.TabPages)
+			// A copy is walked: under Mono the pages collection shifts as pages are removed.
+			foreach (TabPage tp in new System.Collections.ArrayList(MainForm.tabCtrlWindows.TabPages))
 			{
 				if (targetTabPage != tp)
 				{

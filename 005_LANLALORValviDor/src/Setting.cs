@@ -270,7 +270,7 @@ namespace LANLALOR.ValviDor
         /// <summary>
         /// タブの右クリックのアクションの種類
         /// </summary>
-        private string _tabRightClickAction;
+        private string _tabRightClickAction = "TabPopupMenuCommand";
         /// <summary>
         /// タブのダブルクリックのアクション
         /// </summary>
