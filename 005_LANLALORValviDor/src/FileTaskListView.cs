@@ -108,6 +108,9 @@ namespace LANLALOR.ValviDor
 			this.Columns.Add("タイプ",50,HorizontalAlignment.Left);
 			this.Columns.Add("ステータス",65,HorizontalAlignment.Left);
 			this.Columns.Add("Total Time",80,HorizontalAlignment.Right);
+			// The window is made here, on the UI thread, so a task's end seen on its own thread is
+			// handed to the UI thread even while the file task tab has never been shown.
+			this.CreateHandle();
 		}
 
 		#region コンポーネント デザイナで生成されたコード 
