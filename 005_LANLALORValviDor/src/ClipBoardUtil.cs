@@ -84,7 +84,8 @@ namespace LANLALOR.ValviDor
 		{
 			IDataObject dataObj = Clipboard.GetDataObject();
 
-			if (dataObj.GetDataPresent(DataFormats.FileDrop))
+			// An empty clipboard gives no data object here.
+			if (dataObj != null && dataObj.GetDataPresent(DataFormats.FileDrop))
 				return (string[])dataObj.GetData(DataFormats.FileDrop);
 			else
 				return null;

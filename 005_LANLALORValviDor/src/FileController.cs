@@ -451,12 +451,15 @@ namespace LANLALOR.ValviDor
 		/// <returns>シェルがメニューを返さなければfalse</returns>
 		public bool GetExplorerContextMenu(CShItem[] items, CShItem parentItem, IntPtr hWnd, int x, int y)
 		{
+			// ValviDor's own items come first; the shell's items follow them in the same menu.
+			ContextMenu cm = new ContextMenu();
+			ShellMenuHelper.CreateOwnerContextMenu(cm, items);
 			// The folder that holds the items gives the menu for their last item IDs.
 			CShItem parent = (parentItem != null) ? parentItem : items[0].Parent;
 			IShellFolder folder = parent.IShellFolder;
 			if (folder == null)
 			{
-				return false;
+				return this.ShowOwnerContextMenu(cm, hWnd, x, y);
 			}
 			IntPtr[] pidls = new IntPtr[items.Length];
 			for (int i = 0; i < items.Length; i++)
@@ -470,17 +473,27 @@ namespace LANLALOR.ValviDor
 			Marshal.ReleaseComObject(folder);
 			if (result != 0 || menuObject == null)
 			{
-				return false;
+				return this.ShowOwnerContextMenu(cm, hWnd, x, y);
 			}
 
 			// While the menu is open, the tree and the list hand the messages of its sub-menus to
 			// ContextMenu2.
 			this._contextMenu2 = (IContextMenu2)menuObject;
-			IntPtr hMenu = CreatePopupMenu();
+			IntPtr hMenu = cm.Handle;
 			try
 			{
-				this._contextMenu2.QueryContextMenu(hMenu, 0, 1, 0x7FFF, CMF_EXPLORE);
+				this._contextMenu2.QueryContextMenu(hMenu, (uint)cm.MenuItems.Count, 1, 0x7FFF, CMF_EXPLORE);
 				int command = TrackPopupMenuEx(hMenu, TPM_RETURNCMD, x, y, hWnd, IntPtr.Zero);
+				foreach (MenuItem item in cm.MenuItems)
+				{
+					// ValviDor's own items answer with their own IDs.
+					if (item is ShellMenuItem && ((ShellMenuItem)item).MenuId == command)
+					{
+						item.PerformClick();
+						command = 0;
+						break;
+					}
+				}
 				if (command > 0)
 				{
 					// The verb is the command's offset from the first ID given to QueryContextMenu.
@@ -497,11 +510,21 @@ namespace LANLALOR.ValviDor
 			}
 			finally
 			{
-				DestroyMenu(hMenu);
+				cm.Dispose();
 				Marshal.ReleaseComObject(this._contextMenu2);
 				this._contextMenu2 = null;
 			}
 			return true;
+		}
+
+		/// <summary>
+		/// シェルがメニューを返さない時、ValviDorの項目だけのメニューを表示します。
+		/// </summary>
+		private bool ShowOwnerContextMenu(ContextMenu cm, IntPtr hWnd, int x, int y)
+		{
+			Control owner = Control.FromHandle(hWnd);
+			cm.Show(owner, owner.PointToClient(new Point(x, y)));
+			return false;
 		}
 
 		private const uint CMF_EXPLORE = 0x4;
@@ -523,13 +546,7 @@ namespace LANLALOR.ValviDor
 		}
 
 		[DllImport("user32.dll")]
-		private static extern IntPtr CreatePopupMenu();
-
-		[DllImport("user32.dll")]
 		private static extern int TrackPopupMenuEx(IntPtr hMenu, uint uFlags, int x, int y, IntPtr hWnd, IntPtr lptpm);
-
-		[DllImport("user32.dll")]
-		private static extern bool DestroyMenu(IntPtr hMenu);
 		#endregion
 
 		//========================================================================
