@@ -42,7 +42,9 @@ namespace LANLALOR.ValviDor
 				if (d != null) d.Dispose();
 			}
 			_watcherMap.Clear();
-			SetObserveDrive(Environment.SystemDirectory);
+			// Mono has no system folder, and its watcher cannot take "/" with all its folders (/proc
+			// refuses to be read): the home folder is watched in the system drive's place.
+			SetObserveDrive(Environment.SystemDirectory == string.Empty ? FileUtility.MYDOCUMENTS : Environment.SystemDirectory);
 		}
 
 		//BML領域で監視対象ドライブかチェック
@@ -93,7 +95,7 @@ namespace LANLALOR.ValviDor
 					try
 					{
 						//ドライブをFileSystemWatcherで監視
-						FileSystemWatcher watcher = new FileSystemWatcher(rootPath);
+						FileSystemWatcher watcher = new FileSystemWatcher(rootPath == "/" ? dirPath : rootPath);
 						watcher.EnableRaisingEvents = true;
 						watcher.IncludeSubdirectories = true;
 						// Only directory-name changes are watched, across the whole drive.

@@ -36,6 +36,18 @@ namespace LANLALOR.ExplorerControls
 			}
 		}
 
+		/// <summary>
+		/// 中ボタンではノードを選択しません (Windows のツリービューと同じ)。Mono は中ボタンを離した時にも
+		/// 押した時のノードを選択するため、押したことを伝えません。
+		/// </summary>
+		protected override void OnMouseDown(MouseEventArgs e)
+		{
+			if (e.Button != MouseButtons.Middle)
+			{
+				base.OnMouseDown(e);
+			}
+		}
+
 		protected override void OnDrawNode(DrawTreeNodeEventArgs e)
 		{
 			if ((e.State & TreeNodeStates.Selected) == 0 || e.Bounds.IsEmpty)
