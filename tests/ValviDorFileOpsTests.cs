@@ -55,6 +55,112 @@ namespace LANLALOR.Tests
 			return clip + " " + cut;
 		}
 
+		/// <summary>
+		/// Job 10: Edit>フォルダを指定してコピー with a new target folder, rename on overwrite and a filter;
+		/// Edit>ここにフォルダ構造をコピー.
+		/// </summary>
+		public static string PasteFormSteps(MainForm form, string[] args)
+		{
+			string src = args[0], dst = args[1];
+			Select(form, src, "d");
+			ValviDorSession.OnUIAsync(form, () => Item(form, "mnEditCopyDialog").PerformClick());
+			PasteForm paste = null;
+			WaitFor(() => (paste = Application.OpenForms.OfType<PasteForm>().FirstOrDefault()) != null);
+			ValviDorSession.OnUI(form, delegate()
+			{
+				((TextBox)Field(paste, "txtDest")).Text = dst;
+				((TextBox)Field(paste, "txtFilter")).Text = @"\.txt$";
+				((RadioButton)Field(paste, "rbOverwriteRename")).Checked = true;
+			});
+			Shot("pasteform");
+			ValviDorSession.OnUIAsync(form, () => ((Button)Field(paste, "btnOk")).PerformClick());
+			WaitFor(() => Tasks(form).EndsWith("完了"));
+			string copied = string.Join(",", Directory.GetFileSystemEntries(dst, "*", SearchOption.AllDirectories).Select(f => f.Substring(dst.Length + 1)).OrderBy(f => f));
+			Select(form, src, "d");
+			Key(form, Keys.Control | Keys.C);
+			Go(form, args[1]);
+			Click(form, "mnEditCopyFolderTree");
+			WaitFor(() => Directory.Exists(Path.Combine(args[1], "d", "e")) && Shown(form, "d"));
+			Shot("pasted");
+			return copied + " " + File.ReadAllText(Path.Combine(dst, "x.txt")) + "|" + Directory.GetFiles(Path.Combine(args[1], "d"), "*", SearchOption.AllDirectories).Length;
+		}
+
+		/// <summary>
+		/// Job 11: Del to the Trash, Shift+Del after its question, the folder's contents from its menu, and
+		/// Tools>ごみ箱の中身を完全削除. Returns the questions asked.
+		/// </summary>
+		public static string DeleteSteps(MainForm form, string[] args)
+		{
+			string dir = args[0], trash = Path.Combine(args[1], ".local", "share", "Trash", "files");
+			Select(form, dir, "a.txt");
+			Key(form, Keys.Delete);
+			WaitFor(() => File.Exists(Path.Combine(trash, "a.txt")) && !File.Exists(Path.Combine(dir, "a.txt")) && !Shown(form, "a.txt"));
+			Select(form, dir, "b.txt");
+			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Shift | Keys.Delete));
+			string kill = Answer("Yes");
+			WaitFor(() => !File.Exists(Path.Combine(dir, "b.txt")) && !Shown(form, "b.txt"));
+			ListViewForm list = Select(form, dir, "d");
+			ValviDorSession.OnUIAsync(form, delegate()
+			{
+				ContextMenu menu = new ContextMenu();
+				ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(list));
+				menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith("このフォルダの中身")).PerformClick();
+			});
+			string contents = Answer("Yes");
+			WaitFor(() => Directory.Exists(Path.Combine(dir, "d")) && Directory.GetFileSystemEntries(Path.Combine(dir, "d")).Length == 0);
+			ValviDorSession.OnUIAsync(form, () => Item(form, "mnToolEraceRecycleBox").PerformClick());
+			string erase = Answer("Yes");
+			WaitFor(() => Directory.GetFileSystemEntries(trash).Length == 0);
+			return kill + "|" + contents + "|" + erase;
+		}
+
+		/// <summary>
+		/// Job 12: the file task panel's keys on a finished copy (Enter shows the target, Ctrl+R repeats,
+		/// Ctrl+Z undoes, Ctrl+D adds a favorite, Ctrl+Del removes finished ones), then Ctrl+A aborts a long
+		/// copy and closing with it queued asks first.
+		/// </summary>
+		public static string TaskPanelSteps(MainForm form, string[] args)
+		{
+			string src = args[0], dst = args[1];
+			FileTaskListView tasks = PanelManager.GetInstance().FileTaskPanel.fileTaskListView;
+			Select(form, src, "a.txt");
+			Key(form, Keys.Control | Keys.C);
+			Go(form, dst);
+			Key(form, Keys.Control | Keys.V);
+			WaitFor(() => Tasks(form) == "完了");
+			Go(form, src);
+			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
+			TaskKey(tasks, Keys.Return);
+			WaitFor(() => OnUI(form, () => ValviDorSession.ActiveList(form).listView.SelectDirPath) == dst);
+			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
+			TaskKey(tasks, Keys.Control | Keys.R);
+			WaitFor(() => Tasks(form) == "完了,完了");
+			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
+			ValviDorSession.OnUIAsync(form, () => TaskKey(tasks, Keys.Control | Keys.Z));
+			string undo = Answer("Yes");
+			WaitFor(() => Tasks(form) == "完了,完了,完了" && !File.Exists(Path.Combine(dst, "a.txt")));
+			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
+			ValviDorSession.OnUIAsync(form, () => TaskKey(tasks, Keys.Control | Keys.D));
+			Shot("fav");
+			ValviDorSession.AnswerDialog("&OK");
+			string fav = OnUI(form, () => PanelManager.GetInstance().FavTreePanel.FavoriteTreeView.Nodes[0].LastNode.Text);
+			TaskKey(tasks, Keys.Control | Keys.Delete);
+			int left = OnUI(form, () => tasks.Items.Count);
+			// A long copy: closing the window asks first (No keeps it open), Ctrl+A aborts it.
+			Select(form, src, "big");
+			Key(form, Keys.Control | Keys.C);
+			Go(form, dst);
+			Key(form, Keys.Control | Keys.V);
+			WaitFor(() => Tasks(form) == "実行中");
+			ValviDorSession.OnUIAsync(form, () => form.Close());
+			string close = Answer("No");
+			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
+			ValviDorSession.OnUIAsync(form, () => TaskKey(tasks, Keys.Control | Keys.A));
+			string abort = Answer("OK");
+			WaitFor(() => Tasks(form) == "エラー");
+			return close + "|" + abort + "|" + undo + "|" + fav + "|" + left;
+		}
+
 		#endregion
 
 		#region Helpers (run inside ValviDor)
@@ -149,6 +255,42 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
+		/// The text of the newest open message box.
+		/// </summary>
+		private static string Message()
+		{
+			Form box = null;
+			WaitFor(() => (box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
+			return ((string)Field(box, "msgbox_text")).Replace("\r", "").Replace("\n", " ");
+		}
+
+		public static void Shot(string name)
+		{
+			System.Threading.Thread.Sleep(800);
+			System.Diagnostics.Process.Start("import", "-window root /tmp/h9/" + name + ".png").WaitForExit();
+		}
+
+		/// <summary>
+		/// The newest message box's text, after clicking its button.
+		/// </summary>
+		private static string Answer(string button)
+		{
+			string text = Message();
+			ValviDorSession.AnswerDialog(button);
+			return text;
+		}
+
+		private static MenuItem Item(MainForm form, string item)
+		{
+			return (MenuItem)Field(form, item);
+		}
+
+		private static void TaskKey(FileTaskListView tasks, Keys key)
+		{
+			ValviDorSession.OnUI(tasks, () => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tasks, new object[] { new KeyEventArgs(key) }));
+		}
+
+		/// <summary>
 		/// Clicks the main form's menu item of that field name.
 		/// </summary>
 		private static void Click(MainForm form, string item)
@@ -174,6 +316,47 @@ namespace LANLALOR.Tests
 				}
 			}
 			return dir;
+		}
+
+		[Fact]
+		public void CopyToAChosenFolderAndCopyTheFolderStructure()
+		{
+			string src = NewFolder("d/", "d/e/", "d/x.txt", "d/e/y.txt", "d/z.log"), dst = NewFolder("x.txt");
+			using (ValviDorSession vd = new ValviDorSession(src))
+			{
+				// The filter keeps .txt files below the folder; the old x.txt is kept as bak_x.txt; the
+				// folder structure has no files.
+				Assert.Equal("bak_x.txt,e,e/y.txt,x.txt d/x.txt|0", vd.Run("ValviDorFileOpsTests.PasteFormSteps", src, dst));
+			}
+		}
+
+		[Fact]
+		public void DeleteToTrashPermanentlyContentsAndEmptyTrash()
+		{
+			string dir = NewFolder("a.txt", "b.txt", "d/", "d/e/", "d/e/x.txt", "d/y.txt");
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				Assert.Equal(dir + "/b.txt  を完全削除します。よろしいですか？|" + dir + "/d\\*.*  を完全削除します。よろしいですか？|"
+					+ "ごみ箱内の完全削除を実行します。 よろしいですか？", vd.Run("ValviDorFileOpsTests.DeleteSteps", dir, vd.Home));
+			}
+		}
+
+		[Fact]
+		public void FileTaskPanel()
+		{
+			string src = NewFolder("a.txt"), dst = NewFolder();
+			using (FileStream big = File.Create(Path.Combine(src, "big")))
+			{
+				big.SetLength(300L << 20);
+			}
+			using (ValviDorSession vd = new ValviDorSession(src))
+			{
+				Assert.Equal("まだファイルタスクが実行中です。 このまま終了するとファイルが破損したり、予期せぬ結果を引き起こす可能性があります。  本当に終了してもよろしいですか？|"
+					+ "ファイルタスクを中止しました。|" + dst + "/a.txt を完全削除します。  ※ファイルが上書きされていた場合は、予期せぬ結果を引き起こす可能性があります。 本当に実行してよろしいですか？|コピー|0",
+					vd.Run("ValviDorFileOpsTests.TaskPanelSteps", src, dst));
+			}
+			Directory.Delete(src, true);
+			Directory.Delete(dst, true);
 		}
 
 		[Fact]

@@ -195,10 +195,10 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		public void RemoveFinishedItem()
 		{
-			// Items are removed while the same collection is being walked; the remove condition
-			// depends on the exact status text, so any change to these strings must match every
-			// place that sets or tests them.
-			foreach(ListViewItem i in this.Items)
+			// Items are removed while walking a copy of the rows (Mono walks the live collection and
+			// would skip the row after each removed one); the remove condition depends on the exact
+			// status text, so any change to these strings must match every place that sets or tests them.
+			foreach(ListViewItem i in new System.Collections.ArrayList(this.Items))
 			{
 				if(i.SubItems[3].Text == "完了"
 					|| i.SubItems[3].Text == "エラー")
