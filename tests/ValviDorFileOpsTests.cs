@@ -161,6 +161,95 @@ namespace LANLALOR.Tests
 			return close + "|" + abort + "|" + undo + "|" + fav + "|" + left;
 		}
 
+		/// <summary>
+		/// Job 13: F2 in the list and in the tree, RenameForm from the item menu (trim, replace, insert, extension
+		/// case), TreeRenameCommand, and File>リネーム履歴 undoing the newest rename.
+		/// </summary>
+		public static string RenameSteps(MainForm form, string[] args)
+		{
+			string dir = args[0];
+			Select(form, dir, "a.txt");
+			Edit(form, ValviDorSession.ActiveList(form).listView, typeof(ListView), () => Key(form, Keys.F2), "b.txt");
+			WaitFor(() => File.Exists(Path.Combine(dir, "b.txt")) && Shown(form, "b.txt"));
+			Go(form, Path.Combine(dir, "t"));
+			TreeView tree = form.TreeView.InnerTreeView;
+			WaitFor(() => OnUI(form, () => form.TreeView.SelectedItem.Path) == Path.Combine(dir, "t"));
+			Edit(form, tree, typeof(TreeView), delegate()
+			{
+				tree.Focus();
+				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.F2) });
+			}, "u");
+			WaitFor(() => Directory.Exists(Path.Combine(dir, "u")) && OnUI(form, () => tree.SelectedNode.Text) == "u");
+			ListViewForm list = Select(form, dir, "コピー ～ x (1).txt");
+			ValviDorSession.OnUIAsync(form, delegate()
+			{
+				ContextMenu menu = new ContextMenu();
+				ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(list));
+				menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith("名前の変更")).PerformClick();
+			});
+			RenameForm rename = null;
+			WaitFor(() => (rename = Application.OpenForms.OfType<RenameForm>().FirstOrDefault()) != null && OnUI(form, () => rename.Visible));
+			ValviDorSession.OnUI(form, delegate()
+			{
+				((ComboBox)Field(rename, "cbTrim")).SelectedIndex = 0;
+				((Button)Field(rename, "btnTrim")).PerformClick();
+				((Button)Field(rename, "btnReplace")).PerformClick();
+				((ComboBox)Field(rename, "cbInsert")).SelectedIndex = 3;
+				((Button)Field(rename, "btnInsert")).PerformClick();
+				((Button)Field(rename, "btnExtUpper")).PerformClick();
+				((Button)Field(rename, "btnExecute")).PerformClick();
+			});
+			string renamed = string.Join(",", Directory.GetFiles(dir, "2*").Select(Path.GetFileName));
+			ValviDorSession.OnUIAsync(form, () => new TreeRenameCommand().Execute(new LANLALOR.ExplorerControls.CShItem(Path.Combine(dir, "u"))));
+			WaitFor(() => (rename = Application.OpenForms.OfType<RenameForm>().FirstOrDefault()) != null && OnUI(form, () => rename.Visible));
+			ValviDorSession.OnUI(form, delegate()
+			{
+				((TextBox)Field(rename, "txtNewName")).Text = "v";
+				((Button)Field(rename, "btnExecute")).PerformClick();
+			});
+			ValviDorSession.OnUIAsync(form, () => Item(form, "mnFileRenameHistory").PerformClick());
+			RenameHistoryForm history = null;
+			WaitFor(() => (history = Application.OpenForms.OfType<RenameHistoryForm>().FirstOrDefault()) != null);
+			ListView lv = (ListView)Field(history, "lvHistory");
+			string entries = OnUI(form, () => string.Join(",", lv.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t)));
+			ValviDorSession.OnUI(form, () => lv.Items.Cast<ListViewItem>().First(i => i.Text.StartsWith("コピー")).Selected = true);
+			ValviDorSession.OnUIAsync(form, () => ((Button)Field(history, "btnUndo")).PerformClick());
+			string undo = Answer("Yes");
+			WaitFor(() => File.Exists(Path.Combine(dir, "コピー ～ x (1).txt")));
+			ValviDorSession.AnswerDialog("閉じる");
+			WaitFor(() => Shown(form, "コピー ～ x (1).txt"));
+			return renamed + "|" + entries + "|" + undo + "|" + string.Join(",", Directory.GetFileSystemEntries(dir).Select(Path.GetFileName).OrderBy(f => f));
+		}
+
+		/// <summary>
+		/// Starts a label edit, types the name into the control's edit box and presses Enter there.
+		/// </summary>
+		private static void Edit(MainForm form, Control control, Type type, MethodInvoker start, string name)
+		{
+			ValviDorSession.OnUI(form, delegate()
+			{
+				start();
+				object owner = type == typeof(ListView) ? Field2(control, type, "item_control") : control;
+				TextBox box = (TextBox)Field2(owner, owner == control ? type : owner.GetType(), "edit_text_box");
+				box.Text = name;
+				box.GetType().GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
+			});
+		}
+
+		private static object Field2(object o, Type t, string name)
+		{
+			return t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+		}
+
+		private static System.Collections.Generic.IEnumerable<Control> All(Control c)
+		{
+			foreach (Control x in c.Controls)
+			{
+				yield return x;
+				foreach (Control y in All(x)) yield return y;
+			}
+		}
+
 		#endregion
 
 		#region Helpers (run inside ValviDor)
@@ -357,6 +446,19 @@ namespace LANLALOR.Tests
 			}
 			Directory.Delete(src, true);
 			Directory.Delete(dst, true);
+		}
+
+		[Fact]
+		public void Rename()
+		{
+			string dir = NewFolder("a.txt", "t/", "コピー ～ x (1).txt");
+			File.SetLastWriteTime(Path.Combine(dir, "コピー ～ x (1).txt"), new DateTime(2020, 1, 2));
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				// Trim of the copy prefix, brackets to full width, the file's date inserted, extension upper case.
+				Assert.Equal("20200102x （1）.TXT|a.txt,t,u,コピー ～ x (1).txt|全1アイテムのリネームを元に戻します。 よろしいですか？|b.txt,v,コピー ～ x (1).txt",
+					vd.Run("ValviDorFileOpsTests.RenameSteps", dir));
+			}
 		}
 
 		[Fact]

@@ -27,7 +27,7 @@ namespace LANLALOR.ValviDor
 			// after the dialog closes.
 			if(LANLALOR.Utility.LanlalorDirectory.ExistsFileOrDir(item.Path))
 			{
-				ExplorerControls.CShItem[] items = {item};
+				string[] items = {item.Path};
 				RenameForm frm = new RenameForm(items);
 				frm.ShowDialog();
 			}
