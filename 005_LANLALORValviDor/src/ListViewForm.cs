@@ -614,6 +614,8 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		public void SetSearchPath(string dir, bool containsSubDir)
 		{
+			// The searched folder stands for the results' folder in the status bar and the panels.
+			this.listView.SelectDirPath = dir;
 			this.BindWatcher(dir, containsSubDir);
 		}
 
@@ -907,6 +909,13 @@ namespace LANLALOR.ValviDor
 				ContentsPreviewPanel panel = PanelManager.GetInstance().ContentsPreviewPanel;
 				MainViewHelper.ClearPreviewImage();
 				panel.txtPreview.Text = string.Empty;
+				if(item != null && item.ShellFolderItem.IsDisk)
+				{
+					// A drive shows its space and file system as text.
+					panel.SetPreviewMode(PreviewModeEnum.Text);
+					panel.txtPreview.Text = MainViewHelper.GetDriveInformation(item.Path);
+					return;
+				}
 				if(item == null || item.ShellItemType != ShellItemType.File || !LanlalorDirectory.ExistsFile(item.Path))
 				{
 					return;

@@ -182,11 +182,11 @@ namespace LANLALOR.ValviDor
 					//サイズで絞り込み
 					if (_info.EnabledSize)
 					{
-						// When size filtering is on, directories never match. Small keeps files of
+						// When size filtering is on, directories never match. Larger keeps files of
 						// at least Size bytes, otherwise at most Size.
 						if (!fsInfo.IsDirectory)
 						{
-							if (_info.SearchSizeType == SearchSizeType.Smaller)
+							if (_info.SearchSizeType == SearchSizeType.Larger)
 							{
 								if (fsInfo.FileSize < _info.Size) return false;
 							}

@@ -226,8 +226,7 @@ namespace LANLALOR.ValviDor
 			{
 				#region 移動ダイアログ
 
-				// FastMove opens the dialog in move mode. The Move type added by the menu builder
-				// matches none of these branches.
+				// FastMove opens the dialog in move mode.
 				OpenCopyDialog(menuItem.FolderItems,true);
 
 				#endregion
