@@ -25,9 +25,10 @@ namespace LANLALOR.Tests
 			string src = args[0], dst = args[1];
 			Select(form, src, "a.txt");
 			Click(form, "mnEditCopy");
+			WaitFor(() => Clip(form) == "a.txt");
 			Select(form, src, "b.txt");
 			Click(form, "mnEditCopyAdd");
-			string clip = OnUI(form, () => string.Join("|", ClipBoardUtil.GetFilePathArray().Select(Path.GetFileName)));
+			string clip = Clip(form);
 			Go(form, dst);
 			Click(form, "mnEditPaste");
 			WaitFor(() => File.Exists(Path.Combine(dst, "a.txt")) && File.Exists(Path.Combine(dst, "b.txt")) && Shown(form, "b.txt"));
@@ -52,7 +53,12 @@ namespace LANLALOR.Tests
 			ListViewForm list = Go(form, Path.Combine(dst, "s"));
 			ValviDorSession.OnUI(form, () => new ListMoveHereCommand().Execute(list));
 			WaitFor(() => !File.Exists(Path.Combine(dst, "b.txt")) && File.Exists(Path.Combine(dst, "s", "b.txt")) && Shown(form, "b.txt"));
-			return clip + " " + cut;
+			// A folder pasted into its own subfolder gets the code's message.
+			Select(form, src, "d");
+			Key(form, Keys.Control | Keys.C);
+			Go(form, Path.Combine(src, "d", "e"));
+			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Control | Keys.V));
+			return clip + " " + cut + " " + Answer("OK");
 		}
 
 		/// <summary>
@@ -222,15 +228,95 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
+		/// Job 14: Ctrl+B opens BatchRenameForm; each mode's preview, then the full-width rename run.
+		/// </summary>
+		public static string BatchRenameSteps(MainForm form, string[] args)
+		{
+			Go(form, args[0]);
+			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Control | Keys.B));
+			BatchRenameForm batch = null;
+			WaitFor(() => (batch = Application.OpenForms.OfType<BatchRenameForm>().FirstOrDefault()) != null && OnUI(form, () => batch.Visible));
+			ListView preview = (ListView)Field(batch, "renameListView");
+			string r = string.Empty;
+			foreach (string mode in new string[] { "rbWildCard *1* w$0", "rbRegex ^a(\\d) r$1", "rbString Bb Cc", "rbUpper", "rbLower", "rbNarrow", "rbWide" })
+			{
+				string[] m = mode.Split(' ');
+				r += OnUI(form, delegate()
+				{
+					((RadioButton)Field(batch, m[0])).Checked = true;
+					((ComboBox)Field(batch, "cbSearch")).Text = m.Length > 1 ? m[1] : "";
+					((ComboBox)Field(batch, "cbReplace")).Text = m.Length > 1 ? m[2] : "";
+					((Button)Field(batch, "btnPreview")).PerformClick();
+					return m[0].Substring(2) + ":" + string.Join(",", preview.Items.Cast<ListViewItem>().Where(i => i.Text != i.SubItems[1].Text).Select(i => i.Text + ">" + i.SubItems[1].Text)) + " ";
+				});
+			}
+			ValviDorSession.OnUIAsync(form, () => ((Button)Field(batch, "btnOk")).PerformClick());
+			r += Answer("OK");
+			ValviDorSession.OnUI(form, () => ((Button)Field(batch, "btnCancel")).PerformClick());
+			WaitFor(() => Shown(form, "カナ.txt"));
+			return r + "|" + string.Join(",", Directory.GetFiles(args[0]).Select(Path.GetFileName).OrderBy(f => f));
+		}
+
+		/// <summary>
+		/// Job 15: Ctrl+D (new folder, named in place), Ctrl+L (numbered folders), Tools>絶対パスからフォルダ作成
+		/// (empty, then a typed path), File>新規作成's text file.
+		/// </summary>
+		public static string CreateSteps(MainForm form, string[] args)
+		{
+			string dir = args[0];
+			ListViewForm list = Go(form, dir);
+			Edit(form, list.listView, typeof(ListView), () => Key(form, Keys.Control | Keys.D), "made");
+			WaitFor(() => Directory.Exists(Path.Combine(dir, "made")) && Shown(form, "made"));
+			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Control | Keys.L));
+			NewFolderExForm ex = null;
+			WaitFor(() => (ex = Application.OpenForms.OfType<NewFolderExForm>().FirstOrDefault()) != null);
+			ValviDorSession.OnUI(form, delegate()
+			{
+				((TextBox)Field(ex, "txtName")).Text = "n";
+				((NumericUpDown)Field(ex, "nudCount")).Value = 3;
+				((NumericUpDown)Field(ex, "nudDigits")).Value = 2;
+			});
+			ValviDorSession.AnswerDialog("作成");
+			WaitFor(() => Shown(form, "n03"));
+			ValviDorSession.OnUIAsync(form, () => Item(form, "mnToolCreateFolder").PerformClick());
+			CreateFolderWithPathForm withPath = null;
+			WaitFor(() => (withPath = Application.OpenForms.OfType<CreateFolderWithPathForm>().FirstOrDefault()) != null);
+			TextBox path = (TextBox)Field(withPath, "txtPath");
+			ValviDorSession.OnUI(form, () => path.Text = "");
+			ValviDorSession.OnUIAsync(form, () => ((Button)Field(withPath, "btnOk")).PerformClick());
+			string empty = Answer("OK");
+			ValviDorSession.OnUI(form, () => path.Text = Path.Combine(dir, "p", "q"));
+			ValviDorSession.AnswerDialog("作成");
+			WaitFor(() => Shown(form, "p"));
+			// File>新規作成 lists the types that have a ShellNew key in the registry, as Windows has for .txt.
+			Microsoft.Win32.RegistryKey txt = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(".txt");
+			txt.SetValue("", "txtfile");
+			txt.CreateSubKey("ShellNew").SetValue("FileName", "t.txt");
+			Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("txtfile").SetValue("", "テキスト ドキュメント");
+			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Templates));
+			File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Templates), "t.txt"), "template");
+			MenuItem create = Item(form, "mnFileCreateNew");
+			ValviDorSession.OnUI(form, () => typeof(MenuItem).GetMethod("OnSelect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(create, new object[] { EventArgs.Empty }));
+			Edit(form, list.listView, typeof(ListView), () => create.MenuItems[3].PerformClick(), "note.txt");
+			WaitFor(() => File.Exists(Path.Combine(dir, "note.txt")) && Shown(form, "note.txt"));
+			return empty + "|" + create.MenuItems[3].Text + " " + File.ReadAllText(Path.Combine(dir, "note.txt")) + "|" + string.Join(",", Directory.GetFileSystemEntries(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f));
+		}
+
+		/// <summary>
 		/// Starts a label edit, types the name into the control's edit box and presses Enter there.
 		/// </summary>
 		private static void Edit(MainForm form, Control control, Type type, MethodInvoker start, string name)
 		{
+			// The pointer away from the command bar, which opens under it and takes the focus from the edit box.
+			ValviDorSession.OnUI(form, () => Cursor.Position = new System.Drawing.Point(700, 850));
+			ValviDorSession.OnUI(form, start);
+			object owner = type == typeof(ListView) ? Field2(control, type, "item_control") : control;
+			TextBox box = (TextBox)Field2(owner, owner == control ? type : owner.GetType(), "edit_text_box");
+			WaitFor(() => OnUI(form, () => box.Visible));
+			// Typing takes a moment, in which the list takes in the watcher's news of the new item.
+			System.Threading.Thread.Sleep(1500);
 			ValviDorSession.OnUI(form, delegate()
 			{
-				start();
-				object owner = type == typeof(ListView) ? Field2(control, type, "item_control") : control;
-				TextBox box = (TextBox)Field2(owner, owner == control ? type : owner.GetType(), "edit_text_box");
 				box.Text = name;
 				box.GetType().GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
 			});
@@ -269,6 +355,11 @@ namespace LANLALOR.Tests
 			{
 				throw new Exception("line " + line + ": " + Dump(), ex);
 			}
+		}
+
+		private static string Clip(MainForm form)
+		{
+			return OnUI(form, () => string.Join("|", (ClipBoardUtil.GetFilePathArray() ?? new string[0]).Select(Path.GetFileName)));
 		}
 
 		private static string Tasks(MainForm form)
@@ -462,12 +553,44 @@ namespace LANLALOR.Tests
 		}
 
 		[Fact]
+		public void BatchRename()
+		{
+			string dir = NewFolder("a1.txt", "Bb.log", "ｶﾅ.txt");
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				Assert.Equal(("WildCard:a1.txt>wa1.txt Regex:a1.txt>r1.txt String:Bb.log>Cc.log Upper:a1.txt>A1.txt,Bb.log>BB.log Lower:Bb.log>bb.log Narrow: "
+					+ "Wide:a1.txt>ａ１.txt,Bb.log>Ｂｂ.log,ｶﾅ.txt>カナ.txt 下記の通りリネームを行いました。  D/a1.txt→D/ａ１.txt D/Bb.log→D/Ｂｂ.log D/ｶﾅ.txt→D/カナ.txt|ａ１.txt,Ｂｂ.log,カナ.txt").Replace("D/", dir + "/"),
+					vd.Run("ValviDorFileOpsTests.BatchRenameSteps", dir));
+			}
+		}
+
+		[Fact]
+		public void CreateFoldersAndFiles()
+		{
+			string dir = NewFolder();
+			// ValviDor's own registry (Windows' HKCR), kept apart from the machine's.
+			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", TestUtil.NewDir());
+			try
+			{
+				using (ValviDorSession vd = new ValviDorSession(dir))
+				{
+					Assert.Equal("フォルダ名が入力されていません。|テキスト ドキュメント template|made,n01,n02,n03,note.txt,p,p/q",
+						vd.Run("ValviDorFileOpsTests.CreateSteps", dir));
+				}
+			}
+			finally
+			{
+				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			}
+		}
+
+		[Fact]
 		public void ClipboardCopyCutPasteAndMoveHere()
 		{
-			string src = NewFolder("a.txt", "b.txt"), dst = NewFolder();
+			string src = NewFolder("a.txt", "b.txt", "d/", "d/e/"), dst = NewFolder();
 			using (ValviDorSession vd = new ValviDorSession(src))
 			{
-				Assert.Equal("a.txt|b.txt True", vd.Run("ValviDorFileOpsTests.ClipboardSteps", src, dst));
+				Assert.Equal("a.txt|b.txt True ここにコピーすることはできません。", vd.Run("ValviDorFileOpsTests.ClipboardSteps", src, dst));
 			}
 		}
 	}

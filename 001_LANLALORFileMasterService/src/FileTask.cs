@@ -419,9 +419,10 @@ namespace LANLALOR.FileMasterService
 					foreach (string source in _sourceArray)
 					{
 						// The comparison is case-insensitive and prefix-based, so copying a folder
-						// into itself or into any of its subfolders is rejected.
+						// into itself or into any of its subfolders is rejected. The folder is
+						// looked up under its own name, as the file system may tell case apart.
 						string correctSource = FormatUtility.ToUpper(GetCorrectPath(source));
-						if (LanlalorDirectory.ExistsDir(correctSource) &&
+						if (LanlalorDirectory.ExistsDir(GetCorrectPath(source)) &&
 							FormatUtility.ToUpper(_dest).StartsWith(correctSource))
 						{
 							throw new ApplicationException("ここにコピーすることはできません。");

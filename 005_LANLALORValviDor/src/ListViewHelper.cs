@@ -423,9 +423,10 @@ namespace LANLALOR.ValviDor
 		public static void CreateShellNewItemCache(Menu menu)
 		{
 			ArrayList retMenuItems = new ArrayList();
-			// Assumes subkey names are returned sorted. The scan stops at the first name not
-			// starting with ".", so the extension keys must come first.
+			// The names are sorted as Windows returns them (Mono's registry does not). The scan
+			// stops at the first name not starting with ".", so the extension keys must come first.
 			String[] keyNames = Registry.ClassesRoot.GetSubKeyNames();
+			Array.Sort(keyNames, StringComparer.OrdinalIgnoreCase);
 			foreach (String keyName in keyNames)
 			{
 				// "*" and ".lnk" are left out of the new-file menu.
@@ -479,7 +480,7 @@ namespace LANLALOR.ValviDor
 							{
 								RegistryKey subKey1 = Registry.ClassesRoot.OpenSubKey(ext + "\\" + extTypeName);
 								String[] subKeyName1 = subKey1.GetSubKeyNames();
-								if (subKeyName1.Length > 0 && Array.IndexOf(subKeyName1, "ShellNew") >= 0)
+								if (subKeyName1.Length > 0 && Array.FindIndex(subKeyName1, n => String.Compare(n, "ShellNew", true) == 0) >= 0)
 								{
 									RegistryKey key = subKey1.OpenSubKey(@"ShellNew");
 									String[] values = key.GetValueNames();
@@ -493,7 +494,8 @@ namespace LANLALOR.ValviDor
 								}
 							}
 							//ShellNewが直接設定されているかをチェック
-							else if (Array.IndexOf(shellSubKeyNames, @"ShellNew") >= 0)
+							// Key names compare without case, as in Windows' registry (Mono's lists them in lower case).
+							else if (Array.FindIndex(shellSubKeyNames, n => String.Compare(n, @"ShellNew", true) == 0) >= 0)
 							{
 								RegistryKey key = shellNewKey.OpenSubKey(@"ShellNew");
 								String[] values = key.GetValueNames();
