@@ -1,4 +1,5 @@
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Reflection;
@@ -303,6 +304,27 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
+		/// Job 16: Edit>ショートカットを作成 for a folder and a script on the clipboard; Enter on the folder's
+		/// shortcut goes into the folder, on the script's shortcut runs the script.
+		/// </summary>
+		public static string ShortcutSteps(MainForm form, string[] args)
+		{
+			string dir = args[0];
+			Select(form, dir, "d", "run.sh");
+			Key(form, Keys.Control | Keys.C);
+			Go(form, Path.Combine(dir, "e"));
+			Click(form, "mnEditCreateShortCut");
+			WaitFor(() => Shown(form, "d へのショートカット.lnk") && Shown(form, "run.sh へのショートカット.lnk"));
+			Select(form, Path.Combine(dir, "e"), "run.sh へのショートカット.lnk");
+			Key(form, Keys.Return);
+			WaitFor(() => File.Exists(Path.Combine(dir, "ran")));
+			Select(form, Path.Combine(dir, "e"), "d へのショートカット.lnk");
+			Key(form, Keys.Return);
+			WaitFor(() => OnUI(form, () => ValviDorSession.ActiveList(form).listView.SelectDirPath) == Path.Combine(dir, "d") && Shown(form, "x.txt"));
+			return File.ReadAllText(Path.Combine(dir, "e", "d へのショートカット.lnk")).Replace("\r", "").Replace("\n", " ");
+		}
+
+		/// <summary>
 		/// Starts a label edit, types the name into the control's edit box and presses Enter there.
 		/// </summary>
 		private static void Edit(MainForm form, Control control, Type type, MethodInvoker start, string name)
@@ -581,6 +603,20 @@ namespace LANLALOR.Tests
 			finally
 			{
 				Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", null);
+			}
+		}
+
+		[Fact]
+		public void CreateAndOpenShortcuts()
+		{
+			string dir = NewFolder("d/", "d/x.txt", "e/");
+			File.WriteAllText(Path.Combine(dir, "run.sh"), "#!/bin/sh\npwd > ran\n");
+			Process.Start("chmod", "+x \"" + Path.Combine(dir, "run.sh") + "\"").WaitForExit();
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				Assert.Equal("[ShellLink] TargetPath=" + dir + "/d WorkingDirectory=" + dir + " ", vd.Run("ValviDorFileOpsTests.ShortcutSteps", dir));
+				// The script's shortcut ran it in the shortcut's working folder.
+				Assert.Equal(dir + "\n", File.ReadAllText(Path.Combine(dir, "ran")));
 			}
 		}
 

@@ -545,7 +545,24 @@ namespace LANLALOR.ExplorerControls
 		/// </summary>
 		public void InvokeVerb()
 		{
-			Process.Start(_path);
+			ProcessStartInfo start = new ProcessStartInfo(_path);
+			if (IsLink && string.Compare(System.IO.Path.GetExtension(_path), ".lnk", true) == 0)
+			{
+				// ShellExecute runs a shortcut's target in its working folder: the lines of
+				// LANLALOR.Utility's ShellLink file.
+				foreach (string line in File.ReadAllLines(_path, Encoding.UTF8))
+				{
+					if (line.StartsWith("TargetPath="))
+					{
+						start.FileName = line.Substring("TargetPath=".Length);
+					}
+					else if (line.StartsWith("WorkingDirectory="))
+					{
+						start.WorkingDirectory = line.Substring("WorkingDirectory=".Length);
+					}
+				}
+			}
+			Process.Start(start);
 		}
 
 		/// <summary>
