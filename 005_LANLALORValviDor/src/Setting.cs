@@ -126,7 +126,7 @@ namespace LANLALOR.ValviDor
 		/// <summary>
 		/// 編集用エディタパス
 		/// </summary>
-		private string _editorPath;
+		private string _editorPath = string.Empty;
 		/// <summary>
 		/// サムネイルサイズ
 		/// </summary>
@@ -266,7 +266,7 @@ namespace LANLALOR.ValviDor
         /// <summary>
         /// タブの中クリックのアクションの種類
         /// </summary>
-        private string _tabMiddleClickAction;
+        private string _tabMiddleClickAction = "NoneCommand";
         /// <summary>
         /// タブの右クリックのアクションの種類
         /// </summary>
@@ -274,19 +274,19 @@ namespace LANLALOR.ValviDor
         /// <summary>
         /// タブのダブルクリックのアクション
         /// </summary>
-        private string _tabDblClickAction;
+        private string _tabDblClickAction = "NoneCommand";
         /// <summary>
         /// ツリービューの中クリックのアクションの種類
         /// </summary>
-        private string _treeViewMiddleClickAction;
+        private string _treeViewMiddleClickAction = "NoneCommand";
         /// <summary>
         /// リストビューの中クリックのアクションの種類。
         /// </summary>
-        private string _listViewMiddleClickAction;
+        private string _listViewMiddleClickAction = "NoneCommand";
         /// <summary>
         /// リストビューのダブルクリックアクションの種類
         /// </summary>
-        private string _listViewDblClickAction;
+        private string _listViewDblClickAction = "NoneCommand";
         /// <summary>
         /// 格納タイプ
         /// </summary>
