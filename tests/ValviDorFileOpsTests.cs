@@ -325,6 +325,66 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
+		/// Job 19: double-click runs a program in its folder; the item menu's エディタで開く, 新しいウィンドウで開く
+		/// (a file, a folder's shortcut), パスコピー and ファイル名コピー.
+		/// </summary>
+		public static string OpenSteps(MainForm form, string[] args)
+		{
+			string dir = args[0];
+			ListViewForm list = Select(form, dir, "run.sh");
+			ValviDorSession.OnUI(form, () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list.listView, new object[] { EventArgs.Empty }));
+			WaitFor(() => File.Exists(Path.Combine(dir, "ran")));
+			FileController.GetInstance().Setting.EditorPath = Path.Combine(dir, "run.sh");
+			string r = "";
+			foreach (string item in new string[] { "x.txt パスコピー", "x.txt ファイル名コピー", "x.txt エディタで開く", "x.txt 新しいウィンドウで開く", "s.lnk 新しいウィンドウで開く" })
+			{
+				string[] a = item.Split(' ');
+				list = Select(form, dir, a[0]);
+				r += OnUI(form, delegate()
+				{
+					ContextMenu menu = new ContextMenu();
+					ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(list));
+					menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith(a[1])).PerformClick();
+					ListViewForm tab = ValviDorSession.ActiveList(form);
+					return Clipboard.GetText() + ":" + tab.Text.Substring(dir.Length) + ":" + string.Join(",", tab.listView.SelectedItems.Cast<ListViewItem>().Select(i => i.Text)) + " ";
+				});
+			}
+			// The shortcut's folder opens in a new tab.
+			WaitFor(() => OnUI(form, () => form.MdiChildren.Length == 2 && form.MdiChildren[1].Text == Path.Combine(dir, "d")));
+			WaitFor(() => File.ReadAllText(Path.Combine(dir, "ran")).Contains("x.txt"));
+			// The program ran in its folder; the editor got the file.
+			string[] ran = File.ReadAllLines(Path.Combine(dir, "ran"));
+			return (r + "|" + ran[0] + "|" + ran[1].Split(' ').Last()).Replace(dir, "D");
+		}
+
+		/// <summary>
+		/// Job 20: Edit>フォルダをすべて選択, 選択の切替, ファイルをすべて選択 (after Ctrl+A and a click), すべて選択, and the
+		/// ListSelectAllFolder command; the selection after each.
+		/// </summary>
+		public static string SelectSteps(MainForm form, string[] args)
+		{
+			ListViewForm list = Select(form, args[0]);
+			string r = "";
+			foreach (string step in new string[] { "mnEditSelectDirAll", "mnEditSelectSwitch", "a.txt", "mnEditSelectFileAll", "mnEditSelectAll", "a.txt", "ListSelectAllFolderCommand" })
+			{
+				if (step.StartsWith("mn"))
+				{
+					Click(form, step);
+				}
+				else if (step.EndsWith("Command"))
+				{
+					ValviDorSession.OnUI(form, () => new ListSelectAllFolderCommand().Execute(list));
+				}
+				else
+				{
+					Select(form, args[0], step);
+				}
+				r += OnUI(form, () => string.Join(",", list.listView.SelectedItems.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t))) + " ";
+			}
+			return r;
+		}
+
+		/// <summary>
 		/// Starts a label edit, types the name into the control's edit box and presses Enter there.
 		/// </summary>
 		private static void Edit(MainForm form, Control control, Type type, MethodInvoker start, string name)
@@ -617,6 +677,35 @@ namespace LANLALOR.Tests
 				Assert.Equal("[ShellLink] TargetPath=" + dir + "/d WorkingDirectory=" + dir + " ", vd.Run("ValviDorFileOpsTests.ShortcutSteps", dir));
 				// The script's shortcut ran it in the shortcut's working folder.
 				Assert.Equal(dir + "\n", File.ReadAllText(Path.Combine(dir, "ran")));
+			}
+		}
+
+		[Fact]
+		public void OpenRunAndCopyNames()
+		{
+			string dir = NewFolder("d/", "d/y.txt", "x.txt");
+			File.WriteAllText(Path.Combine(dir, "run.sh"), "#!/bin/sh\necho \"$(pwd) $1\" >> \"$(dirname \"$0\")/ran\"\n");
+			Process.Start("chmod", "+x \"" + Path.Combine(dir, "run.sh") + "\"").WaitForExit();
+			using (LANLALOR.Utility.ShellLink link = new LANLALOR.Utility.ShellLink())
+			{
+				link.TargetPath = Path.Combine(dir, "d");
+				link.Save(Path.Combine(dir, "s.lnk"));
+			}
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				// パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く on a file selects it in its folder's tab.
+				Assert.Equal("D/x.txt::x.txt x.txt::x.txt x.txt::x.txt x.txt::x.txt x.txt:: |D |D/x.txt", vd.Run("ValviDorFileOpsTests.OpenSteps", dir));
+			}
+		}
+
+		[Fact]
+		public void SelectionCommands()
+		{
+			string dir = NewFolder("d1/", "d2/", "a.txt", "b.txt");
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				// Folders; inverted; a click; files; all; a click; folders added to the selection.
+				Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", vd.Run("ValviDorFileOpsTests.SelectSteps", dir));
 			}
 		}
 

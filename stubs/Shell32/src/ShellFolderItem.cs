@@ -60,7 +60,8 @@ namespace Shell32
 		}
 
 		/// <summary>
-		/// シンボリックリンクのリンク先を持つ IShellLinkDual です。リンクでないアイテムでは失敗します。
+		/// シンボリックリンク、またはショートカットファイル（LANLALOR.Utility の ShellLink の TargetPath 行）の
+		/// リンク先を持つ IShellLinkDual です。リンクでないアイテムでは失敗します。
 		/// </summary>
 		public object GetLink
 		{
@@ -68,6 +69,16 @@ namespace Shell32
 			{
 				byte[] buffer = new byte[4096];
 				int length = readlink(_path, buffer, buffer.Length);
+				if (length < 0 && System.IO.File.Exists(_path))
+				{
+					foreach (string line in System.IO.File.ReadAllLines(_path, Encoding.UTF8))
+					{
+						if (line.StartsWith("TargetPath="))
+						{
+							return new ShellLinkObject(line.Substring("TargetPath=".Length));
+						}
+					}
+				}
 				if (length < 0)
 				{
 					throw new COMException("ショートカットではありません。", E_FAIL);
