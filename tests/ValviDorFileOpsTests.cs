@@ -385,6 +385,121 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
+		/// Job 17: drags with the X server's mouse (XTEST): a list item onto a tree folder (moves on one drive), a
+		/// tree folder onto another, a folder with the right button (the drop menu's フォルダ構造をコピー), an
+		/// item onto the other tab, and onto the clip porch.
+		/// </summary>
+		public static string DragSteps(MainForm form, string[] args)
+		{
+			string dir = args[0], t = Path.Combine(dir, "t");
+			ListViewForm list = Select(form, dir, "a.txt");
+			TreeView tree = form.TreeView.InnerTreeView;
+			// The folder's node opened, as its plus sign does.
+			WaitFor(() => OnUI(form, () => Node(form, dir) != null));
+			ValviDorSession.OnUI(form, () => Node(form, dir).Expand());
+			WaitFor(() => OnUI(form, () => Node(form, t) != null && Node(form, Path.Combine(dir, "u")) != null));
+			ValviDorSession.OnUI(form, () => tree.TopNode = Node(form, dir));
+			Func<System.Drawing.Point> onT = () => Center(tree, Node(form, t).Bounds);
+			Drag(form, ItemAt(form, "a.txt"), onT, 1);
+			WaitFor(() => File.Exists(Path.Combine(t, "a.txt")) && !Shown(form, "a.txt"));
+			Drag(form, OnUI(form, () => Center(tree, Node(form, Path.Combine(dir, "u")).Bounds)), onT, 1);
+			WaitFor(() => Directory.Exists(Path.Combine(t, "u")) && !Shown(form, "u"));
+			ValviDorSession.OnUI(form, () => tree.TopNode = Node(form, dir));
+			// Right drags from the list make gestures; from the tree they drop with the drop menu.
+			Drag(form, OnUI(form, () => Center(tree, Node(form, Path.Combine(dir, "v")).Bounds)), onT, 3);
+			ValviDorSession.OnUI(form, () => ((MenuItem)Field(form, "mnDragDropCopyTreeHere")).PerformClick());
+			ValviDorSession.OnUI(form, () => form.contextDragDrop.Dispose());
+			WaitFor(() => Directory.Exists(Path.Combine(t, "v")));
+			// A second tab on t: its a.txt dropped on the first tab's header goes to that tab's folder.
+			ListViewForm second = OnUI(form, () => form.AddListViewForm(ListViewType.Details, t));
+			ValviDorSession.OnUI(form, () => form.tabCtrlWindows.SelectedTab = form.tabCtrlWindows.TabPages.Cast<TabPage>().First(p => p.Tag == second));
+			WaitFor(() => OnUI(form, () => ValviDorSession.ActiveList(form) == second) && Shown(form, "a.txt"));
+			Drag(form, ItemAt(form, "a.txt"), () => form.tabCtrlWindows.PointToScreen(Center(form.tabCtrlWindows.GetTabRect(form.tabCtrlWindows.TabPages.IndexOf(form.tabCtrlWindows.TabPages.Cast<TabPage>().First(p => p.Tag == list))))), 1);
+			WaitFor(() => File.Exists(Path.Combine(dir, "a.txt")));
+			ClipPorchPanel porch = PanelManager.GetInstance().ClipPorchPanel;
+			ValviDorSession.OnUI(form, () => porch.ActivateTabPage());
+			Drag(form, ItemAt(form, "v"), () => Center(porch.porchListView, porch.porchListView.ClientRectangle), 1);
+			WaitFor(() => OnUI(form, () => porch.porchListView.Items.Count == 1));
+			return OnUI(form, () => porch.porchListView.Items[0].Text) + " " + string.Join(",", Directory.GetFileSystemEntries(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f));
+		}
+
+		private static TreeNode Node(MainForm form, string path)
+		{
+			return All(form.TreeView.InnerTreeView.Nodes).FirstOrDefault(n => n.Tag is LANLALOR.ExplorerControls.CShItem && ((LANLALOR.ExplorerControls.CShItem)n.Tag).Path == path);
+		}
+
+		private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+		{
+			foreach (TreeNode n in nodes)
+			{
+				yield return n;
+				foreach (TreeNode c in All(n.Nodes))
+				{
+					yield return c;
+				}
+			}
+		}
+
+		private static System.Drawing.Point ItemAt(MainForm form, string name)
+		{
+			FileSystemListView view = ValviDorSession.ActiveList(form).listView;
+			return OnUI(form, () => Center(view, view.Items.Cast<ListViewItem>().First(i => i.Text == name).Bounds));
+		}
+
+		private static System.Drawing.Point Center(Control control, System.Drawing.Rectangle r)
+		{
+			return control.PointToScreen(Center(r));
+		}
+
+		private static System.Drawing.Point Center(System.Drawing.Rectangle r)
+		{
+			return new System.Drawing.Point(r.X + Math.Min(r.Width / 2, 20), r.Y + r.Height / 2);
+		}
+
+		/// <summary>
+		/// Presses the mouse button on from, moves in steps to the point to gives on the UI thread, releases there.
+		/// </summary>
+		private static void Drag(MainForm form, System.Drawing.Point from, Func<System.Drawing.Point> to, uint button)
+		{
+			X.Move(from);
+			X.Button(button, true);
+			System.Drawing.Point end = OnUI(form, to);
+			for (int i = 1; i <= 10; i++)
+			{
+				X.Move(new System.Drawing.Point(from.X + (end.X - from.X) * i / 10, from.Y + (end.Y - from.Y) * i / 10));
+			}
+			X.Button(button, false);
+		}
+
+		private static class X
+		{
+			[System.Runtime.InteropServices.DllImport("libX11.so.6")]
+			private static extern IntPtr XOpenDisplay(IntPtr name);
+			[System.Runtime.InteropServices.DllImport("libX11.so.6")]
+			private static extern int XFlush(IntPtr display);
+			[System.Runtime.InteropServices.DllImport("libXtst.so.6")]
+			private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
+			[System.Runtime.InteropServices.DllImport("libXtst.so.6")]
+			private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
+
+			private static readonly IntPtr _display = XOpenDisplay(IntPtr.Zero);
+
+			public static void Move(System.Drawing.Point p)
+			{
+				XTestFakeMotionEvent(_display, -1, p.X, p.Y, IntPtr.Zero);
+				XFlush(_display);
+				System.Threading.Thread.Sleep(100);
+			}
+
+			public static void Button(uint button, bool press)
+			{
+				XTestFakeButtonEvent(_display, button, press, IntPtr.Zero);
+				XFlush(_display);
+				System.Threading.Thread.Sleep(300);
+			}
+		}
+
+		/// <summary>
 		/// Starts a label edit, types the name into the control's edit box and presses Enter there.
 		/// </summary>
 		private static void Edit(MainForm form, Control control, Type type, MethodInvoker start, string name)
@@ -706,6 +821,17 @@ namespace LANLALOR.Tests
 			{
 				// Folders; inverted; a click; files; all; a click; folders added to the selection.
 				Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", vd.Run("ValviDorFileOpsTests.SelectSteps", dir));
+			}
+		}
+
+		[Fact]
+		public void DragAndDrop()
+		{
+			string dir = NewFolder("a.txt", "t/", "u/", "v/", "v/x.txt");
+			using (ValviDorSession vd = new ValviDorSession(dir))
+			{
+				// a.txt went into t and back through the tab, u into t, v's structure into t; v is on the porch.
+				Assert.Equal(dir + "/v a.txt,t,t/u,t/v,v,v/x.txt", vd.Run("ValviDorFileOpsTests.DragSteps", dir));
 			}
 		}
 

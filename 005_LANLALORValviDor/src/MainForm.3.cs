@@ -1161,7 +1161,9 @@ namespace LANLALOR.ValviDor
 
 					if(lv != null)
 					{
-						lv.Activate();
+						// ActivateForm also runs the form's activation (its tab comes forward), which
+						// Mono does not raise when an MDI child is activated again.
+						lv.ActivateForm();
 
 						if(e.Data.GetDataPresent(DataFormats.FileDrop))
 						{
