@@ -456,7 +456,8 @@ namespace LANLALOR.ValviDor
 			ShellMenuHelper.CreateOwnerContextMenu(cm, items);
 			// The folder that holds the items gives the menu for their last item IDs.
 			CShItem parent = (parentItem != null) ? parentItem : items[0].Parent;
-			IShellFolder folder = parent.IShellFolder;
+			// The desktop has no folder above it.
+			IShellFolder folder = (parent != null) ? parent.IShellFolder : null;
 			if (folder == null)
 			{
 				return this.ShowOwnerContextMenu(cm, hWnd, x, y);
