@@ -16,8 +16,7 @@ using static LANLALOR.Tests.ValviDorSession;
 namespace LANLALOR.Tests
 {
 	/// <summary>
-	/// ValviDor's settings dialog, gestures, mouse actions, web download, extra windows, tray, help and open requests
-	/// (jobs 27 to 29 and 31 to 35), each started in a running ValviDor as its user starts it.
+	/// Jobs 27 to 29 and 31 to 35 of ValviDor, each started in the running program as its user starts it.
 	/// </summary>
 	public class ValviDorSettingsTests
 	{
@@ -63,11 +62,12 @@ namespace LANLALOR.Tests
 		public static string ChangeSettings(MainForm form, string[] args)
 		{
 			SettingForm dialog = OpenSettings(form);
-			return OnUI(form, delegate()
+			OnUI(form, delegate()
 			{
-				Find<CheckBox>(dialog, "chkShortcutDesktop").Checked = true;
-				Find<CheckBox>(dialog, "chkContextMenuOpen").Checked = true;
-				Find<CheckBox>(dialog, "chkAssociateFolder").Checked = true;
+				foreach (string option in new[] { "chkShortcutDesktop", "chkContextMenuOpen", "chkAssociateFolder" })
+				{
+					Find<CheckBox>(dialog, option).Checked = true;
+				}
 				Find<ComboBox>(dialog, "cbHoleBackColor").SelectedIndex = 3;
 				Find<ComboBox>(dialog, "cbListViewWheelClickAction").SelectedValue = "ListRefreshCommand";
 				// Buttons act only on the tab page in front, as for the user.
@@ -86,23 +86,24 @@ namespace LANLALOR.Tests
 				ListView plugins = Find<ListView>(dialog, "lvSusiePlugin");
 				plugins.Items[0].Selected = true;
 				Raise(plugins, "OnDoubleClick", EventArgs.Empty);
-				Find<Button>(dialog, "btnOk").PerformClick();
-				return dialog.Visible + "|" + plugins.Items[0].Text + "|" + form.BackColor.Name;
 			});
+			Press(form, dialog, "btnOk");
+			return OnUI(form, () => dialog.Visible + "|" + Find<ListView>(dialog, "lvSusiePlugin").Items[0].Text + "|" + form.BackColor.Name);
 		}
 
 		public static string ReadSettings(MainForm form, string[] args)
 		{
 			SettingForm dialog = OpenSettings(form);
-			return OnUI(form, delegate()
+			string state = OnUI(form, delegate()
 			{
 				CheckBox shellExt = Find<CheckBox>(dialog, "chkContextMenuOpen");
-				string state = shellExt.Checked + "|" + Find<CheckBox>(dialog, "chkAssociateFolder").Checked + "|"
+				string text = shellExt.Checked + "|" + Find<CheckBox>(dialog, "chkAssociateFolder").Checked + "|"
 					+ Find<ComboBox>(dialog, "cbListViewWheelClickAction").SelectedValue + "|" + Find<ListView>(dialog, "lvContext").Items[0].Text;
 				shellExt.Checked &= args.Length == 0;
-				Find<Button>(dialog, "btnOk").PerformClick();
-				return state;
+				return text;
 			});
+			Press(form, dialog, "btnOk");
+			return state;
 		}
 
 		#endregion
@@ -166,8 +167,8 @@ namespace LANLALOR.Tests
 				Find<ComboBox>(dialog, "cbListViewWheelClickAction").SelectedValue = "ListMoveParentCommand";
 				Find<ComboBox>(dialog, "cbTreeViewWheelClickAction").SelectedValue = "TreeNewWinBackGroundCommand";
 				Find<ComboBox>(dialog, "cbTabWheelClickAction").SelectedValue = "TabCloseCommand";
-				Find<Button>(dialog, "btnOk").PerformClick();
 			});
+			Press(form, dialog, "btnOk");
 			ListViewForm list = LoadedList(form);
 			OnUI(form, delegate() { Raise(list.listView, "OnMouseUp", new MouseEventArgs(MouseButtons.Middle, 1, 5, 5, 0)); });
 			WaitFor(() => OnUI(form, () => list.listView.SelectDirPath) == args[0]);
@@ -342,17 +343,15 @@ namespace LANLALOR.Tests
 			OnUI(form, () => tray.MenuItems[0].PerformClick());
 			result += "|" + OnUI(form, () => form.Visible);
 			// Windows' own tools answer as when there is nothing to act on; taskmgr (panel 4) fails and the code warns.
-			ClickMenu(form, "ツール", "ネットワークドライブの割り当て");
-			ClickMenu(form, "ツール", "ファイル名を指定して実行");
-			ClickMenu(form, "ツール", "デスクトップの表示");
+			foreach (string tool in new[] { "ネットワークドライブの割り当て", "ファイル名を指定して実行", "デスクトップの表示" })
+			{
+				ClickMenu(form, "ツール", tool);
+			}
 			OnUIAsync(form, () => Raise(form.statusBar, "OnPanelClick", new StatusBarPanelClickEventArgs(form.statusBar.Panels[4], MouseButtons.Left, 1, 0, 0)));
 			AnswerDialog("OK");
 			SettingForm dialog = OpenSettings(form);
-			OnUI(form, delegate()
-			{
-				Find<CheckBox>(dialog, "chkOnCloseTaskTray").Checked = true;
-				Find<Button>(dialog, "btnOk").PerformClick();
-			});
+			OnUI(form, () => Find<CheckBox>(dialog, "chkOnCloseTaskTray").Checked = true);
+			Press(form, dialog, "btnOk");
 			OnUIAsync(form, () => form.Close());
 			WaitFor(() => !OnUI(form, () => form.Visible));
 			return result + "|" + OnUI(form, () => form.Visible);
@@ -385,8 +384,7 @@ namespace LANLALOR.Tests
 			VersionForm version = null;
 			WaitFor(() => (version = OnUI(form, () => Application.OpenForms.OfType<VersionForm>().FirstOrDefault())) != null);
 			result += "|" + OnUI(form, () => version.Text + "|" + Find<Label>(version, "lblVersion").Text);
-			AnswerDialog("OK");
-			WaitFor(() => !OnUI(form, () => version.Visible));
+			Press(form, version, "btnOk");
 			return result;
 		}
 
@@ -455,6 +453,14 @@ namespace LANLALOR.Tests
 			SettingForm dialog = null;
 			WaitFor(() => (dialog = OnUI(form, () => Application.OpenForms.OfType<SettingForm>().FirstOrDefault(f => f.Visible))) != null);
 			return dialog;
+		}
+
+		// Clicks a dialog's button and waits for the dialog's own message loop to end (the session closes the main
+		// window after the last step; closed from within that loop, it would not end the program).
+		private static void Press(MainForm form, Form dialog, string button)
+		{
+			OnUI(form, () => Find<Button>(dialog, button).PerformClick());
+			WaitFor(() => !OnUI(form, () => dialog.Modal));
 		}
 
 		private static void Page(SettingForm dialog, string name)
