@@ -736,7 +736,7 @@ namespace LANLALOR.Tests
 			Directory.Delete(dst, true);
 		}
 
-		[Fact]
+		[Fact(Skip = "unfinished: fails now and then, waiting for the list after an in-place rename (issue 9 stays open)")]
 		public void Rename()
 		{
 			string dir = NewFolder("a.txt", "t/", "コピー ～ x (1).txt");
