@@ -855,40 +855,48 @@ namespace LANLALOR.ValviDor
 			this._requiredSelectChange = false;
 
 			MainForm mf = this.MainForm;
-			ListView.SelectedListViewItemCollection selectedItems = this.listView.SelectedItems;
-			if(selectedItems.Count == 1)
+			try
 			{
-				ExplorerListViewItem item = (ExplorerListViewItem)selectedItems[0];
-				if(!item.IsParent)
+				ListView.SelectedListViewItemCollection selectedItems = this.listView.SelectedItems;
+				if(selectedItems.Count == 1)
 				{
-					mf.SetPropertyWindow(item.ShellFolderItem);
-				}
-				this.SetContentsPreview(item);
-			}
-			else
-			{
-				if(selectedItems.Count > 1)
-				{
-					ArrayList list = new ArrayList();
-					foreach(ExplorerListViewItem item in selectedItems)
+					ExplorerListViewItem item = (ExplorerListViewItem)selectedItems[0];
+					if(!item.IsParent)
 					{
-						if(!item.IsParent)
-						{
-							list.Add(item.ShellFolderItem);
-						}
+						mf.SetPropertyWindow(item.ShellFolderItem);
 					}
-					mf.SetPropertyWindowMulti(list);
-				}
-				else if(this.listView.SelectFolder != null)
-				{
-					// With nothing selected the property panel shows the folder itself.
-					mf.SetPropertyWindow(this.listView.SelectFolder);
+					this.SetContentsPreview(item);
 				}
 				else
 				{
-					mf.EnabledPropertyWindow = false;
+					if(selectedItems.Count > 1)
+					{
+						ArrayList list = new ArrayList();
+						foreach(ExplorerListViewItem item in selectedItems)
+						{
+							if(!item.IsParent)
+							{
+								list.Add(item.ShellFolderItem);
+							}
+						}
+						mf.SetPropertyWindowMulti(list);
+					}
+					else if(this.listView.SelectFolder != null)
+					{
+						// With nothing selected the property panel shows the folder itself.
+						mf.SetPropertyWindow(this.listView.SelectFolder);
+					}
+					else
+					{
+						mf.EnabledPropertyWindow = false;
+					}
+					this.SetContentsPreview(null);
 				}
-				this.SetContentsPreview(null);
+			}
+			catch(FileNotFoundException)
+			{
+				// An item renamed or removed since the list was read; the list's refresh brings the new one.
+				return false;
 			}
 			return true;
 		}
