@@ -1,650 +1,539 @@
 using System;
 using System.Diagnostics;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using LANLALOR.ValviDor;
-using LANLALOR.WCL;
 using Xunit;
+using CShItem = LANLALOR.ExplorerControls.CShItem;
 
 namespace LANLALOR.Tests
 {
 	/// <summary>
-	/// ValviDor's file operations started from its window as its user starts them (menu items, keys, dialogs),
-	/// through FileController and the file task queue, on files the test makes; results seen on disk and in the list.
+	/// ValviDor's file operations (jobs 9-17, 19, 20) started in its window as its user starts them (menu items,
+	/// keys, dialogs, drags) on files the test makes; results read on disk and in the window.
 	/// </summary>
 	public class ValviDorFileOpsTests
 	{
-		#region Steps inside ValviDor
+		#region Steps (inside ValviDor)
 
-		/// <summary>
-		/// Job 9: copy and add to the clipboard, paste here; cut and paste; move here by Ctrl+M.
-		/// </summary>
-		public static string ClipboardSteps(MainForm form, string[] args)
+		/// <summary>Job 9: Edit>コピー, 追加, 貼り付け; Ctrl+X, the edit toolbar's paste; ListMoveHere; tree Ctrl+C into its own subfolder.</summary>
+		public static string Clipboard9(MainForm form, string[] a)
 		{
-			string src = args[0], dst = args[1];
-			Select(form, src, "a.txt");
-			Click(form, "mnEditCopy");
-			WaitFor(() => Clip(form) == "a.txt");
-			Select(form, src, "b.txt");
-			Click(form, "mnEditCopyAdd");
-			string clip = Clip(form);
-			Go(form, dst);
-			Click(form, "mnEditPaste");
-			WaitFor(() => File.Exists(Path.Combine(dst, "a.txt")) && File.Exists(Path.Combine(dst, "b.txt")) && Shown(form, "b.txt"));
-			WaitFor(() => Tasks(form).EndsWith("完了"));
-			// Ctrl+X in the list, then the edit toolbar's paste in a subfolder: the cut file moves.
+			F = form;
+			string dst = a[1];
+			Sel(a[0], "a.txt");
+			Menu("mnEditCopy");
+			Wait(() => Clip() == "a.txt");
+			Sel(a[0], "b.txt");
+			Menu("mnEditCopyAdd");
+			string r = Clip();
+			Go(dst);
+			Menu("mnEditPaste");
+			Wait(() => File.Exists(Path.Combine(dst, "a.txt")) && Shown("b.txt") && Tasks() == "完了");
 			Directory.CreateDirectory(Path.Combine(dst, "s"));
-			Select(form, dst, "a.txt");
-			Key(form, Keys.Control | Keys.X);
-			bool cut = OnUI(form, () => ClipBoardUtil.IsMove);
-			string c2 = OnUI(form, () => string.Join("|", ClipBoardUtil.GetFilePathArray() ?? new string[0]) + string.Join(",", Clipboard.GetDataObject().GetFormats()));
-			Go(form, Path.Combine(dst, "s"));
+			Sel(dst, "a.txt");
+			Key(Keys.Control | Keys.X);
+			r += " " + UI(() => ClipBoardUtil.IsMove);
+			Go(Path.Combine(dst, "s"));
 			// The command bar opens while the pointer is over it.
 			CommandForm bar = FileController.GetInstance().CommandForm;
-			ValviDorSession.OnUI(form, () => Cursor.Position = OnUI(form, () => new System.Drawing.Point(bar.Left + 5, bar.Top + 5)));
-			Button paste = (Button)Field(Field(bar, "editToolBar"), "btnPaste");
-			WaitFor(() => OnUI(form, () => paste.Visible && paste.Enabled));
-			ValviDorSession.OnUI(form, () => paste.PerformClick());
-			WaitFor(() => !File.Exists(Path.Combine(dst, "a.txt")) && File.Exists(Path.Combine(dst, "s", "a.txt")) && Shown(form, "a.txt"));
-			// The ListMoveHere command (a mouse action) moves what is on the clipboard.
-			Select(form, dst, "b.txt");
-			Key(form, Keys.Control | Keys.C);
-			ListViewForm list = Go(form, Path.Combine(dst, "s"));
-			ValviDorSession.OnUI(form, () => new ListMoveHereCommand().Execute(list));
-			WaitFor(() => !File.Exists(Path.Combine(dst, "b.txt")) && File.Exists(Path.Combine(dst, "s", "b.txt")) && Shown(form, "b.txt"));
-			// A folder pasted into its own subfolder gets the code's message.
-			Select(form, src, "d");
-			Key(form, Keys.Control | Keys.C);
-			Go(form, Path.Combine(src, "d", "e"));
-			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Control | Keys.V));
-			return clip + " " + cut + " " + Answer("OK");
+			Do(() => Cursor.Position = new Point(bar.Left + 5, bar.Top + 5));
+			Button paste = (Button)Get(Get(bar, "editToolBar"), "btnPaste");
+			Wait(() => UI(() => paste.Visible && paste.Enabled));
+			Do(() => paste.PerformClick());
+			Wait(() => !File.Exists(Path.Combine(dst, "a.txt")) && Shown("a.txt"));
+			Sel(dst, "b.txt");
+			Key(Keys.Control | Keys.C);
+			ListViewForm list = Go(Path.Combine(dst, "s"));
+			Do(() => new ListMoveHereCommand().Execute(list));
+			Wait(() => File.Exists(Path.Combine(dst, "s", "b.txt")) && Shown("b.txt"));
+			Go(Path.Combine(a[0], "d"));
+			Wait(() => UI(() => F.TreeView.SelectedItem.Path) == Path.Combine(a[0], "d"));
+			TreeKey(Keys.Control | Keys.C);
+			Wait(() => Clip() == "d");
+			Go(Path.Combine(a[0], "d", "e"));
+			Later(() => Key(Keys.Control | Keys.V));
+			return Settle(r + " " + Answer("OK"));
 		}
 
-		/// <summary>
-		/// Job 10: Edit>フォルダを指定してコピー with a new target folder, rename on overwrite and a filter;
-		/// Edit>ここにフォルダ構造をコピー.
-		/// </summary>
-		public static string PasteFormSteps(MainForm form, string[] args)
+		/// <summary>Job 10: Edit>フォルダを指定してコピー (rename on overwrite, a filter); Edit>ここにフォルダ構造をコピー.</summary>
+		public static string PasteForm10(MainForm form, string[] a)
 		{
-			string src = args[0], dst = args[1];
-			Select(form, src, "d");
-			ValviDorSession.OnUIAsync(form, () => Item(form, "mnEditCopyDialog").PerformClick());
-			PasteForm paste = null;
-			WaitFor(() => (paste = Application.OpenForms.OfType<PasteForm>().FirstOrDefault()) != null);
-			ValviDorSession.OnUI(form, delegate()
+			F = form;
+			Sel(a[0], "d");
+			Later(() => ((MenuItem)Get(F, "mnEditCopyDialog")).PerformClick());
+			PasteForm paste = Dlg<PasteForm>();
+			Do(() =>
 			{
-				((TextBox)Field(paste, "txtDest")).Text = dst;
-				((TextBox)Field(paste, "txtFilter")).Text = @"\.txt$";
-				((RadioButton)Field(paste, "rbOverwriteRename")).Checked = true;
+				((TextBox)Get(paste, "txtDest")).Text = a[1];
+				((TextBox)Get(paste, "txtFilter")).Text = @"\.txt$";
+				((RadioButton)Get(paste, "rbOverwriteRename")).Checked = true;
 			});
-			Shot("pasteform");
-			ValviDorSession.OnUIAsync(form, () => ((Button)Field(paste, "btnOk")).PerformClick());
-			WaitFor(() => Tasks(form).EndsWith("完了"));
-			string copied = string.Join(",", Directory.GetFileSystemEntries(dst, "*", SearchOption.AllDirectories).Select(f => f.Substring(dst.Length + 1)).OrderBy(f => f));
-			Select(form, src, "d");
-			Key(form, Keys.Control | Keys.C);
-			Go(form, args[1]);
-			Click(form, "mnEditCopyFolderTree");
-			WaitFor(() => Directory.Exists(Path.Combine(args[1], "d", "e")) && Shown(form, "d"));
-			Shot("pasted");
-			return copied + " " + File.ReadAllText(Path.Combine(dst, "x.txt")) + "|" + Directory.GetFiles(Path.Combine(args[1], "d"), "*", SearchOption.AllDirectories).Length;
+			Later(() => ((Button)Get(paste, "btnOk")).PerformClick());
+			Settle(null);
+			Wait(() => Tasks() == "完了");
+			string r = Files(a[1]) + " " + File.ReadAllText(Path.Combine(a[1], "x.txt"));
+			Sel(a[0], "d");
+			Key(Keys.Control | Keys.C);
+			Go(a[1]);
+			Menu("mnEditCopyFolderTree");
+			Wait(() => Directory.Exists(Path.Combine(a[1], "d", "e")) && Shown("d"));
+			return Settle(r + "|" + Directory.GetFiles(Path.Combine(a[1], "d"), "*", SearchOption.AllDirectories).Length);
 		}
 
-		/// <summary>
-		/// Job 11: Del to the Trash, Shift+Del after its question, the folder's contents from its menu, and
-		/// Tools>ごみ箱の中身を完全削除. Returns the questions asked.
-		/// </summary>
-		public static string DeleteSteps(MainForm form, string[] args)
+		/// <summary>Job 11: Del (Trash), Shift+Del, このフォルダの中身を完全削除, Tools>ごみ箱の中身を完全削除; the questions asked.</summary>
+		public static string Delete11(MainForm form, string[] a)
 		{
-			string dir = args[0], trash = Path.Combine(args[1], ".local", "share", "Trash", "files");
-			Select(form, dir, "a.txt");
-			Key(form, Keys.Delete);
-			WaitFor(() => File.Exists(Path.Combine(trash, "a.txt")) && !File.Exists(Path.Combine(dir, "a.txt")) && !Shown(form, "a.txt"));
-			Select(form, dir, "b.txt");
-			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Shift | Keys.Delete));
-			string kill = Answer("Yes");
-			WaitFor(() => !File.Exists(Path.Combine(dir, "b.txt")) && !Shown(form, "b.txt"));
-			ListViewForm list = Select(form, dir, "d");
-			ValviDorSession.OnUIAsync(form, delegate()
-			{
-				ContextMenu menu = new ContextMenu();
-				ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(list));
-				menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith("このフォルダの中身")).PerformClick();
-			});
-			string contents = Answer("Yes");
-			WaitFor(() => Directory.Exists(Path.Combine(dir, "d")) && Directory.GetFileSystemEntries(Path.Combine(dir, "d")).Length == 0);
-			ValviDorSession.OnUIAsync(form, () => Item(form, "mnToolEraceRecycleBox").PerformClick());
-			string erase = Answer("Yes");
-			WaitFor(() => Directory.GetFileSystemEntries(trash).Length == 0);
-			return kill + "|" + contents + "|" + erase;
+			F = form;
+			string trash = Path.Combine(a[1], ".local", "share", "Trash", "files");
+			Sel(a[0], "a.txt");
+			Key(Keys.Delete);
+			Wait(() => File.Exists(Path.Combine(trash, "a.txt")) && !Shown("a.txt"));
+			Sel(a[0], "b.txt");
+			Later(() => Key(Keys.Shift | Keys.Delete));
+			string r = Settle(Answer("Yes"));
+			Wait(() => !File.Exists(Path.Combine(a[0], "b.txt")) && !Shown("b.txt"));
+			Sel(a[0], "d");
+			Later(() => ItemMenu("このフォルダの中身"));
+			r += "|" + Settle(Answer("Yes"));
+			Wait(() => Files(Path.Combine(a[0], "d")) == "");
+			Later(() => ((MenuItem)Get(F, "mnToolEraceRecycleBox")).PerformClick());
+			r += "|" + Answer("Yes");
+			Wait(() => Files(trash) == "");
+			return Settle(r);
 		}
 
-		/// <summary>
-		/// Job 12: the file task panel's keys on a finished copy (Enter shows the target, Ctrl+R repeats,
-		/// Ctrl+Z undoes, Ctrl+D adds a favorite, Ctrl+Del removes finished ones), then Ctrl+A aborts a long
-		/// copy and closing with it queued asks first.
-		/// </summary>
-		public static string TaskPanelSteps(MainForm form, string[] args)
+		/// <summary>Job 12: task keys Enter, Ctrl+R, Ctrl+Z, Ctrl+D, Ctrl+Del; closing asks while a copy runs; Ctrl+A aborts it.</summary>
+		public static string TaskPanel12(MainForm form, string[] a)
 		{
-			string src = args[0], dst = args[1];
+			F = form;
 			FileTaskListView tasks = PanelManager.GetInstance().FileTaskPanel.fileTaskListView;
-			Select(form, src, "a.txt");
-			Key(form, Keys.Control | Keys.C);
-			Go(form, dst);
-			Key(form, Keys.Control | Keys.V);
-			WaitFor(() => Tasks(form) == "完了");
-			Go(form, src);
-			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
-			TaskKey(tasks, Keys.Return);
-			WaitFor(() => OnUI(form, () => ValviDorSession.ActiveList(form).listView.SelectDirPath) == dst);
-			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
-			TaskKey(tasks, Keys.Control | Keys.R);
-			WaitFor(() => Tasks(form) == "完了,完了");
-			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
-			ValviDorSession.OnUIAsync(form, () => TaskKey(tasks, Keys.Control | Keys.Z));
-			string undo = Answer("Yes");
-			WaitFor(() => Tasks(form) == "完了,完了,完了" && !File.Exists(Path.Combine(dst, "a.txt")));
-			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
-			ValviDorSession.OnUIAsync(form, () => TaskKey(tasks, Keys.Control | Keys.D));
-			Shot("fav");
+			Action<Keys> key = k => Do(() => { tasks.Items[0].Selected = true; Call(tasks, typeof(Control), "OnKeyDown", new KeyEventArgs(k)); });
+			Sel(a[0], "a.txt");
+			Key(Keys.Control | Keys.C);
+			Go(a[1]);
+			Key(Keys.Control | Keys.V);
+			Wait(() => Tasks() == "完了");
+			Go(a[0]);
+			key(Keys.Return);
+			Wait(() => UI(() => List.listView.SelectDirPath) == a[1]);
+			key(Keys.Control | Keys.R);
+			Wait(() => Tasks() == "完了,完了");
+			Later(() => key(Keys.Control | Keys.Z));
+			string r = Settle(Answer("Yes"));
+			Wait(() => Tasks() == "完了,完了,完了" && !File.Exists(Path.Combine(a[1], "a.txt")));
+			Later(() => key(Keys.Control | Keys.D));
+			// The dialog has shown the task's kind (copy) and its files.
+			Wait(() => UI(() => Application.OpenForms.OfType<FavoriteForm>().Any(f => ((Panel)Get(f, "pnCopyMove")).Visible)));
 			ValviDorSession.AnswerDialog("&OK");
-			string fav = OnUI(form, () => PanelManager.GetInstance().FavTreePanel.FavoriteTreeView.Nodes[0].LastNode.Text);
-			TaskKey(tasks, Keys.Control | Keys.Delete);
-			int left = OnUI(form, () => tasks.Items.Count);
-			// A long copy: closing the window asks first (No keeps it open), Ctrl+A aborts it.
-			Select(form, src, "big");
-			Key(form, Keys.Control | Keys.C);
-			Go(form, dst);
-			Key(form, Keys.Control | Keys.V);
-			WaitFor(() => Tasks(form) == "実行中");
-			ValviDorSession.OnUIAsync(form, () => form.Close());
-			string close = Answer("No");
-			ValviDorSession.OnUI(form, () => tasks.Items[0].Selected = true);
-			ValviDorSession.OnUIAsync(form, () => TaskKey(tasks, Keys.Control | Keys.A));
-			string abort = Answer("OK");
-			WaitFor(() => Tasks(form) == "エラー");
-			return close + "|" + abort + "|" + undo + "|" + fav + "|" + left;
+			Settle(null);
+			r += "|" + UI(() => PanelManager.GetInstance().FavTreePanel.FavoriteTreeView.Nodes[0].LastNode.Text);
+			key(Keys.Control | Keys.Delete);
+			r += "|" + UI(() => tasks.Items.Count);
+			Sel(a[0], "big");
+			Key(Keys.Control | Keys.C);
+			Go(a[1]);
+			Key(Keys.Control | Keys.V);
+			Wait(() => Tasks() == "実行中");
+			// The window's close button: WM_CLOSE to the main window.
+			Later(() => Call(F, typeof(MainForm), "WndProc", System.Windows.Forms.Message.Create(F.Handle, 0x0010, IntPtr.Zero, IntPtr.Zero)));
+			r += "|" + Settle(Answer("No"));
+			Later(() => key(Keys.Control | Keys.A));
+			r += "|" + Answer("OK");
+			Wait(() => Tasks() == "エラー" && !LANLALOR.FileMasterService.ServiceManager.GetInstance().FileTaskService.IsRemain);
+			return Settle(r);
 		}
 
-		/// <summary>
-		/// Job 13: F2 in the list and in the tree, RenameForm from the item menu (trim, replace, insert, extension
-		/// case), TreeRenameCommand, and File>リネーム履歴 undoing the newest rename.
-		/// </summary>
-		public static string RenameSteps(MainForm form, string[] args)
+		/// <summary>Job 13: F2 in the list and the tree, RenameForm from the item menu, TreeRenameCommand, the rename history's undo.</summary>
+		public static string Rename13(MainForm form, string[] a)
 		{
-			string dir = args[0];
-			Select(form, dir, "a.txt");
-			Edit(form, ValviDorSession.ActiveList(form).listView, typeof(ListView), () => Key(form, Keys.F2), "b.txt");
-			WaitFor(() => File.Exists(Path.Combine(dir, "b.txt")) && Shown(form, "b.txt"));
-			Go(form, Path.Combine(dir, "t"));
-			TreeView tree = form.TreeView.InnerTreeView;
-			WaitFor(() => OnUI(form, () => form.TreeView.SelectedItem.Path) == Path.Combine(dir, "t"));
-			Edit(form, tree, typeof(TreeView), delegate()
+			F = form;
+			string dir = a[0];
+			Sel(dir, "a.txt");
+			Edit(List.listView, () => Key(Keys.F2), "b.txt");
+			Wait(() => File.Exists(Path.Combine(dir, "b.txt")) && Shown("b.txt"));
+			Go(Path.Combine(dir, "t"));
+			Wait(() => UI(() => F.TreeView.SelectedItem.Path) == Path.Combine(dir, "t"));
+			Edit(F.TreeView.InnerTreeView, () => TreeKey(Keys.F2), "u");
+			Wait(() => Directory.Exists(Path.Combine(dir, "u")) && UI(() => F.TreeView.InnerTreeView.SelectedNode.Text) == "u");
+			Sel(dir, "コピー ～ x (1).txt");
+			Later(() => ItemMenu("名前の変更"));
+			RenameForm rename = Dlg<RenameForm>();
+			Do(() =>
 			{
-				tree.Focus();
-				typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tree, new object[] { new KeyEventArgs(Keys.F2) });
-			}, "u");
-			WaitFor(() => Directory.Exists(Path.Combine(dir, "u")) && OnUI(form, () => tree.SelectedNode.Text) == "u");
-			ListViewForm list = Select(form, dir, "コピー ～ x (1).txt");
-			ValviDorSession.OnUIAsync(form, delegate()
-			{
-				ContextMenu menu = new ContextMenu();
-				ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(list));
-				menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith("名前の変更")).PerformClick();
+				// Trim of the copy prefix, brackets to full width, the file's date inserted, extension upper case.
+				((ComboBox)Get(rename, "cbTrim")).SelectedIndex = 0;
+				((ComboBox)Get(rename, "cbInsert")).SelectedIndex = 3;
+				foreach (string b in new string[] { "btnTrim", "btnReplace", "btnInsert", "btnExtUpper", "btnExecute" })
+				{
+					((Button)Get(rename, b)).PerformClick();
+				}
 			});
-			RenameForm rename = null;
-			WaitFor(() => (rename = Application.OpenForms.OfType<RenameForm>().FirstOrDefault()) != null && OnUI(form, () => rename.Visible));
-			ValviDorSession.OnUI(form, delegate()
+			string r = Settle(Directory.GetFiles(dir, "2*").Select(Path.GetFileName).Single());
+			Later(() => new TreeRenameCommand().Execute(new CShItem(Path.Combine(dir, "u"))));
+			rename = Dlg<RenameForm>();
+			Do(() =>
 			{
-				((ComboBox)Field(rename, "cbTrim")).SelectedIndex = 0;
-				((Button)Field(rename, "btnTrim")).PerformClick();
-				((Button)Field(rename, "btnReplace")).PerformClick();
-				((ComboBox)Field(rename, "cbInsert")).SelectedIndex = 3;
-				((Button)Field(rename, "btnInsert")).PerformClick();
-				((Button)Field(rename, "btnExtUpper")).PerformClick();
-				((Button)Field(rename, "btnExecute")).PerformClick();
+				((TextBox)Get(rename, "txtNewName")).Text = "v";
+				((Button)Get(rename, "btnExecute")).PerformClick();
 			});
-			string renamed = string.Join(",", Directory.GetFiles(dir, "2*").Select(Path.GetFileName));
-			ValviDorSession.OnUIAsync(form, () => new TreeRenameCommand().Execute(new LANLALOR.ExplorerControls.CShItem(Path.Combine(dir, "u"))));
-			WaitFor(() => (rename = Application.OpenForms.OfType<RenameForm>().FirstOrDefault()) != null && OnUI(form, () => rename.Visible));
-			ValviDorSession.OnUI(form, delegate()
-			{
-				((TextBox)Field(rename, "txtNewName")).Text = "v";
-				((Button)Field(rename, "btnExecute")).PerformClick();
-			});
-			ValviDorSession.OnUIAsync(form, () => Item(form, "mnFileRenameHistory").PerformClick());
-			RenameHistoryForm history = null;
-			WaitFor(() => (history = Application.OpenForms.OfType<RenameHistoryForm>().FirstOrDefault()) != null);
-			ListView lv = (ListView)Field(history, "lvHistory");
-			string entries = OnUI(form, () => string.Join(",", lv.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t)));
-			ValviDorSession.OnUI(form, () => lv.Items.Cast<ListViewItem>().First(i => i.Text.StartsWith("コピー")).Selected = true);
-			ValviDorSession.OnUIAsync(form, () => ((Button)Field(history, "btnUndo")).PerformClick());
-			string undo = Answer("Yes");
-			WaitFor(() => File.Exists(Path.Combine(dir, "コピー ～ x (1).txt")));
+			Settle(null);
+			Later(() => ((MenuItem)Get(F, "mnFileRenameHistory")).PerformClick());
+			ListView history = (ListView)Get(Dlg<RenameHistoryForm>(), "lvHistory");
+			r += "|" + UI(() => string.Join(",", history.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t)));
+			Do(() => history.Items.Cast<ListViewItem>().First(i => i.Text.StartsWith("コピー")).Selected = true);
+			Later(() => ((Button)Get(history.Parent, "btnUndo")).PerformClick());
+			r += "|" + Answer("Yes");
+			Wait(() => File.Exists(Path.Combine(dir, "コピー ～ x (1).txt")));
 			ValviDorSession.AnswerDialog("閉じる");
-			WaitFor(() => Shown(form, "コピー ～ x (1).txt"));
-			return renamed + "|" + entries + "|" + undo + "|" + string.Join(",", Directory.GetFileSystemEntries(dir).Select(Path.GetFileName).OrderBy(f => f));
+			Wait(() => Shown("コピー ～ x (1).txt"));
+			return Settle(r + "|" + Files(dir));
 		}
 
-		/// <summary>
-		/// Job 14: Ctrl+B opens BatchRenameForm; each mode's preview, then the full-width rename run.
-		/// </summary>
-		public static string BatchRenameSteps(MainForm form, string[] args)
+		/// <summary>Job 14: Ctrl+B; each mode's preview (changed rows), then the full-width run and its report.</summary>
+		public static string BatchRename14(MainForm form, string[] a)
 		{
-			Go(form, args[0]);
-			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Control | Keys.B));
-			BatchRenameForm batch = null;
-			WaitFor(() => (batch = Application.OpenForms.OfType<BatchRenameForm>().FirstOrDefault()) != null && OnUI(form, () => batch.Visible));
-			ListView preview = (ListView)Field(batch, "renameListView");
-			string r = string.Empty;
+			F = form;
+			Go(a[0]);
+			Later(() => Key(Keys.Control | Keys.B));
+			BatchRenameForm batch = Dlg<BatchRenameForm>();
+			ListView preview = (ListView)Get(batch, "renameListView");
+			string r = "";
 			foreach (string mode in new string[] { "rbWildCard *1* w$0", "rbRegex ^a(\\d) r$1", "rbString Bb Cc", "rbUpper", "rbLower", "rbNarrow", "rbWide" })
 			{
-				string[] m = mode.Split(' ');
-				r += OnUI(form, delegate()
+				string[] m = (mode + "  ").Split(' ');
+				r += UI(() =>
 				{
-					((RadioButton)Field(batch, m[0])).Checked = true;
-					((ComboBox)Field(batch, "cbSearch")).Text = m.Length > 1 ? m[1] : "";
-					((ComboBox)Field(batch, "cbReplace")).Text = m.Length > 1 ? m[2] : "";
-					((Button)Field(batch, "btnPreview")).PerformClick();
+					((RadioButton)Get(batch, m[0])).Checked = true;
+					((ComboBox)Get(batch, "cbSearch")).Text = m[1];
+					((ComboBox)Get(batch, "cbReplace")).Text = m[2];
+					((Button)Get(batch, "btnPreview")).PerformClick();
 					return m[0].Substring(2) + ":" + string.Join(",", preview.Items.Cast<ListViewItem>().Where(i => i.Text != i.SubItems[1].Text).Select(i => i.Text + ">" + i.SubItems[1].Text)) + " ";
 				});
 			}
-			ValviDorSession.OnUIAsync(form, () => ((Button)Field(batch, "btnOk")).PerformClick());
+			Later(() => ((Button)Get(batch, "btnOk")).PerformClick());
 			r += Answer("OK");
-			ValviDorSession.OnUI(form, () => ((Button)Field(batch, "btnCancel")).PerformClick());
-			WaitFor(() => Shown(form, "カナ.txt"));
-			return r + "|" + string.Join(",", Directory.GetFiles(args[0]).Select(Path.GetFileName).OrderBy(f => f));
+			Do(() => ((Button)Get(batch, "btnCancel")).PerformClick());
+			Wait(() => Shown("カナ.txt"));
+			return Settle(r + "|" + Files(a[0]));
 		}
 
-		/// <summary>
-		/// Job 15: Ctrl+D (new folder, named in place), Ctrl+L (numbered folders), Tools>絶対パスからフォルダ作成
-		/// (empty, then a typed path), File>新規作成's text file.
-		/// </summary>
-		public static string CreateSteps(MainForm form, string[] args)
+		/// <summary>Job 15: Ctrl+D named in place, Ctrl+L (numbered), Tools>絶対パスからフォルダ作成 (empty, then a path), File>新規作成.</summary>
+		public static string Create15(MainForm form, string[] a)
 		{
-			string dir = args[0];
-			ListViewForm list = Go(form, dir);
-			Edit(form, list.listView, typeof(ListView), () => Key(form, Keys.Control | Keys.D), "made");
-			WaitFor(() => Directory.Exists(Path.Combine(dir, "made")) && Shown(form, "made"));
-			ValviDorSession.OnUIAsync(form, () => Key(form, Keys.Control | Keys.L));
-			NewFolderExForm ex = null;
-			WaitFor(() => (ex = Application.OpenForms.OfType<NewFolderExForm>().FirstOrDefault()) != null);
-			ValviDorSession.OnUI(form, delegate()
+			F = form;
+			string dir = a[0];
+			ListViewForm list = Go(dir);
+			Edit(list.listView, () => Key(Keys.Control | Keys.D), "made");
+			Wait(() => Shown("made"));
+			Later(() => Key(Keys.Control | Keys.L));
+			NewFolderExForm ex = Dlg<NewFolderExForm>();
+			Do(() =>
 			{
-				((TextBox)Field(ex, "txtName")).Text = "n";
-				((NumericUpDown)Field(ex, "nudCount")).Value = 3;
-				((NumericUpDown)Field(ex, "nudDigits")).Value = 2;
+				((TextBox)Get(ex, "txtName")).Text = "n";
+				((NumericUpDown)Get(ex, "nudCount")).Value = 3;
+				((NumericUpDown)Get(ex, "nudDigits")).Value = 2;
 			});
 			ValviDorSession.AnswerDialog("作成");
-			WaitFor(() => Shown(form, "n03"));
-			ValviDorSession.OnUIAsync(form, () => Item(form, "mnToolCreateFolder").PerformClick());
-			CreateFolderWithPathForm withPath = null;
-			WaitFor(() => (withPath = Application.OpenForms.OfType<CreateFolderWithPathForm>().FirstOrDefault()) != null);
-			TextBox path = (TextBox)Field(withPath, "txtPath");
-			ValviDorSession.OnUI(form, () => path.Text = "");
-			ValviDorSession.OnUIAsync(form, () => ((Button)Field(withPath, "btnOk")).PerformClick());
-			string empty = Answer("OK");
-			ValviDorSession.OnUI(form, () => path.Text = Path.Combine(dir, "p", "q"));
+			Settle(null);
+			Wait(() => Shown("n03"));
+			Later(() => ((MenuItem)Get(F, "mnToolCreateFolder")).PerformClick());
+			CreateFolderWithPathForm withPath = Dlg<CreateFolderWithPathForm>();
+			TextBox path = (TextBox)Get(withPath, "txtPath");
+			Do(() => path.Text = "");
+			Later(() => ((Button)Get(withPath, "btnOk")).PerformClick());
+			string r = Answer("OK");
+			Do(() => path.Text = Path.Combine(dir, "p", "q"));
 			ValviDorSession.AnswerDialog("作成");
-			WaitFor(() => Shown(form, "p"));
-			// File>新規作成 lists the types that have a ShellNew key in the registry, as Windows has for .txt.
+			Settle(null);
+			Wait(() => Shown("p"));
+			// File>新規作成 lists the types with a ShellNew key in the registry, as Windows has for .txt.
 			Microsoft.Win32.RegistryKey txt = Microsoft.Win32.Registry.ClassesRoot.CreateSubKey(".txt");
 			txt.SetValue("", "txtfile");
 			txt.CreateSubKey("ShellNew").SetValue("FileName", "t.txt");
 			Microsoft.Win32.Registry.ClassesRoot.CreateSubKey("txtfile").SetValue("", "テキスト ドキュメント");
-			Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Templates));
-			File.WriteAllText(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.Templates), "t.txt"), "template");
-			MenuItem create = Item(form, "mnFileCreateNew");
-			ValviDorSession.OnUI(form, () => typeof(MenuItem).GetMethod("OnSelect", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(create, new object[] { EventArgs.Empty }));
-			Edit(form, list.listView, typeof(ListView), () => create.MenuItems[3].PerformClick(), "note.txt");
-			WaitFor(() => File.Exists(Path.Combine(dir, "note.txt")) && Shown(form, "note.txt"));
-			return empty + "|" + create.MenuItems[3].Text + " " + File.ReadAllText(Path.Combine(dir, "note.txt")) + "|" + string.Join(",", Directory.GetFileSystemEntries(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f));
+			string templates = Environment.GetFolderPath(Environment.SpecialFolder.Templates);
+			Directory.CreateDirectory(templates);
+			File.WriteAllText(Path.Combine(templates, "t.txt"), "template");
+			MenuItem create = (MenuItem)Get(F, "mnFileCreateNew");
+			Do(() => Call(create, typeof(MenuItem), "OnSelect", EventArgs.Empty));
+			Edit(list.listView, () => create.MenuItems[3].PerformClick(), "note.txt");
+			Wait(() => Shown("note.txt"));
+			return Settle(r + "|" + create.MenuItems[3].Text + " " + File.ReadAllText(Path.Combine(dir, "note.txt")) + "|" + Files(dir));
 		}
 
-		/// <summary>
-		/// Job 16: Edit>ショートカットを作成 for a folder and a script on the clipboard; Enter on the folder's
-		/// shortcut goes into the folder, on the script's shortcut runs the script.
-		/// </summary>
-		public static string ShortcutSteps(MainForm form, string[] args)
+		/// <summary>Job 16: Edit>ショートカットを作成 for a folder and a script; Enter on each shortcut.</summary>
+		public static string Shortcut16(MainForm form, string[] a)
 		{
-			string dir = args[0];
-			Select(form, dir, "d", "run.sh");
-			Key(form, Keys.Control | Keys.C);
-			Go(form, Path.Combine(dir, "e"));
-			Click(form, "mnEditCreateShortCut");
-			WaitFor(() => Shown(form, "d へのショートカット.lnk") && Shown(form, "run.sh へのショートカット.lnk"));
-			Select(form, Path.Combine(dir, "e"), "run.sh へのショートカット.lnk");
-			Key(form, Keys.Return);
-			WaitFor(() => File.Exists(Path.Combine(dir, "ran")));
-			Select(form, Path.Combine(dir, "e"), "d へのショートカット.lnk");
-			Key(form, Keys.Return);
-			WaitFor(() => OnUI(form, () => ValviDorSession.ActiveList(form).listView.SelectDirPath) == Path.Combine(dir, "d") && Shown(form, "x.txt"));
-			return File.ReadAllText(Path.Combine(dir, "e", "d へのショートカット.lnk")).Replace("\r", "").Replace("\n", " ");
+			F = form;
+			string e = Path.Combine(a[0], "e");
+			Sel(a[0], "d", "run.sh");
+			Key(Keys.Control | Keys.C);
+			Go(e);
+			Menu("mnEditCreateShortCut");
+			Wait(() => Shown("run.sh へのショートカット.lnk"));
+			Sel(e, "run.sh へのショートカット.lnk");
+			Key(Keys.Return);
+			Wait(() => File.Exists(Path.Combine(a[0], "ran")));
+			Sel(e, "d へのショートカット.lnk");
+			Key(Keys.Return);
+			Wait(() => UI(() => List.listView.SelectDirPath) == Path.Combine(a[0], "d") && Shown("x.txt"));
+			return File.ReadAllText(Path.Combine(e, "d へのショートカット.lnk")).Replace("\r\n", " ");
 		}
 
-		/// <summary>
-		/// Job 19: double-click runs a program in its folder; the item menu's エディタで開く, 新しいウィンドウで開く
-		/// (a file, a folder's shortcut), パスコピー and ファイル名コピー.
-		/// </summary>
-		public static string OpenSteps(MainForm form, string[] args)
+		/// <summary>Job 19: double-click runs a program; the item menu's パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く.</summary>
+		public static string Open19(MainForm form, string[] a)
 		{
-			string dir = args[0];
-			ListViewForm list = Select(form, dir, "run.sh");
-			ValviDorSession.OnUI(form, () => typeof(Control).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(list.listView, new object[] { EventArgs.Empty }));
-			WaitFor(() => File.Exists(Path.Combine(dir, "ran")));
+			F = form;
+			string dir = a[0];
+			ListViewForm list = Sel(dir, "run.sh");
+			Do(() => Call(list.listView, typeof(Control), "OnDoubleClick", EventArgs.Empty));
+			Wait(() => File.Exists(Path.Combine(dir, "ran")));
 			FileController.GetInstance().Setting.EditorPath = Path.Combine(dir, "run.sh");
 			string r = "";
 			foreach (string item in new string[] { "x.txt パスコピー", "x.txt ファイル名コピー", "x.txt エディタで開く", "x.txt 新しいウィンドウで開く", "s.lnk 新しいウィンドウで開く" })
 			{
-				string[] a = item.Split(' ');
-				list = Select(form, dir, a[0]);
-				r += OnUI(form, delegate()
-				{
-					ContextMenu menu = new ContextMenu();
-					ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(list));
-					menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith(a[1])).PerformClick();
-					ListViewForm tab = ValviDorSession.ActiveList(form);
-					return Clipboard.GetText() + ":" + tab.Text.Substring(dir.Length) + ":" + string.Join(",", tab.listView.SelectedItems.Cast<ListViewItem>().Select(i => i.Text)) + " ";
-				});
+				string[] m = item.Split(' ');
+				Sel(dir, m[0]);
+				r += UI(() => { ItemMenu(m[1]); return System.Windows.Forms.Clipboard.GetText() + ":" + F.MdiChildren.Length + " "; });
 			}
-			// The shortcut's folder opens in a new tab.
-			WaitFor(() => OnUI(form, () => form.MdiChildren.Length == 2 && form.MdiChildren[1].Text == Path.Combine(dir, "d")));
-			WaitFor(() => File.ReadAllText(Path.Combine(dir, "ran")).Contains("x.txt"));
+			Wait(() => UI(() => F.MdiChildren.Length == 2 && F.MdiChildren[1].Text == Path.Combine(dir, "d")));
+			Wait(() => File.ReadAllText(Path.Combine(dir, "ran")).Contains("x.txt"));
 			// The program ran in its folder; the editor got the file.
 			string[] ran = File.ReadAllLines(Path.Combine(dir, "ran"));
 			return (r + "|" + ran[0] + "|" + ran[1].Split(' ').Last()).Replace(dir, "D");
 		}
 
-		/// <summary>
-		/// Job 20: Edit>フォルダをすべて選択, 選択の切替, ファイルをすべて選択 (after Ctrl+A and a click), すべて選択, and the
-		/// ListSelectAllFolder command; the selection after each.
-		/// </summary>
-		public static string SelectSteps(MainForm form, string[] args)
+		/// <summary>Job 20: Edit>フォルダをすべて選択, 選択の切替, a click, ファイルをすべて選択, すべて選択, a click, ListSelectAllFolder.</summary>
+		public static string Select20(MainForm form, string[] a)
 		{
-			ListViewForm list = Select(form, args[0]);
+			F = form;
+			ListViewForm list = Sel(a[0]);
 			string r = "";
-			foreach (string step in new string[] { "mnEditSelectDirAll", "mnEditSelectSwitch", "a.txt", "mnEditSelectFileAll", "mnEditSelectAll", "a.txt", "ListSelectAllFolderCommand" })
+			foreach (string step in new string[] { "mnEditSelectDirAll", "mnEditSelectSwitch", "a.txt", "mnEditSelectFileAll", "mnEditSelectAll", "a.txt", "" })
 			{
 				if (step.StartsWith("mn"))
 				{
-					Click(form, step);
+					Menu(step);
 				}
-				else if (step.EndsWith("Command"))
+				else if (step == "")
 				{
-					ValviDorSession.OnUI(form, () => new ListSelectAllFolderCommand().Execute(list));
+					Do(() => new ListSelectAllFolderCommand().Execute(list));
 				}
 				else
 				{
-					Select(form, args[0], step);
+					Sel(a[0], step);
 				}
-				r += OnUI(form, () => string.Join(",", list.listView.SelectedItems.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t))) + " ";
+				r += UI(() => string.Join(",", list.listView.SelectedItems.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t))) + " ";
 			}
 			return r;
 		}
 
 		/// <summary>
-		/// Job 17: drags with the X server's mouse (XTEST): a list item onto a tree folder (moves on one drive), a
-		/// tree folder onto another, a folder with the right button (the drop menu's フォルダ構造をコピー), an
-		/// item onto the other tab, and onto the clip porch.
+		/// Job 17, with the X server's mouse: a list item onto a tree folder, a tree folder onto another, a right drag
+		/// (the drop menu's フォルダ構造をコピー), an item onto the other tab, an item onto the clip porch.
 		/// </summary>
-		public static string DragSteps(MainForm form, string[] args)
+		public static string Drag17(MainForm form, string[] a)
 		{
-			string dir = args[0], t = Path.Combine(dir, "t");
-			ListViewForm list = Select(form, dir, "a.txt");
-			TreeView tree = form.TreeView.InnerTreeView;
-			// The folder's node opened, as its plus sign does.
-			WaitFor(() => OnUI(form, () => Node(form, dir) != null));
-			ValviDorSession.OnUI(form, () => Node(form, dir).Expand());
-			WaitFor(() => OnUI(form, () => Node(form, t) != null && Node(form, Path.Combine(dir, "u")) != null));
-			ValviDorSession.OnUI(form, () => tree.TopNode = Node(form, dir));
-			Func<System.Drawing.Point> onT = () => Center(tree, Node(form, t).Bounds);
-			Drag(form, ItemAt(form, "a.txt"), onT, 1);
-			WaitFor(() => File.Exists(Path.Combine(t, "a.txt")) && !Shown(form, "a.txt"));
-			Drag(form, OnUI(form, () => Center(tree, Node(form, Path.Combine(dir, "u")).Bounds)), onT, 1);
-			WaitFor(() => Directory.Exists(Path.Combine(t, "u")) && !Shown(form, "u"));
-			ValviDorSession.OnUI(form, () => tree.TopNode = Node(form, dir));
-			// Right drags from the list make gestures; from the tree they drop with the drop menu.
-			Drag(form, OnUI(form, () => Center(tree, Node(form, Path.Combine(dir, "v")).Bounds)), onT, 3);
-			ValviDorSession.OnUI(form, () => ((MenuItem)Field(form, "mnDragDropCopyTreeHere")).PerformClick());
-			ValviDorSession.OnUI(form, () => form.contextDragDrop.Dispose());
-			WaitFor(() => Directory.Exists(Path.Combine(t, "v")));
-			// A second tab on t: its a.txt dropped on the first tab's header goes to that tab's folder.
-			ListViewForm second = OnUI(form, () => form.AddListViewForm(ListViewType.Details, t));
-			ValviDorSession.OnUI(form, () => form.tabCtrlWindows.SelectedTab = form.tabCtrlWindows.TabPages.Cast<TabPage>().First(p => p.Tag == second));
-			WaitFor(() => OnUI(form, () => ValviDorSession.ActiveList(form) == second) && Shown(form, "a.txt"));
-			Drag(form, ItemAt(form, "a.txt"), () => form.tabCtrlWindows.PointToScreen(Center(form.tabCtrlWindows.GetTabRect(form.tabCtrlWindows.TabPages.IndexOf(form.tabCtrlWindows.TabPages.Cast<TabPage>().First(p => p.Tag == list))))), 1);
-			WaitFor(() => File.Exists(Path.Combine(dir, "a.txt")));
+			F = form;
+			string dir = a[0], t = Path.Combine(dir, "t");
+			ListViewForm list = Sel(dir, "a.txt");
+			TreeView tree = F.TreeView.InnerTreeView;
+			// The folder's node opened, as its plus sign does, and scrolled to the top.
+			Wait(() => UI(() => Node(dir) != null));
+			Do(() => Node(dir).Expand());
+			Wait(() => UI(() => Node(Path.Combine(dir, "v")) != null));
+			Do(() => tree.TopNode = Node(dir));
+			Func<Point> onT = () => At(tree, Node(t).Bounds);
+			Drag(ItemAt("a.txt"), onT, 1);
+			Wait(() => File.Exists(Path.Combine(t, "a.txt")) && !Shown("a.txt"));
+			Drag(UI(() => At(tree, Node(Path.Combine(dir, "u")).Bounds)), onT, 1);
+			Wait(() => Directory.Exists(Path.Combine(t, "u")) && !Shown("u"));
+			Do(() => tree.TopNode = Node(dir));
+			// A right drag from the list makes a gesture; from the tree it drops with the drop menu.
+			Drag(UI(() => At(tree, Node(Path.Combine(dir, "v")).Bounds)), onT, 3);
+			X.Press('t');
+			Wait(() => Directory.Exists(Path.Combine(t, "v")));
+			// a.txt of a second tab dropped on the first tab's header.
+			ListViewForm second = UI(() => F.AddListViewForm(ListViewType.Details, t));
+			Func<ListViewForm, TabPage> tab = f => F.tabCtrlWindows.TabPages.Cast<TabPage>().First(p => p.Tag == f);
+			Do(() => F.tabCtrlWindows.SelectedTab = tab(second));
+			Wait(() => UI(() => List == second));
+			Sel(t, "a.txt");
+			Drag(ItemAt("a.txt"), () => F.tabCtrlWindows.PointToScreen(Mid(F.tabCtrlWindows.GetTabRect(F.tabCtrlWindows.TabPages.IndexOf(tab(list))))), 1);
+			Wait(() => File.Exists(Path.Combine(dir, "a.txt")));
 			ClipPorchPanel porch = PanelManager.GetInstance().ClipPorchPanel;
-			ValviDorSession.OnUI(form, () => porch.ActivateTabPage());
-			Drag(form, ItemAt(form, "v"), () => Center(porch.porchListView, porch.porchListView.ClientRectangle), 1);
-			WaitFor(() => OnUI(form, () => porch.porchListView.Items.Count == 1));
-			return OnUI(form, () => porch.porchListView.Items[0].Text) + " " + string.Join(",", Directory.GetFileSystemEntries(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f));
-		}
-
-		private static TreeNode Node(MainForm form, string path)
-		{
-			return All(form.TreeView.InnerTreeView.Nodes).FirstOrDefault(n => n.Tag is LANLALOR.ExplorerControls.CShItem && ((LANLALOR.ExplorerControls.CShItem)n.Tag).Path == path);
-		}
-
-		private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-		{
-			foreach (TreeNode n in nodes)
-			{
-				yield return n;
-				foreach (TreeNode c in All(n.Nodes))
-				{
-					yield return c;
-				}
-			}
-		}
-
-		private static System.Drawing.Point ItemAt(MainForm form, string name)
-		{
-			FileSystemListView view = ValviDorSession.ActiveList(form).listView;
-			return OnUI(form, () => Center(view, view.Items.Cast<ListViewItem>().First(i => i.Text == name).Bounds));
-		}
-
-		private static System.Drawing.Point Center(Control control, System.Drawing.Rectangle r)
-		{
-			return control.PointToScreen(Center(r));
-		}
-
-		private static System.Drawing.Point Center(System.Drawing.Rectangle r)
-		{
-			return new System.Drawing.Point(r.X + Math.Min(r.Width / 2, 20), r.Y + r.Height / 2);
-		}
-
-		/// <summary>
-		/// Presses the mouse button on from, moves in steps to the point to gives on the UI thread, releases there.
-		/// </summary>
-		private static void Drag(MainForm form, System.Drawing.Point from, Func<System.Drawing.Point> to, uint button)
-		{
-			X.Move(from);
-			X.Button(button, true);
-			System.Drawing.Point end = OnUI(form, to);
-			for (int i = 1; i <= 10; i++)
-			{
-				X.Move(new System.Drawing.Point(from.X + (end.X - from.X) * i / 10, from.Y + (end.Y - from.Y) * i / 10));
-			}
-			X.Button(button, false);
-		}
-
-		private static class X
-		{
-			[System.Runtime.InteropServices.DllImport("libX11.so.6")]
-			private static extern IntPtr XOpenDisplay(IntPtr name);
-			[System.Runtime.InteropServices.DllImport("libX11.so.6")]
-			private static extern int XFlush(IntPtr display);
-			[System.Runtime.InteropServices.DllImport("libXtst.so.6")]
-			private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
-			[System.Runtime.InteropServices.DllImport("libXtst.so.6")]
-			private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
-
-			private static readonly IntPtr _display = XOpenDisplay(IntPtr.Zero);
-
-			public static void Move(System.Drawing.Point p)
-			{
-				XTestFakeMotionEvent(_display, -1, p.X, p.Y, IntPtr.Zero);
-				XFlush(_display);
-				System.Threading.Thread.Sleep(100);
-			}
-
-			public static void Button(uint button, bool press)
-			{
-				XTestFakeButtonEvent(_display, button, press, IntPtr.Zero);
-				XFlush(_display);
-				System.Threading.Thread.Sleep(300);
-			}
-		}
-
-		/// <summary>
-		/// Starts a label edit, types the name into the control's edit box and presses Enter there.
-		/// </summary>
-		private static void Edit(MainForm form, Control control, Type type, MethodInvoker start, string name)
-		{
-			// The pointer away from the command bar, which opens under it and takes the focus from the edit box.
-			ValviDorSession.OnUI(form, () => Cursor.Position = new System.Drawing.Point(700, 850));
-			ValviDorSession.OnUI(form, start);
-			object owner = type == typeof(ListView) ? Field2(control, type, "item_control") : control;
-			TextBox box = (TextBox)Field2(owner, owner == control ? type : owner.GetType(), "edit_text_box");
-			WaitFor(() => OnUI(form, () => box.Visible));
-			// Typing takes a moment, in which the list takes in the watcher's news of the new item.
-			System.Threading.Thread.Sleep(1500);
-			ValviDorSession.OnUI(form, delegate()
-			{
-				box.Text = name;
-				box.GetType().GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { new KeyEventArgs(Keys.Return) });
-			});
-		}
-
-		private static object Field2(object o, Type t, string name)
-		{
-			return t.GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
-		}
-
-		private static System.Collections.Generic.IEnumerable<Control> All(Control c)
-		{
-			foreach (Control x in c.Controls)
-			{
-				yield return x;
-				foreach (Control y in All(x)) yield return y;
-			}
+			Do(() => porch.ActivateTabPage());
+			Drag(ItemAt("v"), () => At(porch.porchListView, porch.porchListView.ClientRectangle), 1);
+			Wait(() => UI(() => porch.porchListView.Items.Count == 1));
+			return UI(() => porch.porchListView.Items[0].Text) + " " + Files(dir);
 		}
 
 		#endregion
 
-		#region Helpers (run inside ValviDor)
+		#region Helpers (inside ValviDor)
 
-		private static T OnUI<T>(MainForm form, Func<T> func)
+		private static MainForm F;
+
+		private static ListViewForm List
 		{
-			return ValviDorSession.OnUI(form, func);
+			get { return ValviDorSession.ActiveList(F); }
 		}
 
-		private static void WaitFor(Func<bool> condition, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
+		private static T UI<T>(Func<T> func)
+		{
+			return ValviDorSession.OnUI(F, func);
+		}
+
+		private static void Do(MethodInvoker action)
+		{
+			ValviDorSession.OnUI(F, action);
+		}
+
+		private static void Later(MethodInvoker action)
+		{
+			ValviDorSession.OnUIAsync(F, action);
+		}
+
+		private static void Wait(Func<bool> condition, [System.Runtime.CompilerServices.CallerLineNumber] int line = 0)
 		{
 			try
 			{
 				ValviDorSession.WaitFor(condition);
 			}
-			catch (Exception ex)
+			catch (Exception)
 			{
-				throw new Exception("line " + line + ": " + Dump(), ex);
+				throw new TimeoutException("timed out at line " + line);
 			}
 		}
 
-		private static string Clip(MainForm form)
+		private static object Get(object o, string field)
 		{
-			return OnUI(form, () => string.Join("|", (ClipBoardUtil.GetFilePathArray() ?? new string[0]).Select(Path.GetFileName)));
+			return o.GetType().GetField(field, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
 		}
 
-		private static string Tasks(MainForm form)
+		private static void Call(object o, Type type, string method, params object[] args)
 		{
-			return OnUI(form, () => string.Join(",", PanelManager.GetInstance().FileTaskPanel.fileTaskListView.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text)));
+			type.GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance).Invoke(o, args);
 		}
 
-		private static string Dump()
+		private static string Files(string dir)
 		{
-			MainForm form = FileController.GetInstance().MainForm;
-			ListViewForm list = ValviDorSession.ActiveList(form);
-			return OnUI(form, () => list.listView.SelectDirPath + " [" + string.Join(",", list.listView.Items.Cast<ListViewItem>().Select(i => i.Text)) + "] forms:" + Tasks(form) + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + ":" + f.Text)));
+			return string.Join(",", Directory.GetFileSystemEntries(dir, "*", SearchOption.AllDirectories).Select(f => f.Substring(dir.Length + 1)).OrderBy(f => f));
 		}
 
 		/// <summary>
-		/// Shows dir in the active tab and waits until its items are listed.
+		/// Shows dir in the active tab (unless it shows it already) and waits until the form has read it.
 		/// </summary>
-		private static ListViewForm Go(MainForm form, string dir)
+		private static ListViewForm Go(string dir)
 		{
-			ListViewForm list = ValviDorSession.ActiveList(form);
-			ValviDorSession.OnUI(form, () => list.SetSelectPath(dir));
-			WaitFor(() => OnUI(form, () => list.listView.SelectDirPath == dir && !list.listView.IsRefresh));
+			ListViewForm list = List;
+			Do(() =>
+			{
+				if (list.listView.SelectDirPath != dir)
+				{
+					list.SetSelectPath(dir);
+				}
+			});
+			Wait(() => UI(() => list.listView.SelectDirPath == dir && !list.listView.IsRefresh && !(bool)Get(list, "_isSetSelectPath")));
 			return list;
 		}
 
-		private static bool Shown(MainForm form, string name)
+		private static bool Shown(string name)
 		{
-			ListViewForm list = ValviDorSession.ActiveList(form);
-			return OnUI(form, () => list.listView.Items.Cast<ListViewItem>().Any(i => i.Text == name || Path.GetFileName(((ExplorerListViewItem)i).Path) == name));
+			return UI(() => List.listView.Items.Cast<ListViewItem>().Any(i => i.Text == name));
 		}
 
 		/// <summary>
-		/// Shows dir and selects the named items in the list, as a click does.
+		/// Shows dir and selects the named items, as clicks do.
 		/// </summary>
-		private static ListViewForm Select(MainForm form, string dir, params string[] names)
+		private static ListViewForm Sel(string dir, params string[] names)
 		{
-			ListViewForm list = Go(form, dir);
-			WaitFor(() => names.All(n => Shown(form, n)));
-			ValviDorSession.OnUI(form, delegate()
+			ListViewForm list = Go(dir);
+			Wait(() => names.All(Shown));
+			Do(() =>
 			{
 				list.listView.Focus();
-				foreach (ExplorerListViewItem item in list.listView.Items)
+				foreach (ListViewItem item in list.listView.Items)
 				{
-					item.Selected = names.Contains(Path.GetFileName(item.Path));
+					item.Selected = names.Contains(item.Text);
 				}
 			});
 			return list;
 		}
 
-		private static object Field(object o, string name)
+		private static void Menu(string field)
 		{
-			return o.GetType().GetField(name, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(o);
+			Do(() => ((MenuItem)Get(F, field)).PerformClick());
+		}
+
+		/// <summary>
+		/// Clicks the item of the selection's own menu (ShellMenuHelper's part of the context menu) whose text starts so.
+		/// </summary>
+		private static void ItemMenu(string text)
+		{
+			ContextMenu menu = new ContextMenu();
+			ShellMenuHelper.CreateOwnerContextMenu(menu, ListViewHelper.GetSelectedCShItems(List));
+			menu.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith(text)).PerformClick();
 		}
 
 		/// <summary>
 		/// A key in the active list as the list hands it on: with Ctrl or Shift to PreKeyDownWithControl, else KeyDown.
 		/// </summary>
-		private static void Key(MainForm form, Keys key)
+		private static void Key(Keys key)
 		{
-			FileSystemListView view = ValviDorSession.ActiveList(form).listView;
-			ValviDorSession.OnUI(form, delegate()
+			FileSystemListView view = List.listView;
+			Do(() =>
 			{
-				KeyEventArgs e = new KeyEventArgs(key);
 				if ((key & Keys.Modifiers) != 0)
 				{
-					((KeyEventHandler)Field(view, "PreKeyDownWithControl"))(view, e);
+					((KeyEventHandler)Get(view, "PreKeyDownWithControl"))(view, new KeyEventArgs(key));
 				}
 				else
 				{
-					typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { e });
+					Call(view, typeof(Control), "OnKeyDown", new KeyEventArgs(key));
 				}
 			});
 		}
 
-		/// <summary>
-		/// The text of the newest open message box.
-		/// </summary>
-		private static string Message()
+		private static void TreeKey(Keys key)
 		{
-			Form box = null;
-			WaitFor(() => (box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
-			return ((string)Field(box, "msgbox_text")).Replace("\r", "").Replace("\n", " ");
+			TreeView tree = F.TreeView.InnerTreeView;
+			Do(() =>
+			{
+				tree.Focus();
+				Call(tree, typeof(Control), "OnKeyDown", new KeyEventArgs(key));
+			});
 		}
 
-		public static void Shot(string name)
+		/// <summary>
+		/// Starts a label edit, types the name in the control's edit box after a moment (as a user does) and presses Enter there.
+		/// </summary>
+		private static void Edit(Control control, MethodInvoker start, string name)
 		{
-			System.Threading.Thread.Sleep(800);
-			System.Diagnostics.Process.Start("import", "-window root /tmp/h9/" + name + ".png").WaitForExit();
+			// The pointer away from the command bar, which opens under it and takes the focus.
+			Do(() => Cursor.Position = new Point(700, 850));
+			Do(start);
+			object owner = control is ListView ? typeof(ListView).GetField("item_control", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(control) : control;
+			TextBox box = (TextBox)(control is ListView ? owner.GetType() : typeof(TreeView)).GetField("edit_text_box", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(owner);
+			Wait(() => UI(() => box.Visible));
+			System.Threading.Thread.Sleep(1500);
+			Do(() =>
+			{
+				box.Text = name;
+				Call(box, box.GetType(), "OnKeyDown", new KeyEventArgs(Keys.Return));
+			});
+		}
+
+		private static T Dlg<T>() where T : Form
+		{
+			T dialog = null;
+			Wait(() => (dialog = Application.OpenForms.OfType<T>().FirstOrDefault()) != null && UI(() => dialog.Visible));
+			return dialog;
 		}
 
 		/// <summary>
@@ -652,128 +541,157 @@ namespace LANLALOR.Tests
 		/// </summary>
 		private static string Answer(string button)
 		{
-			string text = Message();
+			Form box = null;
+			Wait(() => (box = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == "MessageBoxForm")) != null);
+			string text = ((string)Get(box, "msgbox_text")).Replace("\r", "").Replace("\n", " ");
 			ValviDorSession.AnswerDialog(button);
 			return text;
 		}
 
-		private static MenuItem Item(MainForm form, string item)
-		{
-			return (MenuItem)Field(form, item);
-		}
-
-		private static void TaskKey(FileTaskListView tasks, Keys key)
-		{
-			ValviDorSession.OnUI(tasks, () => typeof(Control).GetMethod("OnKeyDown", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(tasks, new object[] { new KeyEventArgs(key) }));
-		}
-
 		/// <summary>
-		/// Clicks the main form's menu item of that field name.
+		/// Waits until no dialog is open and the code after it has run; gives back result.
 		/// </summary>
-		private static void Click(MainForm form, string item)
+		private static string Settle(string result)
 		{
-			MenuItem menu = (MenuItem)typeof(MainForm).GetField(item, BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance).GetValue(form);
-			ValviDorSession.OnUI(form, () => menu.PerformClick());
+			Wait(() => UI(() => !Application.OpenForms.Cast<Form>().Any(f => f.Modal || f.GetType().Name == "MessageBoxForm")));
+			return result;
+		}
+
+		private static string Clip()
+		{
+			return UI(() => string.Join("|", (ClipBoardUtil.GetFilePathArray() ?? new string[0]).Select(Path.GetFileName)));
+		}
+
+		private static string Tasks()
+		{
+			return UI(() => string.Join(",", PanelManager.GetInstance().FileTaskPanel.fileTaskListView.Items.Cast<ListViewItem>().Select(i => i.SubItems[3].Text)));
+		}
+
+		private static TreeNode Node(string path)
+		{
+			Func<TreeNodeCollection, TreeNode> find = null;
+			find = nodes => nodes.Cast<TreeNode>().Select(n => n.Tag is CShItem && ((CShItem)n.Tag).Path == path ? n : find(n.Nodes)).FirstOrDefault(n => n != null);
+			return find(F.TreeView.InnerTreeView.Nodes);
+		}
+
+		private static void Drag(Point from, Func<Point> to, uint button)
+		{
+			X.Drag(from, () => UI(to), button);
+		}
+
+		private static Point ItemAt(string name)
+		{
+			return UI(() => At(List.listView, List.listView.Items.Cast<ListViewItem>().First(i => i.Text == name).Bounds));
+		}
+
+		private static Point At(Control control, Rectangle r)
+		{
+			return control.PointToScreen(Mid(r));
+		}
+
+		private static Point Mid(Rectangle r)
+		{
+			return new Point(r.X + Math.Min(r.Width / 2, 20), r.Y + r.Height / 2);
 		}
 
 		#endregion
 
-		private static string NewFolder(params string[] files)
+		#region Tests
+
+		/// <summary>
+		/// A folder with these files ("x/" a folder), each holding its own name; "*.sh" runs and writes its folder and argument.
+		/// </summary>
+		private static string Make(params string[] files)
 		{
 			string dir = TestUtil.NewDir();
 			foreach (string f in files)
 			{
+				string path = Path.Combine(dir, f);
 				if (f.EndsWith("/"))
 				{
-					Directory.CreateDirectory(Path.Combine(dir, f));
+					Directory.CreateDirectory(path);
 				}
 				else
 				{
-					File.WriteAllText(Path.Combine(dir, f), f);
+					File.WriteAllText(path, f.EndsWith(".sh") ? "#!/bin/sh\necho \"$(pwd) $1\" >> \"$(dirname \"$0\")/ran\"\n" : f);
+				}
+				if (f.EndsWith(".sh"))
+				{
+					Process.Start("chmod", "+x \"" + path + "\"").WaitForExit();
 				}
 			}
 			return dir;
 		}
 
+		private static string Run(string step, params string[] args)
+		{
+			using (ValviDorSession vd = new ValviDorSession(args[0]))
+			{
+				return vd.Run("ValviDorFileOpsTests." + step, args.Select(a => a == "HOME" ? vd.Home : a).ToArray());
+			}
+		}
+
+		[Fact]
+		public void ClipboardCopyCutPasteAndMoveHere()
+		{
+			Assert.Equal("a.txt|b.txt True ここにコピーすることはできません。", Run("Clipboard9", Make("a.txt", "b.txt", "d/", "d/e/"), Make()));
+		}
+
 		[Fact]
 		public void CopyToAChosenFolderAndCopyTheFolderStructure()
 		{
-			string src = NewFolder("d/", "d/e/", "d/x.txt", "d/e/y.txt", "d/z.log"), dst = NewFolder("x.txt");
-			using (ValviDorSession vd = new ValviDorSession(src))
-			{
-				// The filter keeps .txt files below the folder; the old x.txt is kept as bak_x.txt; the
-				// folder structure has no files.
-				Assert.Equal("bak_x.txt,e,e/y.txt,x.txt d/x.txt|0", vd.Run("ValviDorFileOpsTests.PasteFormSteps", src, dst));
-			}
+			// The filter keeps .txt files below the folder; the old x.txt is kept as bak_x.txt; the structure has no files.
+			Assert.Equal("bak_x.txt,e,e/y.txt,x.txt d/x.txt|0", Run("PasteForm10", Make("d/", "d/e/", "d/x.txt", "d/e/y.txt", "d/z.log"), Make("x.txt")));
 		}
 
 		[Fact]
 		public void DeleteToTrashPermanentlyContentsAndEmptyTrash()
 		{
-			string dir = NewFolder("a.txt", "b.txt", "d/", "d/e/", "d/e/x.txt", "d/y.txt");
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				Assert.Equal(dir + "/b.txt  を完全削除します。よろしいですか？|" + dir + "/d\\*.*  を完全削除します。よろしいですか？|"
-					+ "ごみ箱内の完全削除を実行します。 よろしいですか？", vd.Run("ValviDorFileOpsTests.DeleteSteps", dir, vd.Home));
-			}
+			string dir = Make("a.txt", "b.txt", "d/", "d/e/", "d/e/x.txt", "d/y.txt");
+			Assert.Equal(dir + "/b.txt  を完全削除します。よろしいですか？|" + dir + "/d\\*.*  を完全削除します。よろしいですか？|ごみ箱内の完全削除を実行します。 よろしいですか？",
+				Run("Delete11", dir, "HOME"));
 		}
 
 		[Fact]
 		public void FileTaskPanel()
 		{
-			string src = NewFolder("a.txt"), dst = NewFolder();
+			string src = Make("a.txt"), dst = Make();
 			using (FileStream big = File.Create(Path.Combine(src, "big")))
 			{
 				big.SetLength(300L << 20);
 			}
-			using (ValviDorSession vd = new ValviDorSession(src))
-			{
-				Assert.Equal("まだファイルタスクが実行中です。 このまま終了するとファイルが破損したり、予期せぬ結果を引き起こす可能性があります。  本当に終了してもよろしいですか？|"
-					+ "ファイルタスクを中止しました。|" + dst + "/a.txt を完全削除します。  ※ファイルが上書きされていた場合は、予期せぬ結果を引き起こす可能性があります。 本当に実行してよろしいですか？|コピー|0",
-					vd.Run("ValviDorFileOpsTests.TaskPanelSteps", src, dst));
-			}
+			Assert.Equal(dst + "/a.txt を完全削除します。  ※ファイルが上書きされていた場合は、予期せぬ結果を引き起こす可能性があります。 本当に実行してよろしいですか？|コピー|0|"
+				+ "まだファイルタスクが実行中です。 このまま終了するとファイルが破損したり、予期せぬ結果を引き起こす可能性があります。  本当に終了してもよろしいですか？|ファイルタスクを中止しました。",
+				Run("TaskPanel12", src, dst));
 			Directory.Delete(src, true);
 			Directory.Delete(dst, true);
 		}
 
-		[Fact(Skip = "unfinished: fails now and then, waiting for the list after an in-place rename (issue 9 stays open)")]
+		[Fact]
 		public void Rename()
 		{
-			string dir = NewFolder("a.txt", "t/", "コピー ～ x (1).txt");
+			string dir = Make("a.txt", "t/", "コピー ～ x (1).txt");
 			File.SetLastWriteTime(Path.Combine(dir, "コピー ～ x (1).txt"), new DateTime(2020, 1, 2));
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				// Trim of the copy prefix, brackets to full width, the file's date inserted, extension upper case.
-				Assert.Equal("20200102x （1）.TXT|a.txt,t,u,コピー ～ x (1).txt|全1アイテムのリネームを元に戻します。 よろしいですか？|b.txt,v,コピー ～ x (1).txt",
-					vd.Run("ValviDorFileOpsTests.RenameSteps", dir));
-			}
+			Assert.Equal("20200102x （1）.TXT|a.txt,t,u,コピー ～ x (1).txt|全1アイテムのリネームを元に戻します。 よろしいですか？|b.txt,v,コピー ～ x (1).txt", Run("Rename13", dir));
 		}
 
 		[Fact]
 		public void BatchRename()
 		{
-			string dir = NewFolder("a1.txt", "Bb.log", "ｶﾅ.txt");
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				Assert.Equal(("WildCard:a1.txt>wa1.txt Regex:a1.txt>r1.txt String:Bb.log>Cc.log Upper:a1.txt>A1.txt,Bb.log>BB.log Lower:Bb.log>bb.log Narrow: "
-					+ "Wide:a1.txt>ａ１.txt,Bb.log>Ｂｂ.log,ｶﾅ.txt>カナ.txt 下記の通りリネームを行いました。  D/a1.txt→D/ａ１.txt D/Bb.log→D/Ｂｂ.log D/ｶﾅ.txt→D/カナ.txt|ａ１.txt,Ｂｂ.log,カナ.txt").Replace("D/", dir + "/"),
-					vd.Run("ValviDorFileOpsTests.BatchRenameSteps", dir));
-			}
+			string dir = Make("a1.txt", "Bb.log", "ｶﾅ.txt");
+			Assert.Equal(("WildCard:a1.txt>wa1.txt Regex:a1.txt>r1.txt String:Bb.log>Cc.log Upper:a1.txt>A1.txt,Bb.log>BB.log Lower:Bb.log>bb.log Narrow: "
+				+ "Wide:a1.txt>ａ１.txt,Bb.log>Ｂｂ.log,ｶﾅ.txt>カナ.txt 下記の通りリネームを行いました。  D/a1.txt→D/ａ１.txt D/Bb.log→D/Ｂｂ.log D/ｶﾅ.txt→D/カナ.txt|ａ１.txt,Ｂｂ.log,カナ.txt").Replace("D/", dir + "/"),
+				Run("BatchRename14", dir));
 		}
 
-		[Fact(Skip = "unfinished: fails now and then, waiting for the new folder's rename box (issue 9 stays open)")]
+		[Fact]
 		public void CreateFoldersAndFiles()
 		{
-			string dir = NewFolder();
-			// ValviDor's own registry (Windows' HKCR), kept apart from the machine's.
+			// ValviDor's own registry (Windows' HKCR), apart from the machine's.
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", TestUtil.NewDir());
 			try
 			{
-				using (ValviDorSession vd = new ValviDorSession(dir))
-				{
-					Assert.Equal("フォルダ名が入力されていません。|テキスト ドキュメント template|made,n01,n02,n03,note.txt,p,p/q",
-						vd.Run("ValviDorFileOpsTests.CreateSteps", dir));
-				}
+				Assert.Equal("フォルダ名が入力されていません。|テキスト ドキュメント template|made,n01,n02,n03,note.txt,p,p/q", Run("Create15", Make()));
 			}
 			finally
 			{
@@ -784,65 +702,39 @@ namespace LANLALOR.Tests
 		[Fact]
 		public void CreateAndOpenShortcuts()
 		{
-			string dir = NewFolder("d/", "d/x.txt", "e/");
-			File.WriteAllText(Path.Combine(dir, "run.sh"), "#!/bin/sh\npwd > ran\n");
-			Process.Start("chmod", "+x \"" + Path.Combine(dir, "run.sh") + "\"").WaitForExit();
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				Assert.Equal("[ShellLink] TargetPath=" + dir + "/d WorkingDirectory=" + dir + " ", vd.Run("ValviDorFileOpsTests.ShortcutSteps", dir));
-				// The script's shortcut ran it in the shortcut's working folder.
-				Assert.Equal(dir + "\n", File.ReadAllText(Path.Combine(dir, "ran")));
-			}
+			string dir = Make("d/", "d/x.txt", "e/", "run.sh");
+			Assert.Equal("[ShellLink] TargetPath=" + dir + "/d WorkingDirectory=" + dir + " ", Run("Shortcut16", dir));
+			// The script's shortcut ran it in the shortcut's working folder.
+			Assert.Equal(dir + " \n", File.ReadAllText(Path.Combine(dir, "ran")));
+		}
+
+		[Fact]
+		public void DragAndDrop()
+		{
+			string dir = Make("a.txt", "t/", "u/", "v/", "v/x.txt");
+			// a.txt went into t and back through the tab, u into t, v's structure into t; v is on the porch.
+			Assert.Equal(dir + "/v a.txt,t,t/u,t/v,v,v/x.txt", Run("Drag17", dir));
 		}
 
 		[Fact]
 		public void OpenRunAndCopyNames()
 		{
-			string dir = NewFolder("d/", "d/y.txt", "x.txt");
-			File.WriteAllText(Path.Combine(dir, "run.sh"), "#!/bin/sh\necho \"$(pwd) $1\" >> \"$(dirname \"$0\")/ran\"\n");
-			Process.Start("chmod", "+x \"" + Path.Combine(dir, "run.sh") + "\"").WaitForExit();
+			string dir = Make("d/", "d/y.txt", "x.txt", "run.sh");
 			using (LANLALOR.Utility.ShellLink link = new LANLALOR.Utility.ShellLink())
 			{
 				link.TargetPath = Path.Combine(dir, "d");
 				link.Save(Path.Combine(dir, "s.lnk"));
 			}
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				// パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く on a file selects it in its folder's tab.
-				Assert.Equal("D/x.txt::x.txt x.txt::x.txt x.txt::x.txt x.txt::x.txt x.txt:: |D |D/x.txt", vd.Run("ValviDorFileOpsTests.OpenSteps", dir));
-			}
-		}
-
-		[Fact(Skip = "unfinished: the step's expected selections do not match what the list selects yet (issue 9 stays open)")]
-		public void SelectionCommands()
-		{
-			string dir = NewFolder("d1/", "d2/", "a.txt", "b.txt");
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				// Folders; inverted; a click; files; all; a click; folders added to the selection.
-				Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", vd.Run("ValviDorFileOpsTests.SelectSteps", dir));
-			}
-		}
-
-		[Fact(Skip = "unfinished: the drop on a tab times out under Xvfb (issue 9 stays open)")]
-		public void DragAndDrop()
-		{
-			string dir = NewFolder("a.txt", "t/", "u/", "v/", "v/x.txt");
-			using (ValviDorSession vd = new ValviDorSession(dir))
-			{
-				// a.txt went into t and back through the tab, u into t, v's structure into t; v is on the porch.
-				Assert.Equal(dir + "/v a.txt,t,t/u,t/v,v,v/x.txt", vd.Run("ValviDorFileOpsTests.DragSteps", dir));
-			}
+			// The tabs after each: a file's folder is the open tab; the shortcut's folder opens in a new tab.
+			Assert.Equal("D/x.txt:1 x.txt:1 x.txt:1 x.txt:1 x.txt:2 |D |D/x.txt", Run("Open19", dir));
 		}
 
 		[Fact]
-		public void ClipboardCopyCutPasteAndMoveHere()
+		public void SelectionCommands()
 		{
-			string src = NewFolder("a.txt", "b.txt", "d/", "d/e/"), dst = NewFolder();
-			using (ValviDorSession vd = new ValviDorSession(src))
-			{
-				Assert.Equal("a.txt|b.txt True ここにコピーすることはできません。", vd.Run("ValviDorFileOpsTests.ClipboardSteps", src, dst));
-			}
+			Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", Run("Select20", Make("d1/", "d2/", "a.txt", "b.txt")));
 		}
+
+		#endregion
 	}
 }

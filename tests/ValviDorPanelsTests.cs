@@ -7,6 +7,7 @@ using System.Text;
 using System.Windows.Forms;
 using LANLALOR.ValviDor;
 using Xunit;
+using static LANLALOR.Tests.ValviDorSession;
 
 namespace LANLALOR.Tests
 {
@@ -38,22 +39,22 @@ namespace LANLALOR.Tests
 		{
 			string dir = args[0];
 			Menu(form, "写す", "a.txt");
-			ValviDorSession.WaitFor(() => File.Exists(args[1]));
+			WaitFor(() => File.Exists(args[1]));
 			Menu(form, "パスコピー", "a.txt");
 			string path = On(form, () => Clipboard.GetText());
 			Menu(form, "名前の変更", "b.txt");
-			ValviDorSession.WaitFor(() => Open<RenameForm>(form) != null);
+			WaitFor(() => Open<RenameForm>(form) != null);
 			On(form, () => Field<TextBox>(Open<RenameForm>(form), "txtNewName").Text = "b2");
-			ValviDorSession.AnswerDialog("リネーム");
+			AnswerDialog("リネーム");
 			Menu(form, "ごみ箱", "c.txt");
 			// Copied here (Edit > Copy), pasted into sub through the folder's menu, then sub's contents killed.
 			Pick(form, "a.txt");
 			On(form, () => form.mnEditCopy.PerformClick());
 			Menu(form, "このフォルダに貼り付け", "sub");
-			ValviDorSession.WaitFor(() => File.Exists(Path.Combine(dir, "sub/a.txt")));
+			WaitFor(() => File.Exists(Path.Combine(dir, "sub/a.txt")));
 			Menu(form, "このフォルダの中身を完全削除", "sub");
-			ValviDorSession.AnswerDialog("Yes");
-			ValviDorSession.WaitFor(() => Directory.GetFileSystemEntries(Path.Combine(dir, "sub")).Length == 0 && !File.Exists(Path.Combine(dir, "c.txt")));
+			AnswerDialog("Yes");
+			WaitFor(() => Directory.GetFileSystemEntries(Path.Combine(dir, "sub")).Length == 0 && !File.Exists(Path.Combine(dir, "c.txt")));
 			return path;
 		}
 
@@ -81,12 +82,13 @@ namespace LANLALOR.Tests
 		public static string Favorites(MainForm form, string[] args)
 		{
 			string dir = args[0];
-			Menu(form, "お気に入りに追加", "sub");
-			ValviDorSession.AnswerDialog("&OK");
 			FavoriteTreePanel panel = PanelManager.GetInstance().FavTreePanel;
 			FavoriteTreeView tree = panel.FavoriteTreeView;
+			Assert.Equal(7, On(form, () => tree.RootNode.Nodes.Count));
+			Menu(form, "お気に入りに追加", "sub");
+			AnswerDialog("&OK");
 			Func<string, FavoriteTreeNode> node = name => tree.RootNode.Nodes.Cast<FavoriteTreeNode>().First(n => n.Text == name);
-			Action<string> click = name => ValviDorSession.OnUIAsync(form, () =>
+			Action<string> click = name => OnUIAsync(form, () =>
 			{
 				panel.ActivateTabPage();
 				Rectangle b = node(name).Bounds;
@@ -97,13 +99,13 @@ namespace LANLALOR.Tests
 			Func<string, string> tab = text => On(form, () => string.Join(",", form.MdiChildren.OfType<ListViewForm>().Where(f => f.Text.EndsWith(text)).Select(f => f.Text + ":" + string.Join(",", f.listView.Items.Cast<ListViewItem>().Select(i => i.Text).OrderBy(t => t)))));
 			click("folder");
 			click("combine");
-			ValviDorSession.WaitFor(() => tab("/a") == dir + "/a:a1.txt" && tab("combine") == "combine:a1.txt,b1.txt");
+			WaitFor(() => tab("/a") == dir + "/a:a1.txt" && tab("combine") == "combine:a1.txt,b1.txt");
 			foreach (string name in new[] { "launch", "copy", "move", "delete", "kill" })
 			{
 				click(name);
 			}
-			ValviDorSession.AnswerDialog("Yes");
-			ValviDorSession.WaitFor(() => !File.Exists(dir + "/k/k.tmp") && File.Exists(dir + "/md/m.txt") && File.Exists(dir + "/cd/cs/c.txt") && File.Exists(dir + "/launched.txt"));
+			AnswerDialog("Yes");
+			WaitFor(() => !File.Exists(dir + "/k/k.tmp") && File.Exists(dir + "/md/m.txt") && File.Exists(dir + "/cd/cs/c.txt") && File.Exists(dir + "/launched.txt"));
 			// Rename (label edit), delete (Del), and drag "launch2" onto "kill" (placed after it).
 			On(form, () =>
 			{
@@ -114,6 +116,8 @@ namespace LANLALOR.Tests
 				Point pt = tree.PointToScreen(new Point(b.X + 3, b.Y + b.Height / 2));
 				Raise(tree, "OnDragDrop", new DragEventArgs(new DataObject(node("launch2")), 0, pt.X, pt.Y, DragDropEffects.Move, DragDropEffects.Move));
 			});
+			// The tasks have ended, so closing asks nothing.
+			WaitFor(() => !LANLALOR.FileMasterService.ServiceManager.GetInstance().FileTaskService.IsRemain);
 			return "";
 		}
 
@@ -147,7 +151,7 @@ namespace LANLALOR.Tests
 					Field<CheckBox>(p, "chkEnabledDate").Checked = !bySize;
 					Field<Button>(p, "btnSearch").PerformClick();
 				});
-				ValviDorSession.WaitFor(() => On(form, () => Field<Button>(p, "btnSearch").Enabled));
+				Until(form, () => Field<Button>(p, "btnSearch").Enabled);
 				return "|" + Texts(form, false);
 			};
 			// 2 KB or more with subfolders; changed in the last week without, then with subfolders.
@@ -178,7 +182,7 @@ namespace LANLALOR.Tests
 			PropertyPanel p = PanelManager.GetInstance().PropertyPanel;
 			On(form, () => p.ActivateTabPage());
 			Pick(form, "p.txt");
-			ValviDorSession.WaitFor(() => On(form, () => Field<TextBox>(p, "txtFileName").Text == "p.txt"));
+			Until(form, () => Field<TextBox>(p, "txtFileName").Text == "p.txt");
 			string shown = On(form, () => Field<TextBox>(p, "txtLoaction").Text + "|" + Field<TextBox>(p, "txtFileName").Text);
 			On(form, () =>
 			{
@@ -190,10 +194,10 @@ namespace LANLALOR.Tests
 			// A drive of マイ コンピュータ shows its facts in the contents preview.
 			ListViewForm drives = On(form, () => form.AddListViewForm(ListViewType.Details, "::{20D04FE0-3AEA-1069-A2D8-08002B30309D}"));
 			On(form, () => drives.Activate());
-			ValviDorSession.WaitFor(() => On(form, () => drives.listView.Items.Count > 0));
+			Until(form, () => drives.listView.Items.Count > 0);
 			Pick(form, On(form, () => drives.listView.Items[0].Text));
 			TextBox preview = PanelManager.GetInstance().ContentsPreviewPanel.txtPreview;
-			ValviDorSession.WaitFor(() => On(form, () => preview.Text.Contains("ドライブ情報")));
+			Until(form, () => preview.Text.Contains("ドライブ情報"));
 			return shown + "|" + On(form, () => preview.Text.Contains("ファイルシステム"));
 		}
 
@@ -212,12 +216,12 @@ namespace LANLALOR.Tests
 		{
 			ContentsPreviewPanel p = PanelManager.GetInstance().ContentsPreviewPanel;
 			Pick(form, "sj.txt");
-			ValviDorSession.WaitFor(() => On(form, () => p.txtPreview.Visible && p.txtPreview.Text != ""));
+			Until(form, () => p.txtPreview.Visible && p.txtPreview.Text != "");
 			string r = On(form, () => p.txtPreview.Text);
 			foreach (string image in new[] { "b.png", "c.ppm" })
 			{
 				Pick(form, image);
-				ValviDorSession.WaitFor(() => On(form, () => p.picPreview.Visible && p.picPreview.Image != null && p.lblPreviewImage.Text != ""));
+				Until(form, () => p.picPreview.Visible && p.picPreview.Image != null && p.lblPreviewImage.Text != "");
 				r += "|" + On(form, () => p.lblPreviewImage.Text);
 				On(form, () => p.lblPreviewImage.Text = "");
 			}
@@ -243,7 +247,7 @@ namespace LANLALOR.Tests
 			Pick(form, "a.txt", "b.txt");
 			On(form, () => form.mnEditCopy.PerformClick());
 			ClipBoardListView clip = Field<ClipBoardPreviewPanel>(PanelManager.GetInstance(), "_clipBoardPreviewPanel").clipBoardListView;
-			ValviDorSession.WaitFor(() => On(form, () => clip.Items.Count == 2));
+			Until(form, () => clip.Items.Count == 2);
 			string shown = On(form, () => string.Join(",", clip.Items.Cast<ListViewItem>().Select(i => i.Text)));
 			On(form, () => { clip.Items[0].Selected = true; Raise(clip, "OnKeyDown", new KeyEventArgs(Keys.Delete)); });
 			string left = On(form, () => string.Join(",", ClipBoardUtil.GetFilePathArray()));
@@ -256,11 +260,11 @@ namespace LANLALOR.Tests
 				Field<MenuItem>(panel, menu).PerformClick();
 			});
 			drop("mnClipPorchCopy", new[] { "p1.txt", "p2.txt" });
-			ValviDorSession.WaitFor(() => File.Exists(args[0] + "/p2.txt"));
+			WaitFor(() => File.Exists(args[0] + "/p2.txt"));
 			string kept = On(form, () => string.Join(",", panel.porchListView.Items.Cast<ListViewItem>().Select(i => Path.GetFileName(i.Text))));
 			On(form, () => Field<MenuItem>(panel, "mnClipPorchDeleteAll").PerformClick());
 			drop("mnClipPorchMove", new[] { "p3.txt" });
-			ValviDorSession.WaitFor(() => File.Exists(args[0] + "/p3.txt") && !File.Exists(args[1] + "/p3.txt"));
+			WaitFor(() => File.Exists(args[0] + "/p3.txt") && !File.Exists(args[1] + "/p3.txt"));
 			return shown + "|" + left + "|" + kept;
 		}
 
@@ -270,7 +274,7 @@ namespace LANLALOR.Tests
 			string dir = Images(Folder());
 			using (ValviDorSession vd = Start(dir, "ValviDor.config", SusieSetting))
 			{
-				Assert.Equal("c.ppm 40×30|{Width=80, Height=60}|{Width=60, Height=80}|b.png|c.ppm|True", vd.Run("ValviDorPanelsTests.Viewer", dir));
+				Assert.Equal("c.ppm|{Width=80, Height=60}|{Width=60, Height=80}|b.png|c.ppm|True", vd.Run("ValviDorPanelsTests.Viewer", dir));
 			}
 		}
 
@@ -278,13 +282,19 @@ namespace LANLALOR.Tests
 		{
 			Menu(form, "画像ビューアで開く", "c.ppm");
 			ViewerForm v = null;
-			ValviDorSession.WaitFor(() => (v = Open<ViewerForm>(form)) != null && On(form, () => Field<Label>(v, "lblStatus").Text.StartsWith("画像サイズ")));
-			Func<string> image = () => On(form, () => Field<PictureBox>(v, "picImage").Image.Size.ToString());
-			string r = On(form, () => Path.GetFileName(v.FilePath) + " " + Field<Label>(v, "lblStatus").Text.Split(' ')[0].Substring(6));
+			// The plug-in read the picture's size (the viewer may read it again as its window settles).
+			WaitFor(() => (v = Open<ViewerForm>(form)) != null && On(form, () => Field<Label>(v, "lblStatus").Text.StartsWith("画像サイズ：40×30")));
+			Func<string, string> image = size =>
+			{
+				// A picture that is being read again is away for a moment.
+				WaitFor(() => On(form, () => Field<PictureBox>(v, "picImage").Image != null && Field<PictureBox>(v, "picImage").Image.Size.ToString() == size));
+				return "|" + size;
+			};
+			string r = On(form, () => Path.GetFileName(v.FilePath));
 			On(form, () => Field<ContextMenu>(v, "contextZoom").MenuItems[1].PerformClick());
-			r += "|" + image();
+			r += image("{Width=80, Height=60}");
 			On(form, () => Field<ContextMenu>(v, "contextRoling").MenuItems[1].PerformClick());
-			r += "|" + image();
+			r += image("{Width=60, Height=80}");
 			// Page Down and Backspace turn the pages (the folder's images, the plug-in's among them); Esc closes.
 			foreach (Keys key in new[] { Keys.PageDown, Keys.Back })
 			{
@@ -360,12 +370,12 @@ namespace LANLALOR.Tests
 
 		private static T On<T>(MainForm form, Func<T> func)
 		{
-			return ValviDorSession.OnUI(form, func);
+			return OnUI(form, func);
 		}
 
 		private static void On(MainForm form, MethodInvoker action)
 		{
-			ValviDorSession.OnUI(form, action);
+			OnUI(form, action);
 		}
 
 		private static T Field<T>(object owner, string name)
@@ -378,6 +388,11 @@ namespace LANLALOR.Tests
 			control.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, new[] { e.GetType() }, null).Invoke(control, new object[] { e });
 		}
 
+		private static void Until(MainForm form, Func<bool> condition)
+		{
+			WaitFor(() => On(form, condition));
+		}
+
 		private static T Open<T>(MainForm form) where T : Form
 		{
 			return On(form, () => Application.OpenForms.OfType<T>().LastOrDefault());
@@ -388,8 +403,8 @@ namespace LANLALOR.Tests
 		/// </summary>
 		private static void Pick(MainForm form, params string[] names)
 		{
-			ListViewForm list = ValviDorSession.ActiveList(form);
-			ValviDorSession.WaitFor(() => On(form, () => names.All(n => list.listView.Items.Cast<ListViewItem>().Any(i => i.Text == n))));
+			ListViewForm list = ActiveList(form);
+			Until(form, () => names.All(n => list.listView.Items.Cast<ListViewItem>().Any(i => i.Text == n)));
 			On(form, () =>
 			{
 				foreach (ListViewItem item in list.listView.Items)
@@ -412,7 +427,7 @@ namespace LANLALOR.Tests
 				ShellMenuHelper.CreateOwnerContextMenu(cm, ListViewHelper.GetSelectedCShItems((ListViewForm)form.ActiveMdiChild));
 				return cm.MenuItems.Cast<MenuItem>().First(m => m.Text.StartsWith(text));
 			});
-			ValviDorSession.OnUIAsync(form, () => item.PerformClick());
+			OnUIAsync(form, () => item.PerformClick());
 			On(form, () => "");
 		}
 
@@ -421,7 +436,7 @@ namespace LANLALOR.Tests
 		/// </summary>
 		private static string Texts(MainForm form, bool selected)
 		{
-			ListViewForm list = ValviDorSession.ActiveList(form);
+			ListViewForm list = ActiveList(form);
 			return On(form, () => string.Join(",", (selected ? list.listView.SelectedItems.Cast<ListViewItem>() : list.listView.Items.Cast<ListViewItem>()).Select(i => i.Text).OrderBy(t => t)));
 		}
 

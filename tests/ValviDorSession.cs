@@ -24,6 +24,7 @@ namespace LANLALOR.Tests
 		private const string MARK = "@@valvidor ";
 		private static readonly object _buildLock = new object();
 		private readonly Process _process;
+		private readonly System.Text.StringBuilder _errors = new System.Text.StringBuilder();
 
 		public readonly string Home = TestUtil.NewDir();
 		public readonly string DataDir = Path.Combine(TestUtil.OutDir, USER);
@@ -46,12 +47,15 @@ namespace LANLALOR.Tests
 			psi.WorkingDirectory = TestUtil.OutDir;
 			psi.RedirectStandardInput = true;
 			psi.RedirectStandardOutput = true;
+			psi.RedirectStandardError = true;
 			psi.EnvironmentVariables["MONO_IOMAP"] = "all";
 			psi.EnvironmentVariables["HOME"] = Home;
 			psi.EnvironmentVariables["USER"] = USER;
 			psi.EnvironmentVariables["XDG_DATA_HOME"] = Path.Combine(Home, ".local", "share");
 			Directory.CreateDirectory(Path.Combine(Home, "Desktop"));
 			_process = Process.Start(psi);
+			_process.ErrorDataReceived += (sender, e) => { lock (_errors) _errors.AppendLine(e.Data); };
+			_process.BeginErrorReadLine();
 			Assert.Equal("ready", Read());
 		}
 
@@ -62,7 +66,13 @@ namespace LANLALOR.Tests
 		{
 			_process.StandardInput.WriteLine(step + "\t" + string.Join("\t", args));
 			_process.StandardInput.Flush();
-			string answer = Read();
+			System.Threading.Tasks.Task<string> read = System.Threading.Tasks.Task.Run(() => Read());
+			// A step that hangs (a dialog nobody answers) fails instead of holding up the run.
+			if (!read.Wait(180000))
+			{
+				_process.Kill();
+			}
+			string answer = read.Result;
 			Assert.True(answer.StartsWith("ok\t"), step + ": " + answer.Replace("\\n", "\n"));
 			return answer.Substring(3);
 		}
@@ -99,7 +109,11 @@ namespace LANLALOR.Tests
 					return line.Substring(MARK.Length);
 				}
 			}
-			return "ValviDor ended (exit code " + (_process.WaitForExit(10000) ? _process.ExitCode.ToString() : "?") + ")";
+			string code = _process.WaitForExit(10000) ? _process.ExitCode.ToString() : "?";
+			lock (_errors)
+			{
+				return "ValviDor ended (exit code " + code + ")\n" + _errors;
+			}
 		}
 
 		/// <summary>

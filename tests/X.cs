@@ -1,0 +1,70 @@
+using System;
+using System.Drawing;
+using System.Linq;
+using System.Runtime.InteropServices;
+using System.Threading;
+
+namespace LANLALOR.Tests
+{
+	/// <summary>
+	/// The X server's keyboard and mouse (XTEST): keys and drags reach ValviDor's windows as a user's do.
+	/// </summary>
+	internal static class X
+	{
+		[DllImport("libX11.so.6")]
+		private static extern IntPtr XOpenDisplay(IntPtr name);
+		[DllImport("libX11.so.6")]
+		private static extern int XFlush(IntPtr display);
+		[DllImport("libX11.so.6")]
+		private static extern byte XKeysymToKeycode(IntPtr display, IntPtr keysym);
+		[DllImport("libXtst.so.6")]
+		private static extern int XTestFakeKeyEvent(IntPtr display, uint keycode, bool press, IntPtr delay);
+		[DllImport("libXtst.so.6")]
+		private static extern int XTestFakeMotionEvent(IntPtr display, int screen, int x, int y, IntPtr delay);
+		[DllImport("libXtst.so.6")]
+		private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
+
+		private static readonly IntPtr _display = XOpenDisplay(IntPtr.Zero);
+
+		public static void Hold(int keysym, bool down)
+		{
+			XTestFakeKeyEvent(_display, XKeysymToKeycode(_display, (IntPtr)keysym), down, IntPtr.Zero);
+			XFlush(_display);
+			Thread.Sleep(300);
+		}
+
+		public static void Press(params int[] keysyms)
+		{
+			Array.ForEach(keysyms, k => Hold(k, true));
+			Array.ForEach(keysyms.Reverse().ToArray(), k => Hold(k, false));
+		}
+
+		/// <summary>
+		/// Presses the mouse button on from, moves in steps to the point to gives, and releases it there.
+		/// </summary>
+		public static void Drag(Point from, Func<Point> to, uint button)
+		{
+			Move(from);
+			XTestFakeButtonEvent(_display, button, true, IntPtr.Zero);
+			Point end = to();
+			for (int i = 1; i <= 10; i++)
+			{
+				Move(new Point(from.X + (end.X - from.X) * i / 10, from.Y + (end.Y - from.Y) * i / 10));
+			}
+			// The target may have moved meanwhile (a tab brought forward is drawn wider); the pointer rests there a moment.
+			Move(to());
+			Thread.Sleep(500);
+			Move(to());
+			XTestFakeButtonEvent(_display, button, false, IntPtr.Zero);
+			XFlush(_display);
+			Thread.Sleep(300);
+		}
+
+		private static void Move(Point p)
+		{
+			XTestFakeMotionEvent(_display, -1, p.X, p.Y, IntPtr.Zero);
+			XFlush(_display);
+			Thread.Sleep(100);
+		}
+	}
+}
