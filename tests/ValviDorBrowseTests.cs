@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using System.Runtime.InteropServices;
 using System.Threading;
 using System.Windows.Forms;
 using LANLALOR.ValviDor;
@@ -17,7 +16,7 @@ namespace LANLALOR.Tests
 	/// </summary>
 	public class ValviDorBrowseTests
 	{
-		[Fact]
+		[WindowFact]
 		public void NewTabFromKeyToolbarCommandAndAddressBar()
 		{
 			using (ValviDorSession vd = new ValviDorSession(Folder("a", "a.txt")))
@@ -35,7 +34,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => { f.cbAddress.Text = args[0]; f.btnAddressMove.PerformClick(); }, Items);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void SwitchCloseAndReopenTabs()
 		{
 			using (ValviDorSession vd = new ValviDorSession(Enumerable.Range(0, 5).Select(i => Folder("d" + i, "f")).ToArray()))
@@ -56,7 +55,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => f.mnTabWindowsCloseAll.PerformClick(), Tabs) + Do(f, () => Recent(f, 0), Tabs);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void TabLocksSortMouseActionsPositionAndRestore()
 		{
 			string root = TestUtil.NewDir();
@@ -100,7 +99,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => f.tabCtrlWindows.SelectedIndex = 1, Items) + ";" + ValviDorSession.OnUI(f, () => f.tabCtrlWindows.Alignment);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void NavigateIntoBackForwardAndUp()
 		{
 			string top = Path.Combine(TestUtil.NewDir(), "top");
@@ -138,7 +137,7 @@ namespace LANLALOR.Tests
 			}) + Do(f, () => history.MenuItems.Cast<MenuItem>().First(m => m.Text == name).PerformClick(), Folder).Substring(1);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void AddressBarAndDriveBox()
 		{
 			using (ValviDorSession vd = new ValviDorSession(Folder("here", "h.txt")))
@@ -166,7 +165,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => f.cbAddress.SelectedIndex = 1, Items) + Do(f, () => f.cbAddress.SelectedIndex = 3, l => List(l).listView.SelectDirPath);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void ViewModesThumbnailsSortFilterAndRefresh()
 		{
 			string dir = Folder("view", "c.txt");
@@ -200,7 +199,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => Key(f, Keys.Control | Keys.F5), sorted);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void WindowLayoutSplitAndPanes()
 		{
 			using (ValviDorSession vd = new ValviDorSession(Folder("one", "1"), Folder("two", "2")))
@@ -227,7 +226,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => Invoke(f.tcLeftTop, typeof(LANLALOR.WCL.TabContainer), "btnClose_Click", null, EventArgs.Empty), panes);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void FolderTreeClicksKeysAndFoldersMadeOutside()
 		{
 			using (ValviDorSession vd = new ValviDorSession())
@@ -245,6 +244,7 @@ namespace LANLALOR.Tests
 			// With no tab a click opens one, then a click shows the folder in it; Shift+click also opens a new tab.
 			string r = Do(f, () => ClickNode(tree, tree.Nodes[0].Nodes[0], MouseButtons.Left), Tabs) + Do(f, () => ClickNode(tree, ChildNode(tree.SelectedNode, "treeB"), MouseButtons.Left), Tabs);
 			X.Hold(0xffe1, true);
+			ValviDorSession.WaitFor(() => ValviDorSession.OnUI(f, () => Control.ModifierKeys == Keys.Shift));
 			r += Do(f, () => ClickNode(tree, ChildNode(tree.SelectedNode.Parent, "treeA"), MouseButtons.Left), Tabs);
 			X.Hold(0xffe1, false);
 			// The middle button's command from the settings: a tab in the background, read when shown.
@@ -260,7 +260,7 @@ namespace LANLALOR.Tests
 			return r + Do(f, () => { tree.Focus(); Invoke(tree, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Tab)); }, l => List(l).listView.Focused.ToString());
 		}
 
-		[Fact]
+		[WindowFact]
 		public void KeyboardCommandsOfTheWindowAndTheList()
 		{
 			using (ValviDorSession vd = new ValviDorSession())
@@ -281,7 +281,9 @@ namespace LANLALOR.Tests
 			string r = Press(f, l => string.Join(",", Directory.GetDirectories(args[0]).Select(Path.GetFileName).OrderBy(n => n, StringComparer.Ordinal)) + " " + editing(l), 0xffe3, 'd');
 			r += Press(f, editing, 0xff1b) + Press(f, l => List(l).listView.SelectedItems.Count.ToString(), 0xffe3, 'a');
 			Do(f, () => Select(List(f), "f.txt"), Items);
-			r += Press(f, l => string.Join(",", Directory.GetFiles(args[1]).Select(Path.GetFileName)), 0xffff);
+			X.Press(0xffff);
+			ValviDorSession.WaitFor(() => Directory.Exists(args[1]) && Directory.GetFiles(args[1]).Length > 0);
+			r += ";" + string.Join(",", Directory.GetFiles(args[1]).Select(Path.GetFileName));
 			Do(f, () => Select(List(f), "sub"), Items);
 			r += Press(f, editing, 0xffbf);
 			X.Press(0xff1b);
@@ -305,7 +307,7 @@ namespace LANLALOR.Tests
 			return Do(f, () => { }, show);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void FilesMadeChangedAndRemovedShowWithoutRefresh()
 		{
 			string dir = Folder("live", "old.txt");

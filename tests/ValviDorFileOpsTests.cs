@@ -631,20 +631,20 @@ namespace LANLALOR.Tests
 			}
 		}
 
-		[Fact]
+		[WindowFact]
 		public void ClipboardCopyCutPasteAndMoveHere()
 		{
 			Assert.Equal("a.txt|b.txt True ここにコピーすることはできません。", Run("Clipboard9", Make("a.txt", "b.txt", "d/", "d/e/"), Make()));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void CopyToAChosenFolderAndCopyTheFolderStructure()
 		{
 			// The filter keeps .txt files below the folder; the old x.txt is kept as bak_x.txt; the structure has no files.
 			Assert.Equal("bak_x.txt,e,e/y.txt,x.txt d/x.txt|0", Run("PasteForm10", Make("d/", "d/e/", "d/x.txt", "d/e/y.txt", "d/z.log"), Make("x.txt")));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void DeleteToTrashPermanentlyContentsAndEmptyTrash()
 		{
 			string dir = Make("a.txt", "b.txt", "d/", "d/e/", "d/e/x.txt", "d/y.txt");
@@ -652,7 +652,7 @@ namespace LANLALOR.Tests
 				Run("Delete11", dir, "HOME"));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void FileTaskPanel()
 		{
 			string src = Make("a.txt"), dst = Make();
@@ -667,7 +667,7 @@ namespace LANLALOR.Tests
 			Directory.Delete(dst, true);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void Rename()
 		{
 			string dir = Make("a.txt", "t/", "コピー ～ x (1).txt");
@@ -675,7 +675,7 @@ namespace LANLALOR.Tests
 			Assert.Equal("20200102x （1）.TXT|a.txt,t,u,コピー ～ x (1).txt|全1アイテムのリネームを元に戻します。 よろしいですか？|b.txt,v,コピー ～ x (1).txt", Run("Rename13", dir));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void BatchRename()
 		{
 			string dir = Make("a1.txt", "Bb.log", "ｶﾅ.txt");
@@ -684,7 +684,7 @@ namespace LANLALOR.Tests
 				Run("BatchRename14", dir));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void CreateFoldersAndFiles()
 		{
 			// ValviDor's own registry (Windows' HKCR), apart from the machine's.
@@ -699,7 +699,7 @@ namespace LANLALOR.Tests
 			}
 		}
 
-		[Fact]
+		[WindowFact]
 		public void CreateAndOpenShortcuts()
 		{
 			string dir = Make("d/", "d/x.txt", "e/", "run.sh");
@@ -708,7 +708,7 @@ namespace LANLALOR.Tests
 			Assert.Equal(dir + " \n", File.ReadAllText(Path.Combine(dir, "ran")));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void DragAndDrop()
 		{
 			string dir = Make("a.txt", "t/", "u/", "v/", "v/x.txt");
@@ -716,7 +716,7 @@ namespace LANLALOR.Tests
 			Assert.Equal(dir + "/v a.txt,t,t/u,t/v,v,v/x.txt", Run("Drag17", dir));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void OpenRunAndCopyNames()
 		{
 			string dir = Make("d/", "d/y.txt", "x.txt", "run.sh");
@@ -729,7 +729,7 @@ namespace LANLALOR.Tests
 			Assert.Equal("D/x.txt:1 x.txt:1 x.txt:1 x.txt:1 x.txt:2 |D |D/x.txt", Run("Open19", dir));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void SelectionCommands()
 		{
 			Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", Run("Select20", Make("d1/", "d2/", "a.txt", "b.txt")));

@@ -19,7 +19,7 @@ namespace LANLALOR.Tests
 	{
 		#region jobs
 
-		[Fact]
+		[WindowFact]
 		public void ContextMenuItemsAndCustomCommandWorkOnTheSelection()
 		{
 			string dir = Folder("a.txt", "b.txt", "c.txt", "sub/");
@@ -58,7 +58,7 @@ namespace LANLALOR.Tests
 			return path;
 		}
 
-		[Fact]
+		[WindowFact]
 		public void FavoritesRunEachKindAndAreKeptInTheFavFile()
 		{
 			string dir = Folder("a/a1.txt", "b/b1.txt", "cs/c.txt", "cd/", "ms/m.txt", "md/", "del.txt", "k/k.tmp", "k/keep.txt", "sub/");
@@ -121,7 +121,7 @@ namespace LANLALOR.Tests
 			return "";
 		}
 
-		[Fact]
+		[WindowFact]
 		public void SearchPanelFindsBySizeAndDateAndTheBarMarksItsResults()
 		{
 			string dir = Folder("big.log", "small.log", "deep/big2.log", "deep/old.log");
@@ -164,7 +164,7 @@ namespace LANLALOR.Tests
 			return On(form, () => form.tabCtrlWindows.SelectedTab.Text) + r + "|" + Texts(form, true);
 		}
 
-		[Fact]
+		[WindowFact]
 		public void PropertyPanelShowsAndChangesTheSelectionAndShowsDriveFacts()
 		{
 			string dir = Folder("p.txt");
@@ -201,7 +201,7 @@ namespace LANLALOR.Tests
 			return shown + "|" + On(form, () => preview.Text.Contains("ファイルシステム"));
 		}
 
-		[Fact]
+		[WindowFact]
 		public void ContentsPreviewShowsTextInItsEncodingAndImagesThroughGdiAndSusie()
 		{
 			string dir = Images(Folder());
@@ -228,7 +228,7 @@ namespace LANLALOR.Tests
 			return r;
 		}
 
-		[Fact]
+		[WindowFact]
 		public void ClipboardPreviewAndClipPorchHandOnFiles()
 		{
 			string dir = Folder("a.txt", "b.txt");
@@ -268,7 +268,7 @@ namespace LANLALOR.Tests
 			return shown + "|" + left + "|" + kept;
 		}
 
-		[Fact]
+		[WindowFact]
 		public void ImageViewerZoomsTurnsPagesAndClosesOnSusieAndGdiImages()
 		{
 			string dir = Images(Folder());

@@ -22,7 +22,7 @@ namespace LANLALOR.Tests
 	{
 		#region Job 27: the settings dialog
 
-		[Fact]
+		[WindowFact]
 		public void SettingsDialogSavesEachTabAndRegistersTheShellExtension()
 		{
 			string folder = NewFolder(), data;
@@ -110,7 +110,7 @@ namespace LANLALOR.Tests
 
 		#region Job 28: mouse gestures
 
-		[Fact]
+		[WindowFact]
 		public void RightDragInTheListRunsTheGesturesCommand()
 		{
 			string folder = NewFolder(), data;
@@ -149,7 +149,7 @@ namespace LANLALOR.Tests
 
 		#region Job 29: mouse-button actions
 
-		[Fact]
+		[WindowFact]
 		public void MiddleClicksRunTheCommandsTheSettingsAssign()
 		{
 			string folder = NewFolder();
@@ -198,7 +198,7 @@ namespace LANLALOR.Tests
 
 		#region Job 31: web download
 
-		[Fact]
+		[WindowFact]
 		public void DroppedUrlIsDownloadedIntoTheFolderAndCanBeAborted()
 		{
 			string folder = NewFolder();
@@ -275,7 +275,7 @@ namespace LANLALOR.Tests
 
 		#region Job 32: the character window and the command bar
 
-		[Fact]
+		[WindowFact]
 		public void CharacterActsOnATaskAndTheCommandBarRunsTheEditMenu()
 		{
 			string folder = NewFolder();
@@ -314,7 +314,7 @@ namespace LANLALOR.Tests
 
 		#region Job 33: tray, status bar, tools menu
 
-		[Fact]
+		[WindowFact]
 		public void StatusBarShowsMemoryAndClockAndTheWindowGoesToTheTray()
 		{
 			using (ValviDorSession vd = new ValviDorSession(NewFolder()))
@@ -361,7 +361,7 @@ namespace LANLALOR.Tests
 
 		#region Job 34: help and version
 
-		[Fact]
+		[WindowFact]
 		public void HelpItemsKeepQuietAndVersionFormShowsTheVersion()
 		{
 			using (ValviDorSession vd = new ValviDorSession(NewFolder()))
@@ -392,7 +392,7 @@ namespace LANLALOR.Tests
 
 		#region Job 35: open requests
 
-		[Fact]
+		[WindowFact]
 		public void CommandLineOpensFoldersAndSelectsFilesAndCopyDataOpensMore()
 		{
 			string folder = NewFolder();

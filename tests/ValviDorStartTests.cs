@@ -12,7 +12,7 @@ namespace LANLALOR.Tests
 	/// </summary>
 	public class ValviDorStartTests
 	{
-		[Fact]
+		[WindowFact]
 		public void StartListsTheFolderInATabAndTheNextStartRestoresIt()
 		{
 			string folder = Path.Combine(TestUtil.NewDir(), "tabfolder");
