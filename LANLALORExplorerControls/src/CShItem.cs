@@ -548,18 +548,11 @@ namespace LANLALOR.ExplorerControls
 			ProcessStartInfo start = new ProcessStartInfo(_path);
 			if (IsLink && string.Compare(System.IO.Path.GetExtension(_path), ".lnk", true) == 0)
 			{
-				// ShellExecute runs a shortcut's target in its working folder: the lines of
-				// LANLALOR.Utility's ShellLink file.
-				foreach (string line in File.ReadAllLines(_path, Encoding.UTF8))
+				// ShellExecute runs a shortcut's target in its working folder.
+				using (LANLALOR.Utility.ShellLink link = new LANLALOR.Utility.ShellLink(_path))
 				{
-					if (line.StartsWith("TargetPath="))
-					{
-						start.FileName = line.Substring("TargetPath=".Length);
-					}
-					else if (line.StartsWith("WorkingDirectory="))
-					{
-						start.WorkingDirectory = line.Substring("WorkingDirectory=".Length);
-					}
+					start.FileName = link.TargetPath;
+					start.WorkingDirectory = link.WorkingDirectory;
 				}
 			}
 			Process.Start(start);

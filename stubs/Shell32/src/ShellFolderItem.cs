@@ -71,12 +71,10 @@ namespace Shell32
 				int length = readlink(_path, buffer, buffer.Length);
 				if (length < 0 && System.IO.File.Exists(_path))
 				{
-					foreach (string line in System.IO.File.ReadAllLines(_path, Encoding.UTF8))
+					string linked = new LANLALOR.Utility.ShellLink(_path).TargetPath;
+					if (linked != string.Empty)
 					{
-						if (line.StartsWith("TargetPath="))
-						{
-							return new ShellLinkObject(line.Substring("TargetPath=".Length));
-						}
+						return new ShellLinkObject(linked);
 					}
 				}
 				if (length < 0)
