@@ -271,7 +271,7 @@ namespace LANLALOR.ValviDor {
 			IDataObject data = Clipboard.GetDataObject();
 			// Only a FileDrop payload counts as pasteable. Text or images on the clipboard leave
 			// the paste commands disabled.
-			bool bClipboard = data.GetDataPresent(DataFormats.FileDrop);
+			bool bClipboard = data != null && data.GetDataPresent(DataFormats.FileDrop);
 			bool canActive;
 			if( TreeView.InnerTreeView.Focused ){
 				canActive = TreeView.SelectedItem.Path != string.Empty && bClipboard;
