@@ -117,7 +117,7 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
-		/// The driver program: product ValviDor, as Driver.Main names its mutex and caption after it.
+		/// The driver program: product ValviDor, as Driver.Main names its mutex and caption after it, and ValviDor's version.
 		/// </summary>
 		private static string BuildDriver()
 		{
@@ -129,6 +129,7 @@ namespace LANLALOR.Tests
 					string source = "using System.Reflection;\n"
 						+ "[assembly: AssemblyProduct(\"ValviDor\")]\n"
 						+ "[assembly: AssemblyVersion(\"" + typeof(MainForm).Assembly.GetName().Version + "\")]\n"
+						+ "[assembly: AssemblyInformationalVersion(\"" + typeof(MainForm).Assembly.GetCustomAttribute<AssemblyInformationalVersionAttribute>().InformationalVersion + "\")]\n"
 						+ "public static class ValviDorTestDriver\n"
 						+ "{\n"
 						+ "	[System.STAThread]\n"

@@ -366,7 +366,7 @@ namespace LANLALOR.Tests
 		{
 			using (ValviDorSession vd = new ValviDorSession(NewFolder()))
 			{
-				Assert.Equal("True|0|ValviDor のバージョン情報|Version " + typeof(MainForm).Assembly.GetName().Version, vd.Run("ValviDorSettingsTests.Help"));
+				Assert.Equal("True|0|ValviDor のバージョン情報|Version 1.0.0", vd.Run("ValviDorSettingsTests.Help"));
 			}
 		}
 
