@@ -1,9 +1,11 @@
 using System;
+using System.Diagnostics;
 using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Text;
+using System.Threading;
 using System.Windows.Forms;
 using LANLALOR.ValviDor;
 using Xunit;
@@ -130,7 +132,7 @@ namespace LANLALOR.Tests
 			File.SetLastWriteTime(dir + "/deep/old.log", new DateTime(2020, 1, 1));
 			using (ValviDorSession vd = new ValviDorSession(dir))
 			{
-				Assert.Equal("検索結果|big.log,big2.log|big.log,deep,small.log|big.log,big2.log,deep,small.log|big2.log|big.log,big2.log", vd.Run("ValviDorPanelsTests.Search", dir));
+				Assert.Equal("検索結果|big.log,big2.log|big.log,deep,small.log|big.log,big2.log,deep,small.log|True|big2.log|big.log,big2.log", vd.Run("ValviDorPanelsTests.Search", dir));
 			}
 		}
 
@@ -156,6 +158,10 @@ namespace LANLALOR.Tests
 			};
 			// 2 KB or more with subfolders; changed in the last week without, then with subfolders.
 			string r = search("\\.log$", true, true) + search(".", false, false) + search(".", true, false);
+			// Each search ends with a beep; nothing keeps running afterwards: ValviDor waits using next to no processor time.
+			TimeSpan cpu = Process.GetCurrentProcess().TotalProcessorTime;
+			Thread.Sleep(2000);
+			r += "|" + (Process.GetCurrentProcess().TotalProcessorTime - cpu < TimeSpan.FromSeconds(1));
 			// The incremental search bar over the last results: next twice, then select the marked items.
 			IncrementalSearchBar bar = form.searchBar;
 			On(form, () => { bar.chkMark.Checked = true; bar.cbSearch.Text = "big"; bar.btnNext.PerformClick(); bar.btnNext.PerformClick(); });

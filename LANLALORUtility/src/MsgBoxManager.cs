@@ -1,4 +1,3 @@
-using System.Media;
 using System.Windows.Forms;
 
 namespace LANLALOR.Utility
@@ -50,14 +49,7 @@ namespace LANLALOR.Utility
 		/// </summary>
 		public static void SoundBeep(MessageBeepType type)
 		{
-			if(type == MessageBeepType.MB_ICONASTERISK)
-			{
-				SystemSounds.Asterisk.Play();
-			}
-			else
-			{
-				SystemSounds.Beep.Play();
-			}
+			Win32.MessageBeep(type);
 		}
 	}
 }

@@ -125,6 +125,9 @@ namespace LANLALOR.Utility
 
 		[DllImport("user32.dll")]
 		private static extern bool AttachThreadInput(int idAttach, int idAttachTo, bool attach);
+
+		[DllImport("user32.dll")]
+		public static extern bool MessageBeep(MessageBeepType type);
 		#endregion
 
 		#region kernel32、ole32、mpr、shell32、shlwapi、msvcrt

@@ -1,7 +1,7 @@
 /*
  * Stand-in for the Windows entry points that LANLALOR.Utility's Win32 class declares:
  *   user32   SendMessage, PostMessage, FindWindow, SetForegroundWindow, ShowWindowAsync, ClientToScreen,
- *            GetSystemMenu, GetForegroundWindow, GetWindowThreadProcessId, AttachThreadInput;
+ *            GetSystemMenu, GetForegroundWindow, GetWindowThreadProcessId, AttachThreadInput, MessageBeep;
  *   kernel32 GetCurrentThreadId, GlobalMemoryStatusEx (figures from /proc/meminfo);
  *   ole32    CoInitialize, CoUninitialize (a per-thread count, as COM keeps);
  *   mpr      WNetConnectionDialog, WNetDisconnectDialog;
@@ -10,7 +10,8 @@
  *   shlwapi  SHAutoComplete;
  *   msvcrt   _controlfp (the exception mask bits, through fenv).
  * There are no Windows windows, menus, network providers or shell property sheets here: those calls answer as
- * Windows does when there is nothing to act on (0, FALSE, E_FAIL, ERROR_NO_NETWORK).
+ * Windows does when there is nothing to act on (0, FALSE, E_FAIL, ERROR_NO_NETWORK); with no sound device, a beep
+ * sounds nothing.
  * InsertMenu is shellext.c's; VirtualAlloc and VirtualFree are fileapi.c's.
  * Every entry point here is weak, so a fuller one in another file of this library wins.
  */
@@ -41,6 +42,7 @@ WEAK intptr_t GetSystemMenu(intptr_t hWnd, int revert) { return 0; }
 WEAK intptr_t GetForegroundWindow(void) { return 0; }
 WEAK uint32_t GetWindowThreadProcessId(intptr_t hWnd, uint32_t *processId) { return 0; }
 WEAK int AttachThreadInput(uint32_t idAttach, uint32_t idAttachTo, int attach) { return 0; }
+WEAK int MessageBeep(uint32_t type) { return 1; }
 
 /* ---- kernel32 ---- */
 WEAK uint32_t GetCurrentThreadId(void) { return (uint32_t)syscall(SYS_gettid); }
