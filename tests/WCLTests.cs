@@ -27,6 +27,15 @@ namespace LANLALOR.Tests
 			}
 		}
 
+		/// <summary>Owner-drawn flat combo box whose item drawing a test can call.</summary>
+		private class DrawnComboBox : LanlalorFlatComboBox
+		{
+			public void Draw(Graphics g, int index)
+			{
+				OnDrawItem(new DrawItemEventArgs(g, Font, new Rectangle(0, 0, 60, 16), index, DrawItemState.Selected));
+			}
+		}
+
 		private static Point Middle(Rectangle rect)
 		{
 			return new Point(rect.Left + rect.Width / 2, rect.Top + rect.Height / 2);
@@ -138,6 +147,24 @@ namespace LANLALOR.Tests
 
 				Assert.Equal(new object[] { "/tmp/a", "/tmp/renamed" }, list.Items.Cast<object>().ToArray());
 				Assert.Empty(list.Controls.OfType<TextBox>());
+			}
+		}
+
+		[Fact]
+		public void OwnerDrawnFlatComboBoxDrawsItsItemsInTheSelectionColors()
+		{
+			// As the main window's filter type box: owner-drawn, 正 and 負.
+			DrawnComboBox box = new DrawnComboBox();
+			box.DrawMode = DrawMode.OwnerDrawFixed;
+			box.Items.AddRange(new object[] { "正", "負" });
+			using(Bitmap bitmap = new Bitmap(60, 16))
+			using(Graphics g = Graphics.FromImage(bitmap))
+			{
+				g.Clear(Color.Magenta);
+				box.Draw(g, 1);
+				int[] colors = Enumerable.Range(0, 60 * 16).Select(i => bitmap.GetPixel(i % 60, i / 60).ToArgb()).Distinct().ToArray();
+				Assert.Contains(SystemColors.Highlight.ToArgb(), colors);
+				Assert.Contains(SystemColors.HighlightText.ToArgb(), colors);
 			}
 		}
 

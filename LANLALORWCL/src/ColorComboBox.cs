@@ -94,8 +94,8 @@ namespace LANLALOR.LanlalorMediaSkinEditor
 					e.Graphics.DrawString(name, e.Font, brush, text, format);
 				}
 			}
+			// The swatch and name take the place of the flat box's plain text.
 			e.DrawFocusRectangle();
-			base.OnDrawItem(e);
 		}
 
 		#endregion

@@ -217,6 +217,26 @@ namespace LANLALOR.WCL
 			base.OnMouseLeave(e);
 		}
 
+		/// <summary>
+		/// Draws an item of an owner-drawn box: its text in the selection's colours.
+		/// </summary>
+		protected override void OnDrawItem(DrawItemEventArgs e)
+		{
+			e.DrawBackground();
+			if(e.Index >= 0 && e.Index < this.Items.Count)
+			{
+				Color fore = (e.State & DrawItemState.Selected) != 0 ? SystemColors.HighlightText : e.ForeColor;
+				using(SolidBrush brush = new SolidBrush(fore))
+				using(StringFormat format = new StringFormat(StringFormatFlags.NoWrap))
+				{
+					format.LineAlignment = StringAlignment.Center;
+					e.Graphics.DrawString(this.GetItemText(this.Items[e.Index]), e.Font, brush, e.Bounds, format);
+				}
+			}
+			e.DrawFocusRectangle();
+			base.OnDrawItem(e);
+		}
+
 		protected override void WndProc(ref Message m)
 		{
 			base.WndProc(ref m);
