@@ -213,7 +213,10 @@ namespace LANLALOR.Tests
 				new Thread(() => Serve(server)) { IsBackground = true }.Start();
 				using (ValviDorSession vd = new ValviDorSession(folder))
 				{
-					Assert.Equal("big.binのダウンロードを中止しました。", vd.Run("ValviDorSettingsTests.Download", url + "get?id=1", url + "big.bin"));
+					// A link dragged from another program (this one) onto the list with the X server's mouse.
+					int[] list = vd.Run("ValviDorSettingsTests.ListPoint").Split(',').Select(int.Parse).ToArray();
+					DragText(url + "get?id=1", new Point(list[0], list[1]));
+					Assert.Equal("big.binのダウンロードを中止しました。", vd.Run("ValviDorSettingsTests.Download", url + "big.bin"));
 				}
 			}
 			// The name comes from Content-Disposition; the aborted file stays as far as it came.
@@ -249,13 +252,40 @@ namespace LANLALOR.Tests
 			}
 		}
 
+		/// <summary>
+		/// Drags text from a window of the test program to the point with the X server's mouse.
+		/// </summary>
+		private static void DragText(string text, Point to)
+		{
+			Form source = null;
+			Thread thread = new Thread(() =>
+			{
+				Form form = new Form { StartPosition = FormStartPosition.Manual, Bounds = new Rectangle(900, 600, 200, 100) };
+				form.MouseDown += (sender, e) => form.DoDragDrop(new DataObject(DataFormats.Text, text), DragDropEffects.Copy);
+				form.Shown += (sender, e) => source = form;
+				Application.Run(form);
+			});
+			thread.SetApartmentState(ApartmentState.STA);
+			thread.Start();
+			WaitFor(() => source != null);
+			X.Drag(new Point(1000, 650), () => to, 1);
+			source.Invoke((MethodInvoker)source.Close);
+			thread.Join();
+		}
+
+		public static string ListPoint(MainForm form, string[] args)
+		{
+			ListViewForm list = LoadedList(form);
+			Point point = OnUI(form, () => list.listView.PointToScreen(new Point(150, 150)));
+			return point.X + "," + point.Y;
+		}
+
 		public static string Download(MainForm form, string[] args)
 		{
 			ListViewForm list = LoadedList(form);
 			string file = Path.Combine(OnUI(form, () => list.listView.SelectDirPath), "dl.txt");
-			Drop(form, list, args[0]);
 			WaitFor(() => File.Exists(file) && new FileInfo(file).Length == 15);
-			Drop(form, list, args[1]);
+			Drop(form, list, args[0], "/big.bin");
 			// Progress shows in the status bar, whose first panel offers the abort menu.
 			Func<string> status = () => OnUI(form, () => form.statusBar.Panels[0].Text);
 			WaitFor(() => status().StartsWith("big.binをダウンロード中"));
@@ -264,11 +294,16 @@ namespace LANLALOR.Tests
 			return status();
 		}
 
-		private static void Drop(MainForm form, ListViewForm list, string url)
+		/// <summary>
+		/// Drags a link over the list and drops it as Mono's X11 drop hands over a browser's link: its text, and the
+		/// file list Mono makes of its text/uri-list.
+		/// </summary>
+		private static void Drop(MainForm form, ListViewForm list, string url, string path)
 		{
-			DataObject data = new DataObject();
-			data.SetData("UniformResourceLocator", url);
-			OnUI(form, () => list.listView_DragDrop(list.listView, new DragEventArgs(data, 0, 0, 0, DragDropEffects.Copy, DragDropEffects.Copy)));
+			DataObject data = new DataObject(DataFormats.Text, url);
+			data.SetData(DataFormats.FileDrop, new string[] { path });
+			DragEventArgs e = new DragEventArgs(data, 0, 0, 0, DragDropEffects.All, DragDropEffects.None);
+			OnUI(form, () => { list.listView_DragOver(list.listView, e); list.listView_DragDrop(list.listView, e); });
 		}
 
 		#endregion

@@ -33,11 +33,6 @@ namespace LANLALOR.ValviDor
 		}
 
 		/// <summary>
-		/// URLのドラッグで使われるデータ形式
-		/// </summary>
-		private const string DATA_FORMAT_URL = "UniformResourceLocator";
-
-		/// <summary>
 		/// ロック中のフォルダを示すツリーノードの文字色
 		/// </summary>
 		private static readonly Color MARK_NODE_COLOR = Color.Red;
@@ -1666,10 +1661,11 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		public void listView_DragOver(object sender, DragEventArgs e)
 		{
-			if(!e.Data.GetDataPresent(DataFormats.FileDrop))
+			// A URL is downloaded into the folder (a link from X11 may carry a file list as well).
+			string url = WebUtility.GetWebShortCutUrl(e);
+			if(!e.Data.GetDataPresent(DataFormats.FileDrop) || url != null)
 			{
-				// A URL is downloaded into the folder.
-				e.Effect = (e.Data.GetDataPresent(DATA_FORMAT_URL) && this.GetCreateDirPath() != string.Empty) ?
+				e.Effect = (url != null && this.GetCreateDirPath() != string.Empty) ?
 					DragDropEffects.Copy : DragDropEffects.None;
 				return;
 			}
@@ -1734,9 +1730,9 @@ namespace LANLALOR.ValviDor
 				return;
 			}
 
-			if(!e.Data.GetDataPresent(DataFormats.FileDrop))
+			if(!e.Data.GetDataPresent(DataFormats.FileDrop) || WebUtility.GetWebShortCutUrl(e) != null)
 			{
-				if(e.Data.GetDataPresent(DATA_FORMAT_URL))
+				if(WebUtility.GetWebShortCutUrl(e) != null)
 				{
 					WebDownloadManager.GetInstance().StartDownload(e, destDir);
 				}
