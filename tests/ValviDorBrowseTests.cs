@@ -118,11 +118,11 @@ namespace LANLALOR.Tests
 			ListViewForm list = ValviDorSession.ActiveList(f);
 			string r = Do(f, () => ListKey(f, "one", Keys.Enter), at);
 			r += Do(f, () => { Select(list, "two"); Invoke(list.listView, typeof(Control), "OnDoubleClick", EventArgs.Empty); }, at);
-			r += Do(f, () => ListKey(f, null, Keys.Back), at) + Do(f, () => ListKey(f, null, Keys.Alt | Keys.Right), at);
-			r += Do(f, () => ToolBar(f, "OnButtonClick", 2), at) + Do(f, () => ToolBar(f, "OnButtonClick", 3), at) + Do(f, () => ListKey(f, null, Keys.Alt | Keys.Left), at);
+			r += Do(f, () => ListKey(f, null, Keys.Back), at) + AltKey(f, at, 0xff53);
+			r += Do(f, () => ToolBar(f, "OnButtonClick", 2), at) + Do(f, () => ToolBar(f, "OnButtonClick", 3), at) + AltKey(f, at, 0xff51);
 			// The back and forward buttons' history menus.
 			r += History(f, 2, "contextPrevList", "top") + History(f, 3, "contextNextList", "two");
-			r += Do(f, () => ListKey(f, null, Keys.Alt | Keys.Up), at) + Do(f, () => ToolBar(f, "OnButtonClick", 4), at) + Do(f, () => Click(f, "mnViewMoveParent"), at);
+			r += AltKey(f, at, 0xff52) + Do(f, () => ToolBar(f, "OnButtonClick", 4), at) + Do(f, () => Click(f, "mnViewMoveParent"), at);
 			r += Do(f, () => Command("ListMovePrevCommand", list), at) + Do(f, () => Command("ListMoveNextCommand", list), at);
 			return r + Do(f, () => Command("TabMoveParentCommand", new MouseEventArgs(MouseButtons.Middle, 1, 5, 5, 0)), at);
 		}
@@ -305,6 +305,13 @@ namespace LANLALOR.Tests
 		{
 			X.Press(keysyms);
 			return Do(f, () => { }, show);
+		}
+
+		// Alt and an arrow from the X server's keyboard to the focused list.
+		private static string AltKey(MainForm f, Func<MainForm, string> show, int arrow)
+		{
+			ValviDorSession.OnUI(f, () => { f.Activate(); List(f).listView.Focus(); });
+			return Press(f, show, 0xffe9, arrow);
 		}
 
 		[WindowFact]

@@ -1512,6 +1512,19 @@ namespace LANLALOR.ValviDor
 			}
 		}
 
+		/// <summary>
+		/// Mono hands Alt and a key to ProcessCmdKey and never raises the list's KeyDown for it.
+		/// </summary>
+		protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
+		{
+			KeyEventArgs e = new KeyEventArgs(keyData);
+			if(e.Modifiers == Keys.Alt)
+			{
+				this.listView_KeyDown(this.listView, e);
+			}
+			return e.Handled || base.ProcessCmdKey(ref msg, keyData);
+		}
+
 		#endregion
 
 		#region マウス操作
