@@ -257,7 +257,8 @@ namespace LANLALOR.Tests
 			r += Do(f, () => { }, siblings) + Do(f, () => Directory.CreateDirectory(Path.Combine(args[0], "made")), siblings);
 			r += Do(f, () => Directory.Move(Path.Combine(args[0], "made"), Path.Combine(args[0], "renamed")), siblings) + Do(f, () => Directory.Delete(Path.Combine(args[0], "renamed")), siblings);
 			// Tab goes from the tree to the list.
-			return r + Do(f, () => { tree.Focus(); Invoke(tree, typeof(Control), "OnKeyDown", new KeyEventArgs(Keys.Tab)); }, l => List(l).listView.Focused.ToString());
+			ValviDorSession.OnUI(f, () => { f.Activate(); tree.Focus(); });
+			return r + Press(f, l => List(l).listView.Focused.ToString(), 0xff09);
 		}
 
 		[WindowFact]

@@ -48,6 +48,14 @@ namespace LANLALOR.ExplorerControls
 			}
 		}
 
+		/// <summary>
+		/// Tab reaches KeyDown (the tree's owner moves to the list on it) instead of moving the focus.
+		/// </summary>
+		protected override bool IsInputKey(Keys keyData)
+		{
+			return keyData == Keys.Tab || base.IsInputKey(keyData);
+		}
+
 		protected override void OnDrawNode(DrawTreeNodeEventArgs e)
 		{
 			if ((e.State & TreeNodeStates.Selected) == 0 || e.Bounds.IsEmpty)
