@@ -62,12 +62,12 @@ namespace LANLALOR.Tests
 			string[] d = new string[] { "z", "a", "m" }.Select(n => Directory.CreateDirectory(Path.Combine(root, n, "in")).Parent.FullName).ToArray();
 			using (ValviDorSession vd = new ValviDorSession(d))
 			{
-				Assert.Equal(";in,z[8]*,a,m;in,z[8],a[9],m[8]*;a[9],m[8]*,z[8],in;menu;Bottom", vd.Run("ValviDorBrowseTests.TabOptions"));
+				Assert.Equal(";in,z[8]*,a,m;in,z[8],a[9],m[8]*;a[9],m[8]*,z[8],in;a[9],m[8],z[8],in[8]*;menu;Bottom", vd.Run("ValviDorBrowseTests.TabOptions"));
 			}
 			// The next start restores the tabs with their locks (a tab not shown yet reads its folder when shown).
 			using (ValviDorSession vd = new ValviDorSession(false))
 			{
-				Assert.Equal(";a[9],Loading...[8],Loading...[8],Loading...:m,z,in;in;Bottom", vd.Run("ValviDorBrowseTests.Restored"));
+				Assert.Equal(";a[9],Loading...[8],Loading...[8],Loading...[8]:m,z,in;in;Bottom", vd.Run("ValviDorBrowseTests.Restored"));
 			}
 		}
 
@@ -79,6 +79,10 @@ namespace LANLALOR.Tests
 			Do(f, () => TabMenu(f, 2, f.mnTabWindowsFolderLock), Tabs);
 			FileController.GetInstance().Setting.TabMiddleClickAction = "TabSwitchLockCommand";
 			r += Do(f, () => TabMouse(f, MouseButtons.Middle, 3, 5, "OnMouseDown", "OnMouseUp"), Tabs) + Do(f, () => f.mnTabWindowsSort.PerformClick(), Tabs);
+			// A double-click on a tab runs its command from the settings.
+			FileController.GetInstance().Setting.TabDblClickAction = "TabSwitchLockCommand";
+			X.DoubleClick(ValviDorSession.OnUI(f, () => f.tabCtrlWindows.PointToScreen(f.tabCtrlWindows.GetTabRect(3).Location + new Size(5, 5))));
+			r += Do(f, () => { }, Tabs);
 			// The right button shows the tab menu; Escape closes it.
 			ValviDorSession.OnUIAsync(f, () => TabMouse(f, MouseButtons.Right, 1, 5, "OnMouseDown", "OnMouseUp"));
 			ValviDorSession.WaitFor(() => ValviDorSession.OnUI(f, () => f.tabCtrlWindows.ContextMenu == f.contextTabWindows));

@@ -60,6 +60,21 @@ namespace LANLALOR.Tests
 			Thread.Sleep(300);
 		}
 
+		/// <summary>
+		/// Double-clicks the left mouse button at p.
+		/// </summary>
+		public static void DoubleClick(Point p)
+		{
+			Move(p);
+			for (int i = 0; i < 2; i++)
+			{
+				XTestFakeButtonEvent(_display, 1, true, IntPtr.Zero);
+				XTestFakeButtonEvent(_display, 1, false, IntPtr.Zero);
+			}
+			XFlush(_display);
+			Thread.Sleep(300);
+		}
+
 		private static void Move(Point p)
 		{
 			XTestFakeMotionEvent(_display, -1, p.X, p.Y, IntPtr.Zero);

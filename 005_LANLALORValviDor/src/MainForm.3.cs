@@ -1031,6 +1031,12 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void tabCtrlWindows_DoubleClick(object sender, System.EventArgs e)
 		{
+			ILanlalorCommand com = CommandManager.GetInstance().GetCommand(_controller.Setting.TabDblClickAction);
+
+			if(com != null)
+			{
+				com.Execute(e);
+			}
 		}
 		
 		public void SwitchNavigateLock()
