@@ -182,6 +182,8 @@ namespace LANLALOR.Tests
 					catch (Exception ex)
 					{
 						Exception inner = (ex is TargetInvocationException && ex.InnerException != null) ? ex.InnerException : ex;
+						// A key that the failed step held (Shift for a click) would hold for the next steps too.
+						X.LetGo();
 						Answer("fail\t" + inner.ToString().Replace("\n", "\\n"));
 					}
 				}

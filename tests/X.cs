@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Runtime.InteropServices;
@@ -25,12 +26,29 @@ namespace LANLALOR.Tests
 		private static extern int XTestFakeButtonEvent(IntPtr display, uint button, bool press, IntPtr delay);
 
 		private static readonly IntPtr _display = XOpenDisplay(IntPtr.Zero);
+		private static readonly HashSet<int> _held = new HashSet<int>();
 
 		public static void Hold(int keysym, bool down)
 		{
 			XTestFakeKeyEvent(_display, XKeysymToKeycode(_display, (IntPtr)keysym), down, IntPtr.Zero);
 			XFlush(_display);
 			Thread.Sleep(300);
+			if (down)
+			{
+				_held.Add(keysym);
+			}
+			else
+			{
+				_held.Remove(keysym);
+			}
+		}
+
+		/// <summary>
+		/// Lets go the keys still held (by a step that failed before it let them go).
+		/// </summary>
+		public static void LetGo()
+		{
+			_held.ToList().ForEach(k => Hold(k, false));
 		}
 
 		public static void Press(params int[] keysyms)
