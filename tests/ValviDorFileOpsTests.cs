@@ -26,7 +26,10 @@ namespace LANLALOR.Tests
 			F = form;
 			string dst = a[1];
 			Sel(a[0], "a.txt");
-			Menu("mnEditCopy");
+			// The Edit menu opened by its keys on the fresh start (nothing owns the clipboard yet), then its item's.
+			Do(() => { F.Activate(); List.listView.Focus(); });
+			X.Press(0xffe9, 'e');
+			X.Press('c');
 			Wait(() => Clip() == "a.txt");
 			Sel(a[0], "b.txt");
 			Menu("mnEditCopyAdd");
