@@ -124,11 +124,17 @@ namespace LANLALOR.Tests
 			Go(a[0]);
 			key(Keys.Return);
 			Wait(() => UI(() => List.listView.SelectDirPath) == a[1]);
-			key(Keys.Control | Keys.R);
-			Wait(() => Tasks() == "完了,完了");
+			// The task panel shown and the copy repeated until its list scrolls (a task's thread changing the rows hung there).
+			Func<int, string> done = n => string.Join(",", Enumerable.Repeat("完了", n));
+			Do(() => PanelManager.GetInstance().FileTaskPanel.ActivateTabPage());
+			for (int i = 0; i < 14; i++)
+			{
+				key(Keys.Control | Keys.R);
+			}
+			Wait(() => Tasks() == done(15));
 			Later(() => key(Keys.Control | Keys.Z));
 			string r = Settle(Answer("Yes"));
-			Wait(() => Tasks() == "完了,完了,完了" && !File.Exists(Path.Combine(a[1], "a.txt")));
+			Wait(() => Tasks() == done(16) && !File.Exists(Path.Combine(a[1], "a.txt")));
 			Later(() => key(Keys.Control | Keys.D));
 			// The dialog has shown the task's kind (copy) and its files.
 			Wait(() => UI(() => Application.OpenForms.OfType<FavoriteForm>().Any(f => ((Panel)Get(f, "pnCopyMove")).Visible)));

@@ -350,6 +350,12 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void fileTask_OnStart(object sender, EventArgs e)
 		{
+			// Raised on the task's thread: the row is changed on the UI thread, as on OnEnd.
+			if(this.InvokeRequired)
+			{
+				this.BeginInvoke(new EventHandler(fileTask_OnStart),new object[]{sender,e});
+				return;
+			}
 			if(this.Items.Count > 0)
 			{
 				// The running task is recorded before the row is looked up, because
@@ -449,6 +455,11 @@ namespace LANLALOR.ValviDor
 		/// </summary>
 		private void fileTask_OnError(object sender, LanlalorFileEventArgs e)
 		{
+			if(this.InvokeRequired)
+			{
+				this.BeginInvoke(new LanlalorFileEventHandler(fileTask_OnError),new object[]{sender,e});
+				return;
+			}
 			if(this.Items.Count > 0)
 			{
 				ListViewItem record = GetListViewItem((FileTask)sender);
