@@ -294,7 +294,7 @@ namespace LANLALOR.Tests
 			return File.ReadAllText(Path.Combine(e, "d へのショートカット.lnk")).Replace("\r\n", " ");
 		}
 
-		/// <summary>Job 19: double-click runs a program; the item menu's パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く.</summary>
+		/// <summary>Job 19: double-click runs a program; the item menu's パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く; Enter opens a document.</summary>
 		public static string Open19(MainForm form, string[] a)
 		{
 			F = form;
@@ -312,9 +312,17 @@ namespace LANLALOR.Tests
 			}
 			Wait(() => UI(() => F.MdiChildren.Length == 2 && F.MdiChildren[1].Text == Path.Combine(dir, "d")));
 			Wait(() => File.ReadAllText(Path.Combine(dir, "ran")).Contains("x.txt"));
-			// The program ran in its folder; the editor got the file.
+			// Enter on a document hands it to the desktop's opener, xdg-open, whose default for text is run.sh here.
+			Directory.CreateDirectory(Path.Combine(a[1], ".local", "share", "applications"));
+			File.WriteAllText(Path.Combine(a[1], ".local", "share", "applications", "o.desktop"), "[Desktop Entry]\nType=Application\nName=o\nExec=" + Path.Combine(dir, "run.sh") + " %f\n");
+			File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(a[1], ".config")).FullName, "mimeapps.list"), "[Default Applications]\ntext/plain=o.desktop\n");
+			Sel(dir, "x.txt");
+			Do(() => { F.Activate(); List.listView.Focus(); });
+			X.Press(0xff0d);
+			Wait(() => File.ReadAllLines(Path.Combine(dir, "ran")).Length == 3);
+			// The program ran in its folder; the editor and the opener got the file.
 			string[] ran = File.ReadAllLines(Path.Combine(dir, "ran"));
-			return (r + "|" + ran[0] + "|" + ran[1].Split(' ').Last()).Replace(dir, "D");
+			return (r + "|" + ran[0] + "|" + ran[1].Split(' ').Last() + "|" + ran[2].Split(' ').Last()).Replace(dir, "D");
 		}
 
 		/// <summary>Job 20: Edit>フォルダをすべて選択, 選択の切替, a click, ファイルをすべて選択, すべて選択, a click, ListSelectAllFolder.</summary>
@@ -735,7 +743,7 @@ namespace LANLALOR.Tests
 				link.Save(Path.Combine(dir, "s.lnk"));
 			}
 			// The tabs after each: a file's folder is the open tab; the shortcut's folder opens in a new tab.
-			Assert.Equal("D/x.txt:1 x.txt:1 x.txt:1 x.txt:1 x.txt:2 |D |D/x.txt", Run("Open19", dir));
+			Assert.Equal("D/x.txt:1 x.txt:1 x.txt:1 x.txt:1 x.txt:2 |D |D/x.txt|D/x.txt", Run("Open19", dir, "HOME"));
 		}
 
 		[WindowFact]

@@ -555,7 +555,18 @@ namespace LANLALOR.ExplorerControls
 					start.WorkingDirectory = link.WorkingDirectory;
 				}
 			}
-			Process.Start(start);
+			try
+			{
+				Process.Start(start);
+			}
+			catch (System.ComponentModel.Win32Exception e) when (e.NativeErrorCode == 5)
+			{
+				// Not a program (Mono answers "access denied"): ShellExecute opens it with its associated
+				// program, here the desktop's opener.
+				start.Arguments = "\"" + start.FileName + "\"";
+				start.FileName = "xdg-open";
+				Process.Start(start);
+			}
 		}
 
 		/// <summary>
