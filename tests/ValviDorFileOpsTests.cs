@@ -375,6 +375,13 @@ namespace LANLALOR.Tests
 			Drag(UI(() => At(tree, Node(Path.Combine(dir, "v")).Bounds)), onT, 3);
 			X.Press('t');
 			Wait(() => Directory.Exists(Path.Combine(t, "v")));
+			// シェルのドロップメニューに切替: the shell has no drop menu here; its click runs to the end (the error stopped it) and nothing moves.
+			bool shell = false;
+			Do(() => ((MenuItem)Get(F, "mnDragDropChangeShell")).Click += (s, e) => shell = true);
+			Drag(UI(() => At(tree, Node(Path.Combine(dir, "v")).Bounds)), onT, 3);
+			X.Press('e');
+			Wait(() => shell);
+			Settle(null);
 			// a.txt of a second tab dropped on the first tab's header.
 			ListViewForm second = UI(() => F.AddListViewForm(ListViewType.Details, t));
 			Func<ListViewForm, TabPage> tab = f => F.tabCtrlWindows.TabPages.Cast<TabPage>().First(p => p.Tag == f);

@@ -101,6 +101,11 @@ namespace LANLALOR.ValviDor
 			
 			// 親の作成
 			this.CreateParent();
+			// Without the shell there is no folder object (CShItem gives none), so there is no drop menu to show.
+			if (this._sourceParent.IShellFolder == null)
+			{
+				return;
+			}
 			
 			// ドラッグ元のPIDLを作成
 			foreach (CShItem child in this._sourceItems)
