@@ -164,7 +164,8 @@ namespace LANLALOR.Tests
 				box.Draw(g, 1);
 				int[] colors = Enumerable.Range(0, 60 * 16).Select(i => bitmap.GetPixel(i % 60, i / 60).ToArgb()).Distinct().ToArray();
 				Assert.Contains(SystemColors.Highlight.ToArgb(), colors);
-				Assert.Contains(SystemColors.HighlightText.ToArgb(), colors);
+				// The text's strokes in the light highlight text colour (smoothed at their edges).
+				Assert.Contains(colors, c => Color.FromArgb(c).GetBrightness() > 0.9f);
 			}
 		}
 
