@@ -82,6 +82,7 @@ namespace LANLALOR.Tests
 			// A double-click on a tab runs its command from the settings.
 			FileController.GetInstance().Setting.TabDblClickAction = "TabSwitchLockCommand";
 			X.DoubleClick(ValviDorSession.OnUI(f, () => f.tabCtrlWindows.PointToScreen(f.tabCtrlWindows.GetTabRect(3).Location + new Size(5, 5))));
+			ValviDorSession.WaitFor(() => ValviDorSession.OnUI(f, () => f.tabCtrlWindows.TabPages[3].ImageIndex == 8));
 			r += Do(f, () => { }, Tabs);
 			// The right button shows the tab menu; Escape closes it.
 			ValviDorSession.OnUIAsync(f, () => TabMouse(f, MouseButtons.Right, 1, 5, "OnMouseDown", "OnMouseUp"));
@@ -92,8 +93,11 @@ namespace LANLALOR.Tests
 			ValviDorSession.OnUIAsync(f, () => Click(f, "mnToolSetting"));
 			ValviDorSession.WaitFor(() => Application.OpenForms.OfType<SettingForm>().Any(s => s.Visible));
 			SettingForm settings = Application.OpenForms.OfType<SettingForm>().First();
-			ValviDorSession.OnUI(settings, () => { Field<ComboBox>(settings, "cbTabAlignment").SelectedIndex = 1; Field<Button>(settings, "btnOk").PerformClick(); });
-			ValviDorSession.WaitFor(() => !Application.OpenForms.OfType<SettingForm>().Any());
+			ValviDorSession.OnUIAsync(settings, () => { Field<ComboBox>(settings, "cbTabAlignment").SelectedIndex = 1; Field<Button>(settings, "btnOk").PerformClick(); });
+			// The dialog closes; an error it shows instead fails the step with its text.
+			Form box = null;
+			ValviDorSession.WaitFor(() => !Application.OpenForms.OfType<SettingForm>().Any() || (box = Application.OpenForms.Cast<Form>().FirstOrDefault(b => b.GetType().Name == "MessageBoxForm")) != null);
+			Assert.True(box == null, box == null ? "" : (string)box.GetType().GetField("msgbox_text", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box));
 			return r + ";menu;" + ValviDorSession.OnUI(f, () => f.tabCtrlWindows.Alignment);
 		}
 
