@@ -375,7 +375,7 @@ namespace LANLALOR.Tests
 			Drag(UI(() => At(tree, Node(Path.Combine(dir, "v")).Bounds)), onT, 3);
 			X.Press('t');
 			Wait(() => Directory.Exists(Path.Combine(t, "v")));
-			// シェルのドロップメニューに切替: the shell has no drop menu here; its click runs to the end (the error stopped it) and nothing moves.
+			// シェルのドロップメニューに切替: the shell has no drop menu here; its click runs to the end (a handler after the program's own) and nothing moves.
 			bool shell = false;
 			Do(() => ((MenuItem)Get(F, "mnDragDropChangeShell")).Click += (s, e) => shell = true);
 			Drag(UI(() => At(tree, Node(Path.Combine(dir, "v")).Bounds)), onT, 3);

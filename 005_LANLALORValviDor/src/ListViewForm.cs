@@ -1743,9 +1743,10 @@ namespace LANLALOR.ValviDor
 				return;
 			}
 
-			if(!e.Data.GetDataPresent(DataFormats.FileDrop) || WebUtility.GetWebShortCutUrl(e) != null)
+			string url = WebUtility.GetWebShortCutUrl(e);
+			if(!e.Data.GetDataPresent(DataFormats.FileDrop) || url != null)
 			{
-				if(WebUtility.GetWebShortCutUrl(e) != null)
+				if(url != null)
 				{
 					WebDownloadManager.GetInstance().StartDownload(e, destDir);
 				}
