@@ -168,6 +168,9 @@ namespace LANLALOR.Tests
 				// Application_Idle opens the folders of the command line (or restores the last ones) on the
 				// first idle moment and starts the clock last; a step runs after it.
 				WaitFor(delegate() { return OnUI(form, delegate() { return form.dateTimer.Enabled; }); }, 120000);
+				// With no window manager the X server hands the keys to the window under the pointer, which an earlier test
+				// may have left anywhere: it rests on the main window's corner, where a user's keys go to ValviDor.
+				X.Move(OnUI(form, delegate() { return form.PointToScreen(new System.Drawing.Point(form.ClientSize.Width - 5, form.ClientSize.Height - 5)); }));
 				Answer("ready");
 				string line;
 				while ((line = Console.In.ReadLine()) != null)

@@ -93,7 +93,10 @@ namespace LANLALOR.Tests
 			Thread.Sleep(300);
 		}
 
-		private static void Move(Point p)
+		/// <summary>
+		/// Moves the pointer to p.
+		/// </summary>
+		public static void Move(Point p)
 		{
 			XTestFakeMotionEvent(_display, -1, p.X, p.Y, IntPtr.Zero);
 			XFlush(_display);
