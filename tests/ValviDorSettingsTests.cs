@@ -457,7 +457,8 @@ namespace LANLALOR.Tests
 			IntPtr lParam = Marshal.AllocHGlobal(Marshal.SizeOf(data));
 			Marshal.StructureToPtr(data, lParam, false);
 			OnUI(form, () => WndProc(form, 0x4A, IntPtr.Zero, lParam));
-			WaitFor(() => tabs().Split(',').Length == 3);
+			// The new tab is titled "Loading..." until its folder is read.
+			WaitFor(() => tabs().Split(',').Length == 3 && !tabs().Contains("Loading..."));
 			return result + "|" + tabs();
 		}
 
