@@ -345,7 +345,9 @@ namespace LANLALOR.Tests
 			File.WriteAllText(Path.Combine(args[0], "new.txt"), new string('x', 5000));
 			r += shows("new.txt 5 KB", true);
 			File.Move(Path.Combine(args[0], "old.txt"), Path.Combine(args[0], "renamed.txt"));
-			r += shows("renamed.txt", true);
+			// The new name may show a moment before the old one goes (as a new file, then a removed one).
+			shows("renamed.txt", true);
+			r += shows("old.txt", false);
 			File.Delete(Path.Combine(args[0], "new.txt"));
 			return r + shows("new.txt", false);
 		}
