@@ -371,8 +371,9 @@ namespace LANLALOR.Tests
 			Drag(UI(() => At(tree, Node(Path.Combine(dir, "u")).Bounds)), onT, 1);
 			Wait(() => Directory.Exists(Path.Combine(t, "u")) && !Shown("u"));
 			Do(() => tree.TopNode = Node(dir));
-			// A right drag from the list makes a gesture; from the tree it drops with the drop menu.
-			Drag(UI(() => At(tree, Node(Path.Combine(dir, "v")).Bounds)), onT, 3);
+			// A right drag from the list onto its folder t (gestures off, as they take a right drag in the list) drops with the drop menu.
+			Do(() => FileController.GetInstance().Setting.EnabledGesture = false);
+			Drag(ItemAt("v"), () => ItemAt("t"), 3);
 			X.Press('t');
 			Wait(() => Directory.Exists(Path.Combine(t, "v")));
 			// シェルのドロップメニューに切替: the shell has no drop menu here; its click runs to the end (a handler after the program's own) and nothing moves.

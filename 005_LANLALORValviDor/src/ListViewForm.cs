@@ -1683,9 +1683,6 @@ namespace LANLALOR.ValviDor
 				return;
 			}
 
-			// KeyState bits: 2 is the right button, 4 Shift, 8 Ctrl, 32 Alt.
-			this._controller.DragButton = ((e.KeyState & 2) > 0) ? MouseButtons.Right : MouseButtons.Left;
-
 			string[] items = (string[])e.Data.GetData(DataFormats.FileDrop);
 			string destDir = this.GetDropDirPath(e);
 			// Nothing can be dropped where there is no folder, nor back into the folder the
@@ -1827,6 +1824,8 @@ namespace LANLALOR.ValviDor
 			// The drag image gives the list its multi-select mode back when the drag ends.
 			dragImageForm.DragListView = this.listView;
 			this.listView.MultiSelect = false;
+			// The shown drag image takes the focus; the list takes it back, as the tree does.
+			this.listView.Focus();
 
 			this._controller.DragDropData.Clear();
 			this._controller.DragDropData.SourceItems = (CShItem[])itemList.ToArray(typeof(CShItem));
