@@ -212,20 +212,20 @@ namespace LANLALOR.Tests
 		{
 			using (ValviDorSession vd = new ValviDorSession(Folder("one", "1"), Folder("two", "2")))
 			{
-				Assert.Equal(";Windows 2;Tab 1;UpDown 2;LeftRight 2;two|one;False,True,True,True;False,False,False,False;True,False,False,False;1,1;False,False,False,False",
+				Assert.Equal(";Windows 2;UpDown 2;LeftRight 2;two|one;Tab 1;False,True,True,True;False,False,False,False;True,False,False,False;1,1;False,False,False,False",
 					vd.Run("ValviDorBrowseTests.Layout"));
 			}
 		}
 
 		public static string Layout(MainForm f, string[] args)
 		{
-			// The layout and the number of places the windows take; a maximized window goes back to tabs.
+			// The layout and the number of places the windows take.
 			Func<MainForm, string> layout = l => WindowDivider.GetInstance().DivideState + " " + l.MdiChildren.Select(c => c.Location).Distinct().Count();
 			string r = Do(f, () => Click(f, "mnWinCascade"), layout);
-			r += Do(f, () => f.ActiveMdiChild.WindowState = FormWindowState.Maximized, layout);
 			r += Do(f, () => Click(f, "mnWindowDivideV"), layout) + Do(f, () => Click(f, "mnWindowDivH"), layout);
-			// In the split a tab switch brings the chosen tab to the left.
+			// In the split a tab switch brings the chosen tab to the left; a maximized pane goes back to tabs.
 			r += Do(f, () => f.tabCtrlWindows.SelectedIndex = 1, l => string.Join("|", l.MdiChildren.OrderBy(c => c.Left).Select(c => Path.GetFileName(c.Text))));
+			r += Do(f, () => f.ActiveMdiChild.WindowState = FormWindowState.Maximized, layout);
 			// F9 to F12 toggle the panes; F7 and F8 step the left panes' tabs; a pane's close button hides it.
 			Func<MainForm, string> panes = l => string.Join(",", new Control[] { l.pnLeftTop, l.pnLeftBottom, Field<Panel>(l, "pnBottomLeft"), Field<Panel>(l, "pnBottomRight") }.Select(p => p.Visible));
 			r += Do(f, () => Key(f, Keys.F9), panes) + Do(f, () => { Key(f, Keys.F10); Key(f, Keys.F11); Key(f, Keys.F12); }, panes) + Do(f, () => Key(f, Keys.F9), panes);

@@ -1874,9 +1874,9 @@ namespace LANLALOR.ValviDor
 			{
 				return;
 			}
-			// Maximizing a floating window goes back to the tab layout.
+			// Maximizing a floating or split window goes back to the tab layout.
 			if(this.WindowState == FormWindowState.Maximized &&
-				WindowDivider.GetInstance().DivideState == WindowDivideStateEnum.Windows)
+				WindowDivider.GetInstance().DivideState != WindowDivideStateEnum.Tab)
 			{
 				MainViewHelper.ChangeChildrenDockFill();
 			}
