@@ -211,12 +211,14 @@ namespace LANLALOR.Tests
 				server.Prefixes.Add(url);
 				server.Start();
 				new Thread(() => Serve(server)) { IsBackground = true }.Start();
+				// A longer file of the downloaded name is replaced.
+				File.WriteAllText(Path.Combine(folder, "dl.txt"), new string('x', 300));
 				using (ValviDorSession vd = new ValviDorSession(folder))
 				{
 					// A link dragged from another program (this one) onto the list with the X server's mouse.
 					int[] list = vd.Run("ValviDorSettingsTests.ListPoint").Split(',').Select(int.Parse).ToArray();
 					DragText(url + "get?id=1", new Point(list[0], list[1]));
-					Assert.Equal("big.binのダウンロードを中止しました。", vd.Run("ValviDorSettingsTests.Download", url + "big.bin"));
+					Assert.Equal("big.binのダウンロードを中止しました。", vd.Run("ValviDorSettingsTests.Download", url + "big.bin", url + "missing"));
 				}
 			}
 			// The name comes from Content-Disposition; the aborted file stays as far as it came.
@@ -231,6 +233,12 @@ namespace LANLALOR.Tests
 				while (true)
 				{
 					HttpListenerContext context = server.GetContext();
+					if (context.Request.Url.AbsolutePath == "/missing")
+					{
+						context.Response.StatusCode = 404;
+						context.Response.Close();
+						continue;
+					}
 					bool big = context.Request.Url.AbsolutePath == "/big.bin";
 					byte[] data = big ? new byte[1 << 22] : Encoding.ASCII.GetBytes("downloaded text");
 					if (!big)
@@ -285,6 +293,8 @@ namespace LANLALOR.Tests
 			ListViewForm list = LoadedList(form);
 			string file = Path.Combine(OnUI(form, () => list.listView.SelectDirPath), "dl.txt");
 			WaitFor(() => File.Exists(file) && new FileInfo(file).Length == 15);
+			// A link the server does not have is logged, and the program goes on.
+			Drop(form, list, args[1], "/missing");
 			Drop(form, list, args[0], "/big.bin");
 			// Progress shows in the status bar, whose first panel offers the abort menu.
 			Func<string> status = () => OnUI(form, () => form.statusBar.Panels[0].Text);

@@ -313,27 +313,24 @@ namespace LANLALOR.ValviDor
 
         private void ProcessDownload()
         {
-            // GetResponse is called outside the try block, so a failed request or a bad URL throws
-            // out of the thread instead of being logged.
-            Uri uri = new Uri(_downloadUrl);
-            HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
-            // Referer is set to the URL's parent, taken from Path.GetDirectoryName on the full
-            // URI.
-            request.Referer = Path.GetDirectoryName(uri.AbsoluteUri);
-            request.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
-            WebResponse response = request.GetResponse();
+            WebResponse response = null;
 
             try
             {
+                Uri uri = new Uri(_downloadUrl);
+                HttpWebRequest request = (HttpWebRequest)WebRequest.Create(uri);
+                // Referer is set to the URL's parent, taken from Path.GetDirectoryName on the full
+                // URI.
+                request.Referer = Path.GetDirectoryName(uri.AbsoluteUri);
+                request.UserAgent = "Mozilla/4.0 (compatible; MSIE 6.0; Windows NT 5.1)";
+                response = request.GetResponse();
                 Stream restoreStream = response.GetResponseStream();
                 // The file name comes from the response headers or the final response URI, so a
                 // redirect can change the name.
                 string saveFile = Path.Combine(_saveDir, CreateFileName(response));
                 _downloadFilePath = saveFile;
 
-                // OpenOrCreate does not truncate, so a shorter download over an existing longer
-                // file leaves its old trailing bytes in place.
-                using (FileStream writeStream = new FileStream(saveFile, FileMode.OpenOrCreate, FileAccess.Write))
+                using (FileStream writeStream = new FileStream(saveFile, FileMode.Create, FileAccess.Write))
                 {
                     // Reads in 40 KB blocks; one progress event is raised per block.
                     byte[] readBuffer = new byte[40 * 1024];
