@@ -366,6 +366,10 @@ namespace LANLALOR.Tests
 			Wait(() => UI(() => Node(Path.Combine(dir, "v")) != null));
 			Do(() => tree.TopNode = Node(dir));
 			Func<Point> onT = () => At(tree, Node(t).Bounds);
+			// The status bar's 1-second timer reads the folder's size with Application.DoEvents, which under Mono hands
+			// the tree the mouse moves of a drag in progress, and the tree starts a second drag from the node under the
+			// pointer (u dragged onto t became t onto itself about one time in three); the timer waits out the drags.
+			Do(() => F.dateTimer.Enabled = false);
 			Drag(ItemAt("a.txt"), onT, 1);
 			Wait(() => File.Exists(Path.Combine(t, "a.txt")) && !Shown("a.txt"));
 			Drag(UI(() => At(tree, Node(Path.Combine(dir, "u")).Bounds)), onT, 1);
