@@ -8,7 +8,7 @@ if ! command -v mono >/dev/null || ! command -v xvfb-run >/dev/null || ! command
 	|| ! fc-list 2>/dev/null | grep -q IPAGothic; then
 	apt-get update -qq
 	DEBIAN_FRONTEND=noninteractive apt-get install -y -qq mono-devel libmono-system-windows-forms4.0-cil xvfb xauth libxtst6 xdg-utils \
-		fonts-ipafont-gothic >/dev/null
+		fontconfig fonts-ipafont-gothic >/dev/null
 fi
 runtime="$(dirname "$(dirname "$(readlink -f "$(command -v mono)")")")/lib/mono/4.5"
 for tool in ngen regasm; do
