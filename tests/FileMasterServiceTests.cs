@@ -181,6 +181,25 @@ namespace LANLALOR.Tests
 		}
 
 		[Fact]
+		public void MoveWithoutOverwriteKeepsTheSourcesItSkipped()
+		{
+			string other = Path.Combine("/dev/shm", "lanlalor-test-" + Guid.NewGuid().ToString("N"));
+			string src = Path.Combine(other, "moved");
+			Directory.CreateDirectory(src);
+			File.WriteAllText(Path.Combine(src, "a.txt"), "new a");
+			File.WriteAllText(Path.Combine(src, "b.txt"), "b");
+			Make("dst/moved/a.txt", "old a");
+			string dst = Path.Combine(_dir, "dst");
+
+			Run(src, dst, LanlalorFileCommandTypeEnum.Move, OverWriteTypeEnum.NoOverwrite);
+			Assert.Equal("old a", File.ReadAllText(Path.Combine(dst, "moved", "a.txt")));
+			Assert.Equal("b", File.ReadAllText(Path.Combine(dst, "moved", "b.txt")));
+			Assert.Equal("new a", File.ReadAllText(Path.Combine(src, "a.txt")));
+			Assert.False(File.Exists(Path.Combine(src, "b.txt")));
+			Directory.Delete(other, true);
+		}
+
+		[Fact]
 		public void KillsFolderWithReadOnlyFileAndCannotBeUndone()
 		{
 			string victim = Path.Combine(_dir, "victim");

@@ -215,6 +215,7 @@ namespace LANLALOR.FileMasterService
 		Thread _readThread;
 		Thread _writeThread;
 		HybridDictionary _createDestDirMap = new HybridDictionary();
+		HybridDictionary _skippedSourceMap = new HybridDictionary();
 
 		static HybridDictionary sectorSizeMap = new HybridDictionary();
 		string _currentFilter = string.Empty;
@@ -424,7 +425,7 @@ namespace LANLALOR.FileMasterService
 									}
 								}
 							}
-							EntryFileCopyInfo(request.Source, destDir, loadOnly);
+							EntryFileCopyInfo(request.Source, loadOnly ? string.Empty : destDir, loadOnly);
 						}
 						_allFileCount ++;
 					}else{//不正なソースの場合
@@ -556,6 +557,7 @@ namespace LANLALOR.FileMasterService
 			//フィルタ
 			bool exceptThisFile = false;
 			string srcPath = srcInfo.Path;
+			if(loadOnly && _skippedSourceMap.Contains(srcPath))return;
 			if(_currentFilter != string.Empty){
 				exceptThisFile = !IsMatchFilterExp(srcInfo.Name, _currentFilter);
 				if(!exceptThisFile){//フィルタにマッチしていて、キューに入る（フォルダもここで）ファイル
@@ -610,6 +612,7 @@ namespace LANLALOR.FileMasterService
 					// existing file.
 					if(LanlalorDirectory.ExistsFile(dest)){//キューイング前にはじくのは、フォルダの作成がイニシアティブを取りにくくなるからです
 						exceptThisFile = true;
+						_skippedSourceMap[srcPath] = true;
 					}
 				}
 			}
@@ -725,7 +728,7 @@ namespace LANLALOR.FileMasterService
 			}
 			// With a filter only matching files are removed; folders stay because they may still
 			// hold other files.
-			if(_currentFilter == string.Empty){//フィルタ操作の場合はフォルダの操作はしない
+			if(_currentFilter == string.Empty && _skippedSourceMap.Count == 0){//フィルタ操作の場合はフォルダの操作はしない
 				try{
 					foreach(LanlalorFileRequest request in Requests){
 						if(LanlalorDirectory.ExistsDir(request.Source)){
@@ -889,6 +892,7 @@ namespace LANLALOR.FileMasterService
 					// Reset so the kill thread waits for LoadFileEntry(true) to queue source files
 					// again before it can exit.
 					_isQuingStarted = false;
+					_finishedLoad = false;
 					// Move is copy followed by wiping the source; Kill reloads the same requests
 					// and this thread waits for it to finish.
 					Kill();
@@ -1020,6 +1024,7 @@ namespace LANLALOR.FileMasterService
 					if(this.LanlalorFileEventArgs.Exception != null){
 						FileApi.CloseHandle(context.HFileDest);
 						FileApi.CloseHandle(context.HFileSource);
+						context.HFileSource = IntPtr.Zero;
 						return;//スレッドの中断
 					}
 						
@@ -1066,7 +1071,7 @@ namespace LANLALOR.FileMasterService
 			}finally{
 				_sameDriveWriteLock = false;
 				//書き込みスレッドにBufferを渡したから解放しない
-				if(!FileApi.CloseHandle(context.HFileSource)){
+				if(context.HFileSource != IntPtr.Zero && !FileApi.CloseHandle(context.HFileSource)){
 					throw new IOException("クローズ失敗");
 				}
 			}
@@ -1374,7 +1379,7 @@ namespace LANLALOR.FileMasterService
 			MemLink hFile = IntPtr.Zero;
 			try{
 				hFile = CreateReadFile(path, false);
-				if(hFile == IntPtr.Zero)return false;
+				if(hFile == IntPtr.Zero || hFile.ToInt32() == -1)return false;
 				FileApi.GetFileTime(hFile, ref times[0], ref times[1], ref times[2]);
 				creationTime = DateTime.FromFileTime(times[0]);
 				lastAccessTime = DateTime.FromFileTime(times[1]);
