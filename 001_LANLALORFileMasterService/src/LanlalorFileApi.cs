@@ -42,14 +42,18 @@ namespace LANLALOR.FileMasterService {
     /// ファイル操作のための読み込みと書き込みに用いる大きなメモリを確保する。
     /// </summary>
     public unsafe byte* AllocateMemory(uint allocSize) {
-      // The range is reserved first and then committed in a second call. Only the reserve result
-      // is checked, so a null pointer here is what raises the exception.
+      // The range is reserved first and then committed in a second call. A null pointer from
+      // either call raises the exception.
       var mptr = (byte*)FileApi.VirtualAlloc(null, allocSize,
                                              FileApi.MEM_RESERVE,
                                              FileApi.PAGE_READWRITE);
       if (mptr == null)
         throw new ApplicationException((allocSize / 1024 / 1024).ToString() + "MBのメモリの割り当て時にエラーが発生しました。\r\nE詳細" + Utility.Win32.GetWin32ErrorMessage());
-     FileApi.VirtualAlloc(mptr, allocSize, FileApi.MEM_COMMIT, FileApi.PAGE_READWRITE);
+      if ((byte*)FileApi.VirtualAlloc(mptr, allocSize, FileApi.MEM_COMMIT, FileApi.PAGE_READWRITE) == null) {
+        var errorMessage = Utility.Win32.GetWin32ErrorMessage();
+        FileApi.VirtualFree(mptr, 0, FileApi.MEM_RELEASE);
+        throw new ApplicationException((allocSize / 1024 / 1024).ToString() + "MBのメモリの割り当て時にエラーが発生しました。\r\nE詳細" + errorMessage);
+      }
 
       // The count grows only after the reservation succeeds, so a failed allocation leaves the
       // total unchanged. Updating a volatile field with += is not atomic, so concurrent callers
