@@ -59,7 +59,7 @@ namespace LANLALOR.UnmanageUtil
 	/// Layout must match the plug-in's picture info structure field for field; a non-zero hInfo is
 	/// a local memory handle the caller frees.
 	/// </summary>
-	[StructLayout(LayoutKind.Sequential)]
+	[StructLayout(LayoutKind.Sequential, Pack = 1)]
 	public struct PictureInfo 
 	{ 
 		/// <summary>
@@ -81,15 +81,15 @@ namespace LANLALOR.UnmanageUtil
 		/// <summary>
 		/// 画像の水平方向の解像度（DPI番号）
 		/// </summary>
-		public int x_density; 
+		public ushort x_density; 
 		/// <summary>
 		/// 画像の垂直方向の解像度（DPI番号）
 		/// </summary>
-		public int y_density; 
+		public ushort y_density; 
 		/// <summary>
 		/// ビットマップのビット数
 		/// </summary>
-		public int colorDepth; 
+		public short colorDepth; 
 		/// <summary>
 		/// Susie画像プラグインが使用している内部情報構造体へのポインタ
 		/// </summary>

@@ -2,7 +2,7 @@
  * Stand-in for a Susie image plug-in (*.spi, on Windows a third-party DLL): decodes binary PPM (P6) files into a
  * 24-bit bottom-up DIB, with the entry points that 003 UnmanageUtil calls (GetPluginInfo, IsSupported,
  * GetPictureInfo, GetPicture, ConfigurationDlg). Integer widths are those of the Windows API (long and DWORD are
- * 32 bits); PictureInfo is laid out as 003 declares it. Memory handed to the caller is malloc'd, which is what the
+ * 32 bits); PictureInfo is packed with 16-bit densities and depth, as 003 declares it. Memory handed to the caller is malloc'd, which is what the
  * LocalLock/LocalFree of stubs/win32 work on.
  */
 #include <ctype.h>
@@ -19,12 +19,15 @@
 #define SPI_NO_MEMORY		4
 #define SPI_FILE_READ_ERROR	6
 
+#pragma pack(push, 1)
 typedef struct
 {
 	uint32_t left, top, width, height;
-	int32_t x_density, y_density, colorDepth;
+	uint16_t x_density, y_density;
+	int16_t colorDepth;
 	void *hInfo;
 } PictureInfo;
+#pragma pack(pop)
 
 typedef struct
 {
