@@ -571,10 +571,6 @@ namespace LANLALOR.ValviDor {
 		/// リネーム実行
 		/// </summary>
 		private void btnOk_Click(object sender, System.EventArgs e) {
-			if(!ValidateExists()) {
-				MsgBoxManager.ShowWarning(Application.ProductName, "すでに存在するファイル・フォルダが含まれています。");
-				return;
-			}
 			this.Cursor = Cursors.WaitCursor;
 			
 			// 元々チェックされているオブジェクトをIndex単位でリスト化する
@@ -591,6 +587,11 @@ namespace LANLALOR.ValviDor {
 				if(!checkedIndexList.Contains(item.Index)) {
 					item.Checked = false;
 				}
+			}
+			if(!ValidateExists()) {
+				this.Cursor = Cursors.Default;
+				MsgBoxManager.ShowWarning(Application.ProductName, "すでに存在するファイル・フォルダが含まれています。");
+				return;
 			}
 			
 			ArrayList renameItemList = new ArrayList();
@@ -764,13 +765,13 @@ namespace LANLALOR.ValviDor {
 				if(isDir) {
 					if(LanlalorDirectory.ExistsDir(System.IO.Path.Combine(this.txtDirectory.Text, item.SubItems[1].Text))) {
 						// 名前が変わっていないなら、OKとする（大文字小文字のみ変えた場合なども考慮して）
-						if(item.SubItems[0].Text == item.SubItems[1].Text) continue;
+						if(string.Compare(item.SubItems[0].Text, item.SubItems[1].Text, true) == 0) continue;
 						return false;
 					}
 				} else {
 					if(LanlalorDirectory.ExistsFile(System.IO.Path.Combine(this.txtDirectory.Text, item.SubItems[1].Text))) {
 						// 名前が変わっていないなら、OKとする（大文字小文字のみ変えた場合なども考慮して）
-						if(item.SubItems[0].Text == item.SubItems[1].Text) continue;
+						if(string.Compare(item.SubItems[0].Text, item.SubItems[1].Text, true) == 0) continue;
 						return false;
 					}
 				}
