@@ -423,6 +423,7 @@ namespace LANLALOR.ValviDor
 			this.Items.Clear();
 			this.Columns[0].Text = string.Empty;
 			this.Visible = false;
+			_currentDataArray = null;
 		}
 
 		#endregion
