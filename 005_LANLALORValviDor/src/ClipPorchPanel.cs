@@ -238,6 +238,9 @@ namespace LANLALOR.ValviDor
 		
 		private void PasteClipPorchToActiveWindow(bool isMove)
 		{
+			contextClipPorch_Popup(this, EventArgs.Empty);
+			if(!mnClipPorchCopy.Enabled) return;
+			
 			ListViewForm activeForm = (ListViewForm)this.MainForm.ActiveMdiChild;
 			
 			string target = string.Empty;
