@@ -20,6 +20,11 @@ namespace LANLALOR.ValviDor
 		private static Guid IID_DataObject = typeof(ExplorerControls.ShellDll.IDataObject).GUID;
 		private static Guid IID_DropTarget = typeof(ExplorerControls.ShellDll.IDropTarget).GUID;
 
+		/// <summary>
+		/// Key-state flag for the right mouse button, as drop targets expect it.
+		/// </summary>
+		private const int MK_RBUTTON = 0x0002;
+
 		private CShItem     _sourceParent   = null;	//ドロップ元の親
 		private CShItem[]   _sourceItems    = null;	//ドロップ元のアイテム配列
 		private CShItem     _destParent     = null; //ドロップ先の親
@@ -113,9 +118,15 @@ namespace LANLALOR.ValviDor
 				IntPtr childPidl = IntPtr.Zero;
 
 				// デスクトップ基点からのパスを使用して作成				
+				string childName = child.Path.EndsWith(":\\") ?
+					child.Path : System.IO.Path.GetFileName(child.Path);
 				this._sourceParent.IShellFolder.ParseDisplayName(
-					0, IntPtr.Zero, child.DisplayName, 
+					0, IntPtr.Zero, childName, 
 					ref pchEaten, ref childPidl, ref pdwAttributes);
+				if (childPidl == IntPtr.Zero)
+				{
+					return;
+				}
 
 				sourcePidls[index] = childPidl;
 				index++;
@@ -161,8 +172,8 @@ namespace LANLALOR.ValviDor
 			// DragEnter, then DragOver, then Drop is the order a drop target expects. Reporting
 			// the right button makes the shell show its drop menu instead of acting right away.
 			dropTarget.DragEnter(sourceDataObject,
-				(int)MouseButtons.Right, pt.X, pt.Y, ref dragDropEffect);
-			dropTarget.DragOver((int)MouseButtons.Right, pt.X, pt.Y, ref dragDropEffect);
+				MK_RBUTTON, pt.X, pt.Y, ref dragDropEffect);
+			dropTarget.DragOver(MK_RBUTTON, pt.X, pt.Y, ref dragDropEffect);
 			// The full effect set is offered, so the menu can list copy, move and link.
 			dropTarget.Drop(sourceDataObject, 0, pt.X, pt.Y, ref effect);	// コンテキストメニューを表示
 
