@@ -646,7 +646,7 @@ namespace LANLALOR.ValviDor
 									}
 
 									//マウスカーソルの位置などを計算して子に追加するか兄弟に挿入するかの判断を行う
-									if(tn.IsFolder && tn.Bounds.Bottom - 6 < pt.Y)
+									if(tn.IsFolder && (tn.Bounds.Bottom - 6 < pt.Y || tn == RootNode))
 									{
 										tn.Nodes.Insert(0 , newTn2);
 										tn.Favorite.ChildList.Insert(0 , newFav);
