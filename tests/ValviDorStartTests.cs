@@ -28,6 +28,13 @@ namespace LANLALOR.Tests
 			}
 			Assert.Contains(">" + folder + "|", File.ReadAllText(config));
 
+			// A start with the folder again saves its one tab in place of the one saved before.
+			using (ValviDorSession session = new ValviDorSession(false, folder))
+			{
+				Assert.Equal(expected, session.Run("ValviDorStartTests.Tabs"));
+			}
+			Assert.Equal(2, File.ReadAllText(config).Split(new string[] { ">" + folder + "|" }, System.StringSplitOptions.None).Length);
+
 			using (ValviDorSession session = new ValviDorSession(false))
 			{
 				Assert.Equal(expected, session.Run("ValviDorStartTests.Tabs"));

@@ -278,6 +278,7 @@ namespace LANLALOR.ValviDor
 
 			// TabPageを走査して表示内容を取得
 			ListViewForm form;
+			this._setting.LastOpenAddressList.Clear();
 			// Only tabs showing a directory list are saved. Each one becomes a line of seven
 			// fields joined by '|': path, view type, navigate lock, folder lock, lock path, sort
 			// column, descending. The field order must match the code that restores them.
@@ -312,7 +313,7 @@ namespace LANLALOR.ValviDor
 					sb.Append("|");
 					sb.Append((form.listView.SortOrder == SortOrder.Descending).ToString());
 
-					// Entries are appended without clearing the list first.
+					// Entries are appended to the list cleared before the loop.
 					this._setting.LastOpenAddressList.Add(sb.ToString());
 				}
 			}
