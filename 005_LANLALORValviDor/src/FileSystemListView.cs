@@ -282,7 +282,7 @@ namespace LANLALOR.ValviDor
 					// When the image viewer is enabled, image files go to the viewer and
 					// everything else is run through its shell verb.
 					if(setting.EnabledImageViewer && FolderItemUtil.IsImageFile(item.ShellFolderItem)){
-						ViewerHelper.OpenViewer(selectItem.Path);
+						ViewerHelper.OpenViewer(item.ShellFolderItem.Path);
 					}else{
 						itemList.Add(item);
 					}
