@@ -27,11 +27,11 @@ namespace LANLALOR.ValviDor
 				return true;
 
 			//正規表現のフィルタに置き換え
-			string searchExpresstion = filter.Replace( "?", "." ) ;
-			// Only ? and * are converted. Other regex characters keep their meaning and the
-			// pattern is not anchored, e.g. "*.txt" becomes ".*.txt", which also matches
-			// "notes.txt.bak" and "a_txt".
-			searchExpresstion = searchExpresstion.Replace( "*", ".*" ) ;
+			string searchExpresstion = Regex.Escape( filter ).Replace( @"\?", "." ) ;
+			// Only ? and * are converted. Other characters match literally and the
+			// pattern is anchored to the whole input, e.g. "*.txt" becomes "^.*\.txt$",
+			// which does not match "notes.txt.bak" or "a_txt".
+			searchExpresstion = "^" + searchExpresstion.Replace( @"\*", ".*" ) + "$" ;
 
 			return Regex.IsMatch(input,searchExpresstion,RegexOptions.IgnoreCase | RegexOptions.Singleline);
 		}
@@ -65,8 +65,8 @@ namespace LANLALOR.ValviDor
 				return string.Empty;
 
 			//正規表現のフィルタに置き換え
-			string searchExpresstion = filter.Replace( "?", "." ) ;
-			searchExpresstion = searchExpresstion.Replace( "*", ".*" ) ;
+			string searchExpresstion = Regex.Escape( filter ).Replace( @"\?", "." ) ;
+			searchExpresstion = searchExpresstion.Replace( @"\*", ".*" ) ;
 			// Every match is replaced, and $ sequences in replacement are read as substitution
 			// references.
 			return Regex.Replace(input,searchExpresstion,replacement,RegexOptions.IgnoreCase | RegexOptions.Singleline);
