@@ -348,9 +348,9 @@ namespace LANLALOR.ValviDor
             if (listForm == null)
                 return;
 
-            if (!_searchIndexMap.Contains(listForm))
+            if (!_searchIndexMap.Contains(listForm) || (int)_searchIndexMap[listForm] == -1)
             {
-                _searchIndexMap[listForm] = -1;
+                _searchIndexMap[listForm] = listForm.listView.Items.Count;
             }
 
             if (chkMark.Checked && cbSearch.Text != _highlightWord && (_highlightWord.IndexOf(cbSearch.Text) < 0))
