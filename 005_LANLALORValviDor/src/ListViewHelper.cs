@@ -294,7 +294,10 @@ namespace LANLALOR.ValviDor
 		{
 			MainForm mainForm = FileController.GetInstance().MainForm;
 			ListViewForm form = (ListViewForm)mainForm.ActiveMdiChild;
-			SelectAll(form);
+			if (form != null)
+			{
+				SelectAll(form);
+			}
 		}
 		/// <summary>
 		/// ファイルリストビューのアイテムをすべて選択します。
@@ -859,6 +862,10 @@ namespace LANLALOR.ValviDor
 			else
 			{
 				ListViewForm listForm = (ListViewForm)mainForm.ActiveMdiChild;
+				if (listForm == null)
+				{
+					return;
+				}
 				ArrayList pathBuilder = new ArrayList();
 				foreach (ExplorerListViewItem item in listForm.listView.SelectedItems)
 				{
