@@ -219,6 +219,14 @@ namespace LANLALOR.ValviDor {
 		private void mnEditCopyFolderTree_Click(object sender, System.EventArgs e)
 		{
 			ListViewForm current = (ListViewForm)this.ActiveMdiChild;
+			if( current == null ){
+				string path = TreeView.SelectedItem.Path;
+				if( ! LanlalorDirectory.ExistsDir( path ) ){
+					MsgBoxManager.ShowWarning( Application.ProductName , "ここに貼り付けることはできません。" );
+					return;
+				}
+				current = AddListViewForm( _controller.Setting.DefaultListViewType , path );
+			}
 			current.CreateFolderTreeFromClipboard();
 		}
 
