@@ -483,7 +483,7 @@ namespace LANLALOR.ValviDor
 			catch(Exception ex)
 			{
 				// Any exception in the constructor is logged with the stage trace, shown to the
-				// user, and followed by Application.Exit, so a broken settings file ends startup
+				// user, and followed by Environment.Exit, so a broken settings file ends startup
 				// with a message rather than a half-built window.
 				string message = "起動前の初期化中にエラーが発生しました。LanlalorLog.txtの内容を作者までお知らせください。" + "\r\n"
 					+ "\r\n"
@@ -491,7 +491,7 @@ namespace LANLALOR.ValviDor
 
 				LanlalorLogger.GetInstance().FileWrite(message + "\r\n\r\nTrace->" + step, ex);
 				MsgBoxManager.ShowError(Application.ProductName, message);
-				Application.Exit();
+				Environment.Exit(1);
 			}
 		}
 		/// <summary>
