@@ -567,10 +567,16 @@ namespace LANLALOR.ValviDor
 			string path = form.listView.SelectDirPath;
 			
 			// Parent directories are tried upward, with a 150 ms wait between attempts, until one
-			// exists. This loop only ends if some ancestor exists.
+			// exists. If no ancestor remains, the drives view is shown instead.
 			do
 			{
+				string prevPath = path;
 				path = FileUtility.GetParentDir(path);
+				if(path == null || path == string.Empty || path == prevPath)
+				{
+					form.SetSelectPath(new CShItem(ShellDll.CSIDL.DRIVES));
+					return;
+				}
 				DateTimeUtility.WaitTime(150);
 			}
 			while(LanlalorDirectory.ExistsDir(path) == false);
