@@ -58,9 +58,10 @@ namespace LANLALOR.ValviDor
 				// 最大件を超えた場合、先頭の履歴を削除
 				if (histories.Count >= MAX_COUNT)
 				{
-					// The oldest entry is dropped before inserting, but the stored position is not
-					// shifted down, so it can point one entry past where it did.
+					// The oldest entry is dropped before inserting, and the stored position is
+					// shifted down so it keeps pointing at the same entry.
 					histories.RemoveAt(0);
+					_dictPosition[form] = (int)_dictPosition[form] - 1;
 				}
 
 				// メンバに配列のインデックスを保持させる。
