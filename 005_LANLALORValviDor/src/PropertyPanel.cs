@@ -538,7 +538,7 @@ namespace LANLALOR.ValviDor
 							// 名前に変更があった場合のみ変名処理
 							if( fileName != this.txtFileName.Text )
 							{
-								string newDirPath = this._controller.GetCreateFolderPath( activeForm.listView.SelectDirPath );
+								string newDirPath = this._controller.GetCreateFolderPath( activeForm != null ? activeForm.listView.SelectDirPath : FileUtility.GetParentDir( type.Path ) );
 								string oldFilePath = type.Path;
 								string newFilePath = Path.Combine( newDirPath , this.txtFileName.Text );
 
@@ -557,7 +557,7 @@ namespace LANLALOR.ValviDor
 								this.Tag = type;
 
 								// 選択項目を表示範囲に入れる
-								if( activeForm.listView.SelectedItems.Count == 1 )
+								if( activeForm != null && activeForm.listView.SelectedItems.Count == 1 )
 								{
 									activeForm.listView.SelectedItems[0].EnsureVisible();
 								}
