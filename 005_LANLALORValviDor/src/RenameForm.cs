@@ -860,6 +860,8 @@ namespace LANLALOR.ValviDor
 				else
 				{
 					txtNewName.Text = Path.GetFileNameWithoutExtension(filePath);
+					String ext = Path.GetExtension(filePath);
+					txtNewExt.Text = ext != string.Empty ? ext.Remove(0,1) : string.Empty;
 				}
 			}
 		}
