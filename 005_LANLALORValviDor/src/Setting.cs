@@ -632,9 +632,9 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				// FromName does not throw on an unknown or null name; it returns a color that is
-				// not a known color and has zero ARGB.
-				return System.Drawing.Color.FromName(this._treeViewForeColor);
+				// FromName does not throw on an unknown name, and a null name is passed as empty;
+				// it returns a color that is not a known color and has zero ARGB.
+				return System.Drawing.Color.FromName(this._treeViewForeColor ?? string.Empty);
 			}
 			set
 			{
@@ -661,7 +661,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._treeViewBackColor);
+				return System.Drawing.Color.FromName(this._treeViewBackColor ?? string.Empty);
 			}
 			set
 			{
@@ -698,7 +698,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._listViewBackColor);
+				return System.Drawing.Color.FromName(this._listViewBackColor ?? string.Empty);
 			}
 			set
 			{
@@ -723,7 +723,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._listViewNormalForeColor);
+				return System.Drawing.Color.FromName(this._listViewNormalForeColor ?? string.Empty);
 			}
 			set
 			{
@@ -748,7 +748,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._listViewCompressForeColor);
+				return System.Drawing.Color.FromName(this._listViewCompressForeColor ?? string.Empty);
 			}
 			set
 			{
@@ -773,7 +773,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._listViewEncryptForeColor);
+				return System.Drawing.Color.FromName(this._listViewEncryptForeColor ?? string.Empty);
 			}
 			set
 			{
@@ -798,7 +798,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._holeForeColor);
+				return System.Drawing.Color.FromName(this._holeForeColor ?? string.Empty);
 			}
 			set
 			{
@@ -823,7 +823,7 @@ namespace LANLALOR.ValviDor
 		{
 			get
 			{
-				return System.Drawing.Color.FromName(this._holeBackColor);
+				return System.Drawing.Color.FromName(this._holeBackColor ?? string.Empty);
 			}
 			set
 			{
