@@ -150,8 +150,12 @@ namespace LANLALOR.ValviDor
 
 				e.DrawFocusRectangle();
 			}catch{
-				this.BindShellItems();
-				this.Invalidate();
+				if(e.Index >= 0 && e.Index >= this.Items.Count){
+					this.BindShellItems();
+					if(e.Index < this.Items.Count){
+						this.Invalidate();
+					}
+				}
 			}
 		}
 
