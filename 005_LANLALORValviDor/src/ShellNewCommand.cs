@@ -94,10 +94,11 @@ namespace LANLALOR.ValviDor
 				else if (Array.IndexOf(values, "Command") >= 0)
 				{
 					String command = (String)shellNewKey.GetValue("Command");
-					// The executable is taken as the text before the first space, and the rest,
-					// including its leading space, becomes the argument string.
-					String exeName = command.Split(' ')[0];
-					String arg     = command.Substring(exeName.Length, command.Length - exeName.Length);
+					// The executable is taken as the quoted text, or else the text before the first
+					// space, and the rest, including its leading space, becomes the argument string.
+					int quoteEnd   = command.StartsWith("\"") ? command.IndexOf('"', 1) : -1;
+					String exeName = quoteEnd > 0 ? command.Substring(1, quoteEnd - 1) : command.Split(' ')[0];
+					String arg     = command.Substring(quoteEnd > 0 ? quoteEnd + 1 : exeName.Length);
 					
 					// %1 becomes a comma and %2 becomes the folder path. The file is created by
 					// the started process, so null is returned here.
