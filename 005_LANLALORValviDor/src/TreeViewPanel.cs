@@ -491,6 +491,7 @@ namespace LANLALOR.ValviDor {
 				CShItem item = this.treeView.SelectedItem;
 				if (item.IsFileSystem && LanlalorDirectory.ExistsDir(item.Path)) {
 					e.CancelEdit = true;
+					this._isTreeLableEditing = false;
 					this.MainForm.SetPropertyWindow(item);
 					this.MainForm.EnabledPropertyWindow = true;
 					MainViewHelper.ActivatePropertyTabForRename();
