@@ -163,12 +163,13 @@ namespace LANLALOR.ValviDor {
 							}
 						}
 						else {
-							// With no anchor node nothing can be built; the finally-less return
-							// leaves IsTreeViewRefresh set.
+							// With no anchor node nothing can be built; IsTreeViewRefresh is
+							// cleared before returning.
+							_mainForm.IsTreeViewRefresh = false;
 							return;
 						}
 
-						_mainForm.TreeView.InnerTreeView.SelectedNode = parentTn;
+						SelectTreeNode(parentTn);
 						retVal = true;
 					}
 				}
@@ -192,7 +193,19 @@ namespace LANLALOR.ValviDor {
 				}
 			}
 			catch(Exception ex) {
+				_mainForm.IsTreeViewRefresh = false;
 				LanlalorLogger.GetInstance().FileWrite(ex);
+			}
+		}
+
+		private delegate void SelectTreeNodeHandler(TreeNode tn);
+
+		private void SelectTreeNode(TreeNode tn) {
+			if (_mainForm.TreeView.InvokeRequired) {
+				_mainForm.TreeView.Invoke(new SelectTreeNodeHandler(SelectTreeNode), new object[] { tn });
+			}
+			else {
+				_mainForm.TreeView.InnerTreeView.SelectedNode = tn;
 			}
 		}
 
