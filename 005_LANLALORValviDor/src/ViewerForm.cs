@@ -907,6 +907,12 @@ namespace LANLALOR.ValviDor
 		// 次の画像を読込む
 		private void ReadNextImage()
 		{
+			// Calls from the slideshow thread are re-run on the UI thread.
+			if(this.InvokeRequired)
+			{
+				this.Invoke(new MethodInvoker(ReadNextImage));
+				return;
+			}
 			IList files = CurrentImageFiles;
 			if(files.Count == 0)	return;
 
@@ -928,7 +934,7 @@ namespace LANLALOR.ValviDor
 
 			int index = files.IndexOf(FilePath);
 			// Wraps from the first image to the last.
-			if(index == 0)
+			if(index <= 0)
 				index = files.Count - 1;
 			else
 				index--;
