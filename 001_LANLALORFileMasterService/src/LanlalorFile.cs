@@ -8,7 +8,6 @@ using System.Text.RegularExpressions;
 using System.IO;
 using LANLALOR.Utility;
 
-using MemLink = System.IntPtr;
 namespace LANLALOR.FileMasterService
 {
 	/// <summary>
@@ -964,7 +963,7 @@ namespace LANLALOR.FileMasterService
 							throw new IOException("ファイルのコピーに失敗しました。ファイルは使用中の可能性があります。");
 						}
 						FileApi.SetEndOfFile(context.HFileDest);
-						MemLink hTempFile = context.HFileDest;
+						IntPtr hTempFile = context.HFileDest;
 						context.HFileDest = IntPtr.Zero;
 						//再度開きなおす
 						context.HFileDest = CreateWriteFile(context.DestFile, context.NoUseBufferDest);
@@ -1089,7 +1088,7 @@ namespace LANLALOR.FileMasterService
 			try{
 				//コピー先ファイルポインタ位置調整
 				if(writeRequest.RequiredUseBufferOpen || (writeRequest.Context.NoUseBufferDest && writeRequest.RemainSize == 0)){
-					MemLink hFileTemp = writeRequest.Context.HFileDest;
+					IntPtr hFileTemp = writeRequest.Context.HFileDest;
 					writeRequest.Context.HFileDest = IntPtr.Zero;
 					int lpNewFilePointerLow = 0;
 					writeRequest.Context.HFileDest = CreateWriteFile(writeRequest.Context.DestFile, false);
@@ -1251,7 +1250,7 @@ namespace LANLALOR.FileMasterService
 		#endregion
 
 		#region createReadFile メソッド
-		public static MemLink CreateReadFile(string path, bool noUseBuffer){
+		public static IntPtr CreateReadFile(string path, bool noUseBuffer){
 			return FileApi.CreateFile(//ファイルを開く（CopyFileと同じ）
 				GetExtendPath(path),
 				FileApi.GENERIC_READ,
@@ -1264,14 +1263,14 @@ namespace LANLALOR.FileMasterService
 		#endregion
 
 		#region createWriteFile メソッド
-		public static MemLink CreateWriteFile(string path, bool noUseBuffer){
+		public static IntPtr CreateWriteFile(string path, bool noUseBuffer){
 			return CreateWriteFile(path, noUseBuffer, FileApi.OPEN_ALWAYS);
 		}
 		#endregion
 
 		#region createNewWriteFile メソッド
-		public static MemLink CreateNewWriteFile(string path, bool noUseBuffer){
-			MemLink destFile = CreateWriteFile(path, noUseBuffer, FileApi.CREATE_ALWAYS);
+		public static IntPtr CreateNewWriteFile(string path, bool noUseBuffer){
+			IntPtr destFile = CreateWriteFile(path, noUseBuffer, FileApi.CREATE_ALWAYS);
 			if(destFile.ToInt32() == -1){
 				LanlalorLogger.GetInstance().FileWrite("CreateNewWriteFile失敗：リトライ->" + path);
 				FileApi.SetFileAttributes(GetExtendPath(path), (int)FileAttributes.Normal);
@@ -1292,7 +1291,7 @@ namespace LANLALOR.FileMasterService
 		/// useBuffer true actually adds FILE_FLAG_NO_BUFFERING; callers pass their "no buffer" flag
 		/// here.
 		/// </summary>
-		private static MemLink CreateWriteFile(string path, bool useBuffer, uint openMode){
+		private static IntPtr CreateWriteFile(string path, bool useBuffer, uint openMode){
 			uint noBuf = 0;
 			if(useBuffer){
 				noBuf = FileApi.FILE_FLAG_NO_BUFFERING;
@@ -1309,7 +1308,7 @@ namespace LANLALOR.FileMasterService
 		#endregion
 
 		#region createKillFile メソッド
-		public static MemLink CreateKillFile(string path){
+		public static IntPtr CreateKillFile(string path){
 			return FileApi.CreateFile(//削除用ファイルオープン（クローズ時に削除）
 				GetExtendPath(path),
 				FileApi.GENERIC_WRITE,
@@ -1322,7 +1321,7 @@ namespace LANLALOR.FileMasterService
 		#endregion
 
 		#region getDirectoryHandle メソッド
-		public static MemLink GetDirectoryHandle(string path, bool isWrite){
+		public static IntPtr GetDirectoryHandle(string path, bool isWrite){
 			return FileApi.CreateFile(//ディレクトリのハンドル取得
 				GetExtendPath(path),
 				isWrite ? FileApi.GENERIC_WRITE : FileApi.GENERIC_READ,
@@ -1354,7 +1353,7 @@ namespace LANLALOR.FileMasterService
 		#region getFileSizeTimeInfo メソッド
 		private static bool GetFileSizeTimeInfo(string path, ref DateTime lastWriteTime, ref long fileSize){
 			long[] times = new long[3];
-			MemLink hFile = IntPtr.Zero;
+			IntPtr hFile = IntPtr.Zero;
 			try{
 				hFile = CreateReadFile(path, false);
 				if(hFile == IntPtr.Zero)return false;
@@ -1376,7 +1375,7 @@ namespace LANLALOR.FileMasterService
 		#region getFileSizeTimeInfo メソッド
 		public static bool GetFileSizeTimeInfo(string path, ref DateTime creationTime, ref DateTime lastAccessTime, ref DateTime lastWriteTime, ref long fileSize){
 			long[] times = new long[3];
-			MemLink hFile = IntPtr.Zero;
+			IntPtr hFile = IntPtr.Zero;
 			try{
 				hFile = CreateReadFile(path, false);
 				if(hFile == IntPtr.Zero || hFile.ToInt32() == -1)return false;
@@ -1400,7 +1399,7 @@ namespace LANLALOR.FileMasterService
 		#region getDirectoryTimes メソッド
 		public static long[] GetDirectoryTimes(string path){
 			long[] times = new long[3];
-			MemLink hFile = IntPtr.Zero;
+			IntPtr hFile = IntPtr.Zero;
 			try{
 				hFile = GetDirectoryHandle(path, false);
 				if(hFile == IntPtr.Zero){
@@ -1421,7 +1420,7 @@ namespace LANLALOR.FileMasterService
 		#region getFileSize メソッド
 		public static long GetFileSize(string path){
 			long fileSize = 0;
-			MemLink hFile = IntPtr.Zero;
+			IntPtr hFile = IntPtr.Zero;
 			try{
 				hFile = CreateReadFile(path, false);
 				if(!FileApi.GetFileSizeEx(hFile, ref fileSize)){
