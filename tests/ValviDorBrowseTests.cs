@@ -11,7 +11,7 @@ using Xunit;
 namespace LANLALOR.Tests
 {
 	/// <summary>
-	/// ValviDor's browse and navigate jobs (1 to 8, 30, 36), each started in the running program as its user starts
+	/// ValviDor's browse and navigate jobs, each started in the running program as its user starts
 	/// it: menu items, toolbar buttons, the mouse on tabs and tree, keys, command classes. Steps return what shows.
 	/// </summary>
 	public class ValviDorBrowseTests

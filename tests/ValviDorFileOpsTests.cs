@@ -13,15 +13,15 @@ using CShItem = LANLALOR.ExplorerControls.CShItem;
 namespace LANLALOR.Tests
 {
 	/// <summary>
-	/// ValviDor's file operations (jobs 9-17, 19, 20) started in its window as its user starts them (menu items,
+	/// ValviDor's file operations started in its window as its user starts them (menu items,
 	/// keys, dialogs, drags) on files the test makes; results read on disk and in the window.
 	/// </summary>
 	public class ValviDorFileOpsTests
 	{
 		#region Steps (inside ValviDor)
 
-		/// <summary>Job 9: Edit>コピー, 追加, 貼り付け; Ctrl+X, the edit toolbar's paste; ListMoveHere; tree Ctrl+C into its own subfolder.</summary>
-		public static string Clipboard9(MainForm form, string[] a)
+		/// <summary>Edit>コピー, 追加, 貼り付け; Ctrl+X, the edit toolbar's paste; ListMoveHere; tree Ctrl+C into its own subfolder.</summary>
+		public static string ClipboardSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string dst = a[1];
@@ -63,8 +63,8 @@ namespace LANLALOR.Tests
 			return Settle(r + " " + Answer("OK"));
 		}
 
-		/// <summary>Job 10: Edit>フォルダを指定してコピー (rename on overwrite, a filter); Edit>ここにフォルダ構造をコピー.</summary>
-		public static string PasteForm10(MainForm form, string[] a)
+		/// <summary>Edit>フォルダを指定してコピー (rename on overwrite, a filter); Edit>ここにフォルダ構造をコピー.</summary>
+		public static string PasteFormSteps(MainForm form, string[] a)
 		{
 			F = form;
 			Sel(a[0], "d");
@@ -88,8 +88,8 @@ namespace LANLALOR.Tests
 			return Settle(r + "|" + Directory.GetFiles(Path.Combine(a[1], "d"), "*", SearchOption.AllDirectories).Length);
 		}
 
-		/// <summary>Job 11: Del (Trash), Shift+Del, このフォルダの中身を完全削除, Tools>ごみ箱の中身を完全削除; the questions asked.</summary>
-		public static string Delete11(MainForm form, string[] a)
+		/// <summary>Del (Trash), Shift+Del, このフォルダの中身を完全削除, Tools>ごみ箱の中身を完全削除; the questions asked.</summary>
+		public static string DeleteSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string trash = Path.Combine(a[1], ".local", "share", "Trash", "files");
@@ -110,8 +110,8 @@ namespace LANLALOR.Tests
 			return Settle(r);
 		}
 
-		/// <summary>Job 12: task keys Enter, Ctrl+R, Ctrl+Z, Ctrl+D, Ctrl+Del; closing asks while a copy runs; Ctrl+A aborts it.</summary>
-		public static string TaskPanel12(MainForm form, string[] a)
+		/// <summary>task keys Enter, Ctrl+R, Ctrl+Z, Ctrl+D, Ctrl+Del; closing asks while a copy runs; Ctrl+A aborts it.</summary>
+		public static string TaskPanelSteps(MainForm form, string[] a)
 		{
 			F = form;
 			FileTaskListView tasks = PanelManager.GetInstance().FileTaskPanel.fileTaskListView;
@@ -157,8 +157,8 @@ namespace LANLALOR.Tests
 			return Settle(r);
 		}
 
-		/// <summary>Job 13: F2 in the list and the tree, RenameForm from the item menu, TreeRenameCommand, the rename history's undo.</summary>
-		public static string Rename13(MainForm form, string[] a)
+		/// <summary>F2 in the list and the tree, RenameForm from the item menu, TreeRenameCommand, the rename history's undo.</summary>
+		public static string RenameSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string dir = a[0];
@@ -203,8 +203,8 @@ namespace LANLALOR.Tests
 			return Settle(r + "|" + Files(dir));
 		}
 
-		/// <summary>Job 14: Ctrl+B; each mode's preview (changed rows), then the full-width run and its report.</summary>
-		public static string BatchRename14(MainForm form, string[] a)
+		/// <summary>Ctrl+B; each mode's preview (changed rows), then the full-width run and its report.</summary>
+		public static string BatchRenameSteps(MainForm form, string[] a)
 		{
 			F = form;
 			Go(a[0]);
@@ -231,8 +231,8 @@ namespace LANLALOR.Tests
 			return Settle(r + "|" + Files(a[0]));
 		}
 
-		/// <summary>Job 15: Ctrl+D named in place, Ctrl+L (numbered), Tools>絶対パスからフォルダ作成 (empty, then a path), File>新規作成.</summary>
-		public static string Create15(MainForm form, string[] a)
+		/// <summary>Ctrl+D named in place, Ctrl+L (numbered), Tools>絶対パスからフォルダ作成 (empty, then a path), File>新規作成.</summary>
+		public static string CreateSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string dir = a[0];
@@ -275,8 +275,8 @@ namespace LANLALOR.Tests
 			return Settle(r + "|" + create.MenuItems[3].Text + " " + File.ReadAllText(Path.Combine(dir, "note.txt")) + "|" + Files(dir));
 		}
 
-		/// <summary>Job 16: Edit>ショートカットを作成 for a folder and a script; Enter on each shortcut.</summary>
-		public static string Shortcut16(MainForm form, string[] a)
+		/// <summary>Edit>ショートカットを作成 for a folder and a script; Enter on each shortcut.</summary>
+		public static string ShortcutSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string e = Path.Combine(a[0], "e");
@@ -294,8 +294,8 @@ namespace LANLALOR.Tests
 			return File.ReadAllText(Path.Combine(e, "d へのショートカット.lnk")).Replace("\r\n", " ");
 		}
 
-		/// <summary>Job 19: double-click runs a program; the item menu's パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く; Enter opens a document.</summary>
-		public static string Open19(MainForm form, string[] a)
+		/// <summary>double-click runs a program; the item menu's パスコピー, ファイル名コピー, エディタで開く, 新しいウィンドウで開く; Enter opens a document.</summary>
+		public static string OpenSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string dir = a[0];
@@ -325,8 +325,8 @@ namespace LANLALOR.Tests
 			return (r + "|" + ran[0] + "|" + ran[1].Split(' ').Last() + "|" + ran[2].Split(' ').Last()).Replace(dir, "D");
 		}
 
-		/// <summary>Job 20: Edit>フォルダをすべて選択, 選択の切替, a click, ファイルをすべて選択, すべて選択, a click, ListSelectAllFolder.</summary>
-		public static string Select20(MainForm form, string[] a)
+		/// <summary>Edit>フォルダをすべて選択, 選択の切替, a click, ファイルをすべて選択, すべて選択, a click, ListSelectAllFolder.</summary>
+		public static string SelectSteps(MainForm form, string[] a)
 		{
 			F = form;
 			ListViewForm list = Sel(a[0]);
@@ -351,10 +351,10 @@ namespace LANLALOR.Tests
 		}
 
 		/// <summary>
-		/// Job 17, with the X server's mouse: a list item onto a tree folder, a tree folder onto another, a right drag
+		/// With the X server's mouse: a list item onto a tree folder, a tree folder onto another, a right drag
 		/// (the drop menu's フォルダ構造をコピー), an item onto the other tab, an item onto the clip porch.
 		/// </summary>
-		public static string Drag17(MainForm form, string[] a)
+		public static string DragSteps(MainForm form, string[] a)
 		{
 			F = form;
 			string dir = a[0], t = Path.Combine(dir, "t");
@@ -663,14 +663,14 @@ namespace LANLALOR.Tests
 		[WindowFact]
 		public void ClipboardCopyCutPasteAndMoveHere()
 		{
-			Assert.Equal("a.txt|b.txt True ここにコピーすることはできません。", Run("Clipboard9", Make("a.txt", "b.txt", "d/", "d/e/"), Make()));
+			Assert.Equal("a.txt|b.txt True ここにコピーすることはできません。", Run("ClipboardSteps", Make("a.txt", "b.txt", "d/", "d/e/"), Make()));
 		}
 
 		[WindowFact]
 		public void CopyToAChosenFolderAndCopyTheFolderStructure()
 		{
 			// The filter keeps .txt files below the folder; the old x.txt is kept as bak_x.txt; the structure has no files.
-			Assert.Equal("bak_x.txt,e,e/y.txt,x.txt d/x.txt|0", Run("PasteForm10", Make("d/", "d/e/", "d/x.txt", "d/e/y.txt", "d/z.log"), Make("x.txt")));
+			Assert.Equal("bak_x.txt,e,e/y.txt,x.txt d/x.txt|0", Run("PasteFormSteps", Make("d/", "d/e/", "d/x.txt", "d/e/y.txt", "d/z.log"), Make("x.txt")));
 		}
 
 		[WindowFact]
@@ -678,7 +678,7 @@ namespace LANLALOR.Tests
 		{
 			string dir = Make("a.txt", "b.txt", "d/", "d/e/", "d/e/x.txt", "d/y.txt");
 			Assert.Equal(dir + "/b.txt  を完全削除します。よろしいですか？|" + dir + "/d\\*.*  を完全削除します。よろしいですか？|ごみ箱内の完全削除を実行します。 よろしいですか？",
-				Run("Delete11", dir, "HOME"));
+				Run("DeleteSteps", dir, "HOME"));
 		}
 
 		[WindowFact]
@@ -691,7 +691,7 @@ namespace LANLALOR.Tests
 			}
 			Assert.Equal(dst + "/a.txt を完全削除します。  ※ファイルが上書きされていた場合は、予期せぬ結果を引き起こす可能性があります。 本当に実行してよろしいですか？|コピー|0|"
 				+ "まだファイルタスクが実行中です。 このまま終了するとファイルが破損したり、予期せぬ結果を引き起こす可能性があります。  本当に終了してもよろしいですか？|ファイルタスクを中止しました。",
-				Run("TaskPanel12", src, dst));
+				Run("TaskPanelSteps", src, dst));
 			Directory.Delete(src, true);
 			Directory.Delete(dst, true);
 		}
@@ -701,7 +701,7 @@ namespace LANLALOR.Tests
 		{
 			string dir = Make("a.txt", "t/", "コピー ～ x (1).txt");
 			File.SetLastWriteTime(Path.Combine(dir, "コピー ～ x (1).txt"), new DateTime(2020, 1, 2));
-			Assert.Equal("20200102x （1）.TXT|a.txt,t,u,コピー ～ x (1).txt|全1アイテムのリネームを元に戻します。 よろしいですか？|b.txt,v,コピー ～ x (1).txt", Run("Rename13", dir));
+			Assert.Equal("20200102x （1）.TXT|a.txt,t,u,コピー ～ x (1).txt|全1アイテムのリネームを元に戻します。 よろしいですか？|b.txt,v,コピー ～ x (1).txt", Run("RenameSteps", dir));
 		}
 
 		[WindowFact]
@@ -710,7 +710,7 @@ namespace LANLALOR.Tests
 			string dir = Make("a1.txt", "Bb.log", "ｶﾅ.txt");
 			Assert.Equal(("WildCard:a1.txt>wa1.txt Regex:a1.txt>r1.txt String:Bb.log>Cc.log Upper:a1.txt>A1.txt,Bb.log>BB.log Lower:Bb.log>bb.log Narrow: "
 				+ "Wide:a1.txt>ａ１.txt,Bb.log>Ｂｂ.log,ｶﾅ.txt>カナ.txt 下記の通りリネームを行いました。  D/a1.txt→D/ａ１.txt D/Bb.log→D/Ｂｂ.log D/ｶﾅ.txt→D/カナ.txt|ａ１.txt,Ｂｂ.log,カナ.txt").Replace("D/", dir + "/"),
-				Run("BatchRename14", dir));
+				Run("BatchRenameSteps", dir));
 		}
 
 		[WindowFact]
@@ -720,7 +720,7 @@ namespace LANLALOR.Tests
 			Environment.SetEnvironmentVariable("MONO_REGISTRY_PATH", TestUtil.NewDir());
 			try
 			{
-				Assert.Equal("フォルダ名が入力されていません。|テキスト ドキュメント template|made,n01,n02,n03,note.txt,p,p/q", Run("Create15", Make()));
+				Assert.Equal("フォルダ名が入力されていません。|テキスト ドキュメント template|made,n01,n02,n03,note.txt,p,p/q", Run("CreateSteps", Make()));
 			}
 			finally
 			{
@@ -732,7 +732,7 @@ namespace LANLALOR.Tests
 		public void CreateAndOpenShortcuts()
 		{
 			string dir = Make("d/", "d/x.txt", "e/", "run.sh");
-			Assert.Equal("[ShellLink] TargetPath=" + dir + "/d WorkingDirectory=" + dir + " ", Run("Shortcut16", dir));
+			Assert.Equal("[ShellLink] TargetPath=" + dir + "/d WorkingDirectory=" + dir + " ", Run("ShortcutSteps", dir));
 			// The script's shortcut ran it in the shortcut's working folder.
 			Assert.Equal(dir + " \n", File.ReadAllText(Path.Combine(dir, "ran")));
 		}
@@ -742,7 +742,7 @@ namespace LANLALOR.Tests
 		{
 			string dir = Make("a.txt", "t/", "u/", "v/", "v/x.txt");
 			// a.txt went into t and back through the tab, u into t, v's structure into t; v is on the porch.
-			Assert.Equal(dir + "/v a.txt,t,t/u,t/v,v,v/x.txt", Run("Drag17", dir));
+			Assert.Equal(dir + "/v a.txt,t,t/u,t/v,v,v/x.txt", Run("DragSteps", dir));
 		}
 
 		[WindowFact]
@@ -755,13 +755,13 @@ namespace LANLALOR.Tests
 				link.Save(Path.Combine(dir, "s.lnk"));
 			}
 			// The tabs after each: a file's folder is the open tab; the shortcut's folder opens in a new tab.
-			Assert.Equal("D/x.txt:1 x.txt:1 x.txt:1 x.txt:1 x.txt:2 |D |D/x.txt|D/x.txt", Run("Open19", dir, "HOME"));
+			Assert.Equal("D/x.txt:1 x.txt:1 x.txt:1 x.txt:1 x.txt:2 |D |D/x.txt|D/x.txt", Run("OpenSteps", dir, "HOME"));
 		}
 
 		[WindowFact]
 		public void SelectionCommands()
 		{
-			Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", Run("Select20", Make("d1/", "d2/", "a.txt", "b.txt")));
+			Assert.Equal("d1,d2 a.txt,b.txt a.txt a.txt,b.txt a.txt,b.txt,d1,d2 a.txt a.txt,d1,d2 ", Run("SelectSteps", Make("d1/", "d2/", "a.txt", "b.txt")));
 		}
 
 		#endregion

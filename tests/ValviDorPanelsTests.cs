@@ -15,7 +15,7 @@ namespace LANLALOR.Tests
 {
 	/// <summary>
 	/// ValviDor's context menu, favorites, search, property panel, contents preview, clipboard preview and clip porch,
-	/// and image viewer (jobs 18, 21-26), each run inside ValviDor started on a folder of files the test makes.
+	/// and image viewer, each run inside ValviDor started on a folder of files the test makes.
 	/// </summary>
 	public class ValviDorPanelsTests
 	{

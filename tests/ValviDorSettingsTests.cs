@@ -20,7 +20,7 @@ namespace LANLALOR.Tests
 	/// </summary>
 	public class ValviDorSettingsTests
 	{
-		#region Job 27: the settings dialog
+		#region The settings dialog
 
 		[WindowFact]
 		public void SettingsDialogSavesEachTabAndRegistersTheShellExtension()
@@ -108,7 +108,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 28: mouse gestures
+		#region Mouse gestures
 
 		[WindowFact]
 		public void RightDragInTheListRunsTheGesturesCommand()
@@ -147,7 +147,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 29: mouse-button actions
+		#region Mouse-button actions
 
 		[WindowFact]
 		public void MiddleClicksRunTheCommandsTheSettingsAssign()
@@ -196,7 +196,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 31: web download
+		#region Web download
 
 		[WindowFact]
 		public void DroppedUrlIsDownloadedIntoTheFolderAndCanBeAborted()
@@ -318,7 +318,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 32: the character window and the command bar
+		#region The character window and the command bar
 
 		[WindowFact]
 		public void CharacterActsOnATaskAndTheCommandBarRunsTheEditMenu()
@@ -357,7 +357,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 33: tray, status bar, tools menu
+		#region Tray, status bar, tools menu
 
 		[WindowFact]
 		public void StatusBarShowsMemoryAndClockAndTheWindowGoesToTheTray()
@@ -404,7 +404,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 34: help and version
+		#region Help and version
 
 		[WindowFact]
 		public void HelpItemsKeepQuietAndVersionFormShowsTheVersion()
@@ -435,7 +435,7 @@ namespace LANLALOR.Tests
 
 		#endregion
 
-		#region Job 35: open requests
+		#region Open requests
 
 		[WindowFact]
 		public void CommandLineOpensFoldersAndSelectsFilesAndCopyDataOpensMore()
