@@ -11,7 +11,7 @@ using Xunit;
 namespace LANLALOR.Tests
 {
 	/// <summary>
-	/// 001's file tasks, validated and queued on ServiceManager's FileTaskService as FileController.AddFileTask does.
+	/// FileMasterService's file tasks, validated and queued on ServiceManager's FileTaskService as FileController.AddFileTask does.
 	/// </summary>
 	public class FileMasterServiceTests
 	{

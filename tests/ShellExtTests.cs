@@ -11,7 +11,7 @@ using Xunit;
 namespace LANLALOR.Tests
 {
 	/// <summary>
-	/// The Explorer extension (002): Explorer's sequence through the example host, and the settings dialog's
+	/// The Explorer extension: Explorer's sequence through the example host, and the settings dialog's
 	/// registration through gacutil and regasm. Every run is a child process with MONO_IOMAP=all and its own registry.
 	/// </summary>
 	public class ShellExtTests

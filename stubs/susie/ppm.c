@@ -1,9 +1,9 @@
 /*
  * Stand-in for a Susie image plug-in (*.spi, on Windows a third-party DLL): decodes binary PPM (P6) files into a
- * 24-bit bottom-up DIB, with the entry points that 003 UnmanageUtil calls (GetPluginInfo, IsSupported,
+ * 24-bit bottom-up DIB, with the entry points that UnmanageUtil calls (GetPluginInfo, IsSupported,
  * GetPictureInfo, GetPicture, ConfigurationDlg). Integer widths are those of the Windows API (long and DWORD are
- * 32 bits); PictureInfo is packed with 16-bit densities and depth, as 003 declares it. Memory handed to the caller is malloc'd, which is what the
- * LocalLock/LocalFree of stubs/win32 work on.
+ * 32 bits); PictureInfo is packed with 16-bit densities and depth, as UnmanageUtil declares it. Memory handed to
+ * the caller is malloc'd, which is what the LocalLock/LocalFree of stubs/win32 work on.
  */
 #include <ctype.h>
 #include <stdint.h>

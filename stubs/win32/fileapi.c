@@ -1,5 +1,5 @@
 /*
- * Stand-in for the kernel32 and shell32 entry points that 001's FileApi declares
+ * Stand-in for the kernel32 and shell32 entry points that FileMasterService's FileApi declares
  * (LANLALOR.FileMasterService): CreateFile, ReadFile, WriteFile, CloseHandle, SetFilePointer,
  * SetEndOfFile, GetFileTime, SetFileTime, GetFileSizeEx, GetFileAttributes, SetFileAttributes,
  * VirtualAlloc, VirtualFree, GetDriveType, GetDiskFreeSpace, GetDiskFreeSpaceEx,

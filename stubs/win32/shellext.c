@@ -1,5 +1,5 @@
 /*
- * Stand-in for the Windows entry points of the Explorer extension (002 ShellExt.cs) and of its host:
+ * Stand-in for the Windows entry points of the Explorer extension (ShellExt.cs) and of its host:
  *   user32   InsertMenu, and CreatePopupMenu, GetMenuItemCount, GetMenuItemID, GetMenuStringA for the host
  *            that reads the menu back (a small menu table kept here; handles are small tokens);
  *   shell32  DragQueryFile over a DROPFILES block (ANSI or wide names; wide ones are given out as UTF-8),

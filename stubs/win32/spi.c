@@ -1,9 +1,9 @@
 /*
- * Stand-in for the Windows entry points that 003 UnmanageUtil declares to run Susie plug-ins: kernel32
+ * Stand-in for the Windows entry points that UnmanageUtil declares to run Susie plug-ins: kernel32
  * LoadLibrary, FreeLibrary, GetProcAddress, LocalLock, LocalUnlock, LocalFree; gdi32 SetStretchBltMode,
  * StretchDIBits; and the maker's native helper "Invoke" (entry InvokeFunc), which calls a plug-in function.
- * 003 declares module handles and function pointers as int: they are small tokens here, the real pointers from
- * dlopen/dlsym stay in the tables below. Local memory handles are malloc'd pointers (LMEM_FIXED).
+ * UnmanageUtil declares module handles and function pointers as int: they are small tokens here, the real pointers
+ * from dlopen/dlsym stay in the tables below. Local memory handles are malloc'd pointers (LMEM_FIXED).
  * The HDC that Mono's Graphics.GetHdc gives is libgdiplus' graphics object; StretchDIBits draws through libgdiplus.
  */
 #include <dlfcn.h>

@@ -1,4 +1,4 @@
-// Example: plays Explorer's part for the Explorer extension (002 LANLALOR.ValviDor.ShellExt).
+// Example: plays Explorer's part for the Explorer extension (LANLALOR.ValviDor.ShellExt).
 // Usage: MONO_IOMAP=all mono ShellExtHost.exe <path> [<path> ...]
 // It makes the registry keys that Windows always has, registers the extension as regasm would, hands it the
 // paths as the selection (CF_HDROP), shows the menu item that the extension adds and chooses it; the extension
