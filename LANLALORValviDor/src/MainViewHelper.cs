@@ -570,9 +570,8 @@ namespace LANLALOR.ValviDor
 			// exists. If no ancestor remains, the drives view is shown instead.
 			do
 			{
-				string prevPath = path;
 				path = FileUtility.GetParentDir(path);
-				if(path == null || path == string.Empty || path == prevPath)
+				if(path == string.Empty)
 				{
 					form.SetSelectPath(new CShItem(ShellDll.CSIDL.DRIVES));
 					return;
