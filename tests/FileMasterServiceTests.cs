@@ -177,7 +177,45 @@ namespace LANLALOR.Tests
 			}
 			Assert.Equal("moved text", File.ReadAllText(Path.Combine(src, "sub", "m.txt")));
 			Assert.False(Directory.Exists(Path.Combine(dst, "moved")));
+
+			// Only the folder's contents, as a filtered paste sends them: the undo takes them back into it.
+			FileTask contents = new FileTask(src + "\\*.*", dst, LanlalorFileCommandTypeEnum.Move);
+			Run(contents);
+			Assert.Equal("moved text", File.ReadAllText(Path.Combine(dst, "sub", "m.txt")));
+			foreach (FileTask undo in contents.CreateUndoFileTask())
+			{
+				Run(undo);
+			}
+			Assert.Equal("moved text", File.ReadAllText(Path.Combine(src, "sub", "m.txt")));
+			Assert.True(Directory.Exists(dst));
 			Directory.Delete(other, true);
+		}
+
+		[Fact]
+		public void CancelInTheSameDriveMoveQuestionStopsTheMove()
+		{
+			string file = Make("src/a.txt", "a");
+			string dst = Directory.CreateDirectory(Path.Combine(_dir, "dst")).FullName;
+			FileTask task = new FileTask(file, dst, LanlalorFileCommandTypeEnum.Move);
+			task.ConfirmSameDriveMove = true;
+			EventHandler answer = delegate
+			{
+				foreach (Form f in OpenForms().Where(f => f.Visible && f.GetType().Name == "MessageBoxForm"))
+				{
+					f.DialogResult = DialogResult.Cancel;
+				}
+			};
+			Application.Idle += answer;
+			try
+			{
+				// FileController.AddFileTask queues only a valid task that is not complete.
+				Assert.False(task.ValidateFileTask().ValidSuccess);
+			}
+			finally
+			{
+				Application.Idle -= answer;
+			}
+			Assert.True(File.Exists(file));
 		}
 
 		[Fact]
@@ -210,6 +248,9 @@ namespace LANLALOR.Tests
 			Run(task);
 			Assert.False(Directory.Exists(victim));
 			Assert.Throws<ApplicationException>(() => task.CreateUndoFileTask());
+			// The root's contents, as フォルダの中身を完全削除 sends them, are refused before anything runs.
+			FileTask root = new FileTask("/\\*.*", string.Empty, LanlalorFileCommandTypeEnum.Kill);
+			Assert.Equal("/ドライブを削除することはできません。", Assert.Throws<ApplicationException>(() => root.ValidateFileTask()).Message);
 		}
 
 		[Fact]

@@ -571,7 +571,7 @@ namespace LANLALOR.FileMasterService
 						}
 						else if (dr == 	DialogResult.Cancel)
 						{
-							result.ValidSuccess = true;
+							result.ValidSuccess = false;
 							result.IsTaskComplete = false;
 						}
 					}
@@ -583,9 +583,9 @@ namespace LANLALOR.FileMasterService
 
 					foreach (string source in _sourceArray)
 					{
-						// Drive roots such as "C:\" cannot be wiped; a root given as "C:\*.*"
-						// passes this check.
-						if (GetCorrectPath(source).EndsWith(@":\"))
+						// Drive roots ("C:\", and "/" here) cannot be wiped, nor their contents given
+						// as "C:\*.*", which GetCorrectPath turns into "C:".
+						if (GetCorrectPath(source).EndsWith(@":\") || GetCorrectPath(source).EndsWith(":") || GetCorrectPath(source) == "/")
 						{
 							throw new ApplicationException(GetCorrectPath(source) + "ドライブを削除することはできません。");
 						}
@@ -760,16 +760,17 @@ namespace LANLALOR.FileMasterService
 					foreach (LanlalorFileRequest request in file.Requests)
 					{
 						string undoDestPath = request.UndoDestPath;
-						// Here the flag test is reversed from the copy case. A move never sets the
-						// copy prefix, so this branch never adds "\*.*".
-						if (!request.IsFile && request.IsAppendCopyPrefix && request.IsCopyRoot)
+						// As in the copy case, folder contents moved into an existing folder go back
+						// as "\*.*", into the folder they came from, so the target folder stays.
+						if (!request.IsFile && !request.IsAppendCopyPrefix && request.IsCopyRoot)
 						{
 							undoDestPath += @"\*.*";
 						}
 
-						// Without multi-source or renames, every source has the same parent, so
-						// the last one seen is a valid target for the single undo move.
-						source = FileUtility.GetParentDir(request.Source);
+						// Without multi-source or renames, every source goes back to the same folder
+						// (its parent, or itself for contents), so the last one seen is a valid target
+						// for the single undo move.
+						source = request.IsCopyRoot ? request.Source : FileUtility.GetParentDir(request.Source);
 						if (_isMultiSource || this.RenameMap.Count > 0)
 						{
 							FileTask undoFileTask = new FileTask(new string[] {undoDestPath}, source, LanlalorFileCommandTypeEnum.Move);
