@@ -243,7 +243,7 @@ namespace LANLALOR.Tests
 					byte[] data = big ? new byte[1 << 22] : Encoding.ASCII.GetBytes("downloaded text");
 					if (!big)
 					{
-						context.Response.AddHeader("Content-Disposition", "attachment; filename=dl.txt");
+						context.Response.AddHeader("Content-Disposition", "attachment; filename=\"dl.txt\"");
 					}
 					context.Response.ContentLength64 = data.Length;
 					// Slowly enough to be aborted; the abort ends the response and this server.

@@ -400,11 +400,12 @@ namespace LANLALOR.ValviDor
             {
                 string content = response.Headers["Content-Disposition"];
                 // Splitting on ';' and '=' turns "attachment; filename=a.zip" into { "attachment",
-                // " filename", "a.zip" }, so index 2 holds the name; quotes around it are kept.
+                // " filename", "a.zip" }, so index 2 holds the name; spaces and quotes around it are
+                // trimmed.
                 string[] param = content.Split(new char[] { ';', '=' });
                 if (param.Length > 2)
                 {
-                    fileName = Path.GetFileName(param[2]);
+                    fileName = Path.GetFileName(param[2].Trim(' ', '"'));
                 }
             }
             // Can still return an empty string when the URI path ends in '/'.
