@@ -34,7 +34,7 @@ namespace LANLALOR.ValviDor.ShellExt
 		[DllImport("shell32", CharSet=CharSet.Auto)]
 		public static extern int SHGetPathFromIDList(IntPtr pidl, StringBuilder pszPath);
 
-		[DllImport("shell32.dll")]
+		[DllImport("shell32.dll", CharSet=CharSet.Auto)]
 		public static extern int DragQueryFile(IntPtr hDrop, uint iFile, [Out] StringBuilder lpszFile, int cch);
 
 		private static Guid GUID_VALVIDOR = new Guid(@"1DFA32FA-A20D-4cc6-B383-2FDEB712C66B");
@@ -183,7 +183,7 @@ namespace LANLALOR.ValviDor.ShellExt
 			FORMATETC fe;
 			// The selection is requested as a CF_HDROP list in global memory.
 			fe.cfFormat		=	CLIPFORMAT.CF_HDROP;
-			fe.ptd			=	0x00000000;
+			fe.ptd			=	IntPtr.Zero;
 			fe.dwAspect		=	DVASPECT.DVASPECT_CONTENT;
 			fe.lindex		=	-1;
 			fe.tymed		=	TYMED.TYMED_HGLOBAL;
@@ -646,7 +646,7 @@ namespace LANLALOR.ValviDor.ShellExt
 	public struct FORMATETC
 	{
 		public CLIPFORMAT	cfFormat;
-		public uint			ptd;
+		public IntPtr		ptd;
 		public DVASPECT		dwAspect;
 		public int			lindex;
 		public TYMED			tymed;
@@ -689,7 +689,7 @@ namespace LANLALOR.ValviDor.ShellExt
 	{
 		public uint tymed;
 		public IntPtr hGlobal;
-		public uint pUnkForRelease;
+		public IntPtr pUnkForRelease;
 	}
 	#endregion
 

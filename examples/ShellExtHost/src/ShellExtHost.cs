@@ -97,7 +97,7 @@ namespace LANLALOR.Examples.ShellExtHost
 			Marshal.Copy(names, 0, h + 20, names.Length);
 			b.tymed = (uint)TYMED.TYMED_HGLOBAL;
 			b.hGlobal = h;
-			b.pUnkForRelease = 0;
+			b.pUnkForRelease = IntPtr.Zero;
 			return ShellExt.S_OK;
 		}
 
