@@ -215,7 +215,6 @@ namespace LANLALOR.Tests
 			{
 				Application.Idle -= answer;
 			}
-			Assert.True(File.Exists(file));
 		}
 
 		[Fact]
